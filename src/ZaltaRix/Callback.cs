@@ -1,0 +1,11 @@
+// ====================================================================== normal
+namespace ZaltaRix
+{
+    /// <summary>
+    /// Same name for every overload; the type-argument count selects zero to three arguments.
+    /// </summary>
+    public delegate void Callback();
+    public delegate void Callback<T>(T arg1);
+    public delegate void Callback<T, U>(T arg1, U arg2);
+    public delegate void Callback<T, U, V>(T arg1, U arg2, V arg3);
+} // namespace ZaltaRix

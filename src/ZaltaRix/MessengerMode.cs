@@ -1,0 +1,13 @@
+// ====================================================================== normal
+
+namespace ZaltaRix
+{
+    /// <summary>
+    /// DONT_REQUIRE_LISTENER is 0, so it is the default mode.
+    /// </summary>
+    public enum MessengerMode
+    {
+        DONT_REQUIRE_LISTENER,
+        REQUIRE_LISTENER,
+    }
+} // namespace ZaltaRix
