@@ -1280,7 +1280,7 @@ public class GlobalUIAgent : MonoBehaviour
     public GameObject InvokePopupMenu(long invoker_uid, MenuType menu_type)
     {
         long uid = GenerateUID();
-        GameObject menu_obj = ObjectFactory.instance.CreateMenu(menu_type, ResourceLayer.Global_UI, uid, floating_menu: true);
+        GameObject menu_obj = ObjectFactory.instance.CreateMenu(menu_type, ResourceLayer.Global_UI, uid, is_ignore_reset_pos: true);
         StartCoroutine(RunPendingActivation(menu_obj, menu_type));
 
 

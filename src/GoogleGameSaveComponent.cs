@@ -46,9 +46,8 @@ public class GoogleGameSaveComponent : MonoBehaviour
 		}
 		catch( System.Exception e )
 		{
-			// Any capture error falls back to a stock save image. The `as` cast yields null if
-			// that resource is not a Texture2D.
-			screenshot = ResourceFactory.instance.Load( ZaltaRix.ResourceLayer.Global_UI, "01_ui/02_loading_image/save" ) as Texture2D;
+			// Any capture error falls back to a stock save image.
+			screenshot = ResourceFactory.instance.Load( ZaltaRix.ResourceLayer.Global_UI, "01_ui/02_loading_image/save", typeof(Texture2D) ) as Texture2D;
 		}
 		
 		_finish_callback( screenshot );

@@ -31,7 +31,7 @@ public class IngameTutItem : MonoBehaviour
 			// On the first page the gauge fills at half a unit per second, ignoring time scale, to
 			// half full, then restarts from empty.
 			if(s_ultra_gage.fillAmount < 0.5f)
-				s_ultra_gage.fillAmount += TimeManager.Inst.deltaTimeIgnoreScale*0.5f;
+				s_ultra_gage.fillAmount += TimeManager.Inst.DeltaTimeIgnoreScale*0.5f;
 			else
 				s_ultra_gage.fillAmount = 0.0f;		
 		}

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ZaltaRix;
+using ZaltaRix.SoccerKingLeague.Common;
 using ZaltaRix.SoccerKingLeague.Common.TableObject;
 
 /// <summary>
@@ -153,7 +154,7 @@ public class Menu_AskBuyPackage : MonoBehaviour
 		_texture_player_1.mainTexture = UISupportAgent.LoadCharacterGameIcon(table_player_01);
 		_label_player_1_name.text = LocalizeAgent.instance.GetTextForPlayer(table_player_01.name_id);
 
-		_label_description.text = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2691), LocalizeAgent.instance.GetTextForShop(table_shop_package.name_id));
+		_label_description.text = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ShopUIText_2691), LocalizeAgent.instance.GetTextForShop(table_shop_package.name_id));
 		_label_price.text = UISupportAgent.GetMoneyPriceForShopPackageAsCountry(table_shop_package);
 	}
 
@@ -281,24 +282,24 @@ public class Menu_AskBuyPackage : MonoBehaviour
 
 		_texture_player_in_success_buying.mainTexture = UISupportAgent.LoadCharacterGameIcon(table_player);
 
-		string text_player_name = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2217), LocalizeAgent.instance.GetTextForPlayer(table_player.name_id));
-		string text_player_gain = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2278), LocalizeAgent.instance.GetTextForPlayer(table_player.name_id));
+		string text_player_name = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2217), LocalizeAgent.instance.GetTextForPlayer(table_player.name_id));
+		string text_player_gain = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2278), LocalizeAgent.instance.GetTextForPlayer(table_player.name_id));
 
 		InsertTitleAndDescriptionInSuccessPanel(text_player_name, text_player_gain);
 	}
 
 	void UpdateCoinInfoInSuccessPanel(int coin_amount)
 	{
-		string text_coin_name = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2227);
-		string text_coin_gain = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2228), coin_amount);
+		string text_coin_name = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2227);
+		string text_coin_gain = string.Format(LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2228), coin_amount);
 
 		InsertTitleAndDescriptionInSuccessPanel(text_coin_name, text_coin_gain);
 	}
 
 	void UpdateFreeUseTeamDoctor()
 	{
-		string text_free_use_team_title = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2686);
-		string text_free_use_team_gain = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2687);
+		string text_free_use_team_title = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ShopUIText_2686);
+		string text_free_use_team_gain = LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ShopUIText_2687);
 
 		InsertTitleAndDescriptionInSuccessPanel(text_free_use_team_title, text_free_use_team_gain);
 	}
@@ -361,21 +362,21 @@ public class Menu_AskBuyPackage : MonoBehaviour
 		// offline_check
 		if (GooglePlayAgent.IsInternetConnected() == false)
 		{
-			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2219));
+			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2219));
 			return;
 		}
 
 		// google_play_check
 		if (GooglePlayAgent.IsConnectedToGooglePlay() == false)
 		{
-			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2219));
+			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2219));
 			return;
 		}
 
 		// available_to_buy_check
 		if (GooglePlayAgent.IsEnableToUseInAppBilling() == false)
 		{
-			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.ID_2220));
+			GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(KeyTableEnum.AppUIText_2220));
 			return;
 		}
 

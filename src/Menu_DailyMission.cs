@@ -16,7 +16,7 @@ public class Menu_DailyMission : MonoBehaviour
 {
     //--------------------------------------------------
     // Property
-    private MenuType _menu_type = MenuType.None;
+    private MenuType _menu_type = MenuType.Invalid;
 
     /// <summary>
     /// True only when the last call to UpdateTodayStageDataSet found that the mission day had
@@ -75,7 +75,7 @@ public class Menu_DailyMission : MonoBehaviour
     {
         // The menu type is looked up once from the transform and cached for later pushes and
         // returns.
-        if(_menu_type == MenuType.None)
+        if(_menu_type == MenuType.Invalid)
             _menu_type = UISupportAgent.FindMenuType(transform);
 
         return _menu_type;

@@ -52,7 +52,7 @@ public class Menu_GameReady : MonoBehaviour {
 	public Transform _transform_btn_free_coin;
 
 	#endregion
-	private MenuType _menu_type = MenuType.None;
+	private MenuType _menu_type = MenuType.Invalid;
 	private List<ItemShopComponent> _list_item_shop_script = new List<ItemShopComponent>();
 	private List<List<TableItem>> _list_item_shop = new List<List<TableItem>>();
 	
@@ -63,7 +63,7 @@ public class Menu_GameReady : MonoBehaviour {
 	/// </summary>
 	private MenuType GetCurrentMenuType()
 	{
-		if (_menu_type == MenuType.None)
+		if (_menu_type == MenuType.Invalid)
 		{
 			_menu_type = UISupportAgent.FindMenuType(this.transform);
 		}

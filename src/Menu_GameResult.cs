@@ -66,7 +66,7 @@ public class Menu_GameResult : MonoBehaviour
 
     MenuType GetCurrentMenuType()
     {
-        if (_menu_type == MenuType.None)
+        if (_menu_type == MenuType.Invalid)
             _menu_type = ZaltaRix.UISupportAgent.FindMenuType(transform);
 
         return _menu_type;

@@ -49,7 +49,7 @@ public class Menu_GameResultDailyMission : MonoBehaviour
 	/// </summary>
 	MenuType GetCurrentMenuType()
 	{
-		if(_menu_type == MenuType.Menu_Empty)
+		if(_menu_type == MenuType.Invalid)
 		{
 			_menu_type = UISupportAgent.FindMenuType(transform);
 		}

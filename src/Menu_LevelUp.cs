@@ -10,9 +10,9 @@ public class Menu_LevelUp : MonoBehaviour
 
     private MenuType GetCurrentMenuType()
     {
-        // MenuType.All means not yet resolved, so the lookup from the transform runs once and is
+        // MenuType.Invalid means not yet resolved, so the lookup from the transform runs once and is
         // cached.
-        if (_menu_type == MenuType.All)
+        if (_menu_type == MenuType.Invalid)
         {
             _menu_type = UISupportAgent.FindMenuType(this.transform);
         }

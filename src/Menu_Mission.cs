@@ -10,9 +10,9 @@ public class Menu_Mission : MonoBehaviour {
     //------------------------------------
     MenuType GetCurrentMenuType() {
 
-        // Resolves the menu type lazily on first use and caches it. MenuType.None means it has not
+        // Resolves the menu type lazily on first use and caches it. MenuType.Invalid means it has not
         // been looked up yet.
-        if ( _menu_type == MenuType.None ) {
+        if ( _menu_type == MenuType.Invalid ) {
 
             _menu_type = UISupportAgent.FindMenuType( transform );
         }

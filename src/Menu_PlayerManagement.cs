@@ -144,7 +144,7 @@ public class Menu_PlayerManagement : MonoBehaviour
 
 
 
-	private MenuType _menu_type = MenuType.None;
+	private MenuType _menu_type = MenuType.Invalid;
 
 	private List<GameObject> _list_field_player_comp = new List<GameObject>();
 	private List<CharIconComponent> _list_field_player_script = new List<CharIconComponent>();
@@ -159,7 +159,7 @@ public class Menu_PlayerManagement : MonoBehaviour
 	/// </summary>
 	private MenuType GetCurrentMenuType()
 	{
-		if (_menu_type == MenuType.None) {
+		if (_menu_type == MenuType.Invalid) {
 			_menu_type = UISupportAgent.FindMenuType (transform);
 		}
 		return _menu_type;

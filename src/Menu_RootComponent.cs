@@ -14,7 +14,7 @@ using ZaltaRix;
 public class Menu_RootComponent : MonoBehaviour
 {
 	private long _uid = 0;
-	private MenuType _menu_type = MenuType.Unknown;
+	private MenuType _menu_type = MenuType.Invalid;
 	
 	// property
 	public long UID 				{ get { return _uid; } }

@@ -19,7 +19,7 @@ public class Menu_SelectCustomMission : MonoBehaviour
     public UIGrid _grid;
     public Transform _transform_focusing_target;
     
-    private MenuType _menu_type = MenuType.Unknown;
+    private MenuType _menu_type = MenuType.Invalid;
     private List<GameObject> _list_mission_comp = new List<GameObject>();
     private List<CustomMissionComponent> _list_mission_script = new List<CustomMissionComponent>();
     private bool _on_first_action = true;
@@ -27,7 +27,7 @@ public class Menu_SelectCustomMission : MonoBehaviour
     // common
     MenuType GetCurrentMenuType ()
 	{ 
-		if ( _menu_type == MenuType.Unknown ) { _menu_type = UISupportAgent.FindMenuType(transform); }
+		if ( _menu_type == MenuType.Invalid ) { _menu_type = UISupportAgent.FindMenuType(transform); }
 		return _menu_type;
   	}
   	

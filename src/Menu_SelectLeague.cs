@@ -19,14 +19,14 @@ public class Menu_SelectLeague : MonoBehaviour
     public UIGrid		_grid;
     public Transform	_transform_target_focusing;
     
-    private MenuType _menu_type = MenuType.Unknown;
+    private MenuType _menu_type = MenuType.Invalid;
     private List<GameObject> _list_league_comp = new List<GameObject>();        // 리그 컴포넌트 게임오브젝트
     private List<LeagueComponent> _list_league_script = new List<LeagueComponent>();    // 리그 컴포넌트 스크립트
     
     // common
     MenuType GetCurrentMenuType ()
 	{ 
-		if ( _menu_type == MenuType.Unknown ) { _menu_type = UISupportAgent.FindMenuType(transform); }
+		if ( _menu_type == MenuType.Invalid ) { _menu_type = UISupportAgent.FindMenuType(transform); }
 		return _menu_type;
   	}
   	

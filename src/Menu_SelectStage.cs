@@ -62,7 +62,7 @@ public class Menu_SelectStage : MonoBehaviour
 		{
 			// Resolved lazily on first use and cached, since None is the only value that triggers
 			// a lookup.
-			if (_menu_type == MenuType.None) {
+			if (_menu_type == MenuType.Invalid) {
 				_menu_type = UISupportAgent.FindMenuType (transform);
 			}
 			return _menu_type;

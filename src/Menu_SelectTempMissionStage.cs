@@ -27,7 +27,7 @@ public class Menu_SelectTempMissionStage : MonoBehaviour
 		#region Local Method
 		MenuType GetCurrentMenuType ()
 		{
-				if (_menu_type == MenuType.None) {
+				if (_menu_type == MenuType.Invalid) {
 						_menu_type = UISupportAgent.FindMenuType (transform);
 				}
 				return _menu_type;

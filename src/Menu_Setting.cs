@@ -33,10 +33,10 @@ public class Menu_Setting : MonoBehaviour
 
     MenuType _menu_type;
     /// <summary>
-    /// Looks up the menu type once and caches it; MenuType.None means it has not been looked up
+    /// Looks up the menu type once and caches it; MenuType.Invalid means it has not been looked up
     /// yet.
     /// </summary>
-    private MenuType GetCurrentMenuType() { if (_menu_type == MenuType.None) { _menu_type = UISupportAgent.FindMenuType(transform); } return _menu_type; }
+    private MenuType GetCurrentMenuType() { if (_menu_type == MenuType.Invalid) { _menu_type = UISupportAgent.FindMenuType(transform); } return _menu_type; }
 
     private void Awake()
     {

@@ -12,7 +12,7 @@ using ZaltaRix.SoccerKingLeague.Common.TableObject;
 public class Menu_Shop : MonoBehaviour
 {
     MenuType _menu_type;
-    private MenuType GetCurrentMenuType() { if (_menu_type == MenuType.None) { _menu_type = UISupportAgent.FindMenuType(transform); } return _menu_type; }
+    private MenuType GetCurrentMenuType() { if (_menu_type == MenuType.Invalid) { _menu_type = UISupportAgent.FindMenuType(transform); } return _menu_type; }
 
     public GameObject _go_tab_player_overlay;
     public GameObject _go_tab_gold_overlay;

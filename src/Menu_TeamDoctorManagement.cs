@@ -36,7 +36,7 @@ public class Menu_TeamDoctorManagement : MonoBehaviour {
 
     #region Functions for get and set
     private MenuType GetCurrentMenuType() {
-        if(_menu_type == MenuType.Menu_Undefine) {
+        if(_menu_type == MenuType.Invalid) {
             _menu_type = UISupportAgent.FindMenuType(this.transform);
         }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using MiniJSON;
+using ZaltaRix.MiniJSON;
 
 using Syrorex.Common;
 using ZaltaRix;
@@ -140,11 +140,11 @@ public class UserDataManager : MonoBehaviour
 
 		// UserInfo is updated after each swap step, so both slots mirror the team once the swap is
 		// done.
-		UserInfoObj.Inst.userInfo.team_player_1_id = _current_team.player_1_id;
+		UserInfoObj.Inst.userInfo.team_player_1_id = (KeyTableEnum)_current_team.player_1_id;
 
 		_current_team.player_2_id = temp;
 
-		UserInfoObj.Inst.userInfo.team_player_2_id = _current_team.player_2_id;
+		UserInfoObj.Inst.userInfo.team_player_2_id = (KeyTableEnum)_current_team.player_2_id;
 
 		SaveTeamData();
 	}
@@ -174,10 +174,10 @@ public class UserDataManager : MonoBehaviour
 	{
 		UserInfo userinfo = UserInfoObj.Inst.userInfo;
 		// This copies the team into UserInfo without saving.
-		userinfo.team_player_1_id = _current_team.player_1_id;
-		userinfo.team_player_2_id = _current_team.player_2_id;
-		userinfo.team_trainer_id = _current_team.trainer_id;
-		userinfo.team_doctor_id = _current_team.doctor_id;
+		userinfo.team_player_1_id = (KeyTableEnum)_current_team.player_1_id;
+		userinfo.team_player_2_id = (KeyTableEnum)_current_team.player_2_id;
+		userinfo.team_trainer_id = (KeyTableEnum)_current_team.trainer_id;
+		userinfo.team_doctor_id = (KeyTableEnum)_current_team.doctor_id;
 	}
 	//---------------------------------------------------------------------------------------
 	// MonoBehaviour Functions
@@ -363,9 +363,8 @@ public class UserDataManager : MonoBehaviour
 	}
 	public void RemoveCoin(int coin_amount)
 	{
-		// The amount is added as given, so lowering coins needs a negative value. The result
-		// floors at 0; for example, coin 30 with -50 becomes 0.
-		_account_data.coin += coin_amount;
+		// The amount is taken away. The result floors at 0; for example, coin 30 with 50 becomes 0.
+		_account_data.coin -= coin_amount;
 
 		if (_account_data.coin < 0)
 			_account_data.coin = 0;
@@ -385,8 +384,8 @@ public class UserDataManager : MonoBehaviour
 	}
 	public void RemoveCash(int cash_amount)
 	{
-		// The amount is added as given, with no floor and no save.
-		_account_data.cash += cash_amount;
+		// The amount is taken away, with no floor and no save.
+		_account_data.cash -= cash_amount;
 	}
 	public void ChangeEnergy(int energy_final)
 	{
@@ -411,9 +410,8 @@ public class UserDataManager : MonoBehaviour
 	}
 	public void RemoveEnergy(int energy_amount)
 	{
-		// The amount is added as given, so reductions pass a negative value. The result floors at
-		// 0.
-		_account_data.energy += energy_amount;
+		// The amount is taken away. The result floors at 0.
+		_account_data.energy -= energy_amount;
 
 		if (_account_data.energy < 0)
 			_account_data.energy = 0;
@@ -430,8 +428,8 @@ public class UserDataManager : MonoBehaviour
 	}
 	public void RemoveEnergyCustomMission(int energy_amount)
 	{
-		// The amount is added as given and the result floors at 0.
-		_account_data.energy_custom_mission += energy_amount;
+		// The amount is taken away and the result floors at 0.
+		_account_data.energy_custom_mission -= energy_amount;
 
 		if (_account_data.energy_custom_mission < 0)
 			_account_data.energy_custom_mission = 0;

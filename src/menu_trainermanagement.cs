@@ -16,7 +16,7 @@ public class Menu_TrainerManagement : MonoBehaviour
 	public UIScrollView _scroll_view;
 	public UIGrid _grid;
 	
-	private MenuType _menu_type = MenuType.None;
+	private MenuType _menu_type = MenuType.Invalid;
 	private static MsgboxCallback wc = null;
 	private static MsgboxCallback wd = null;
 	private List<GameObject> _list_trainer_comp = new List<GameObject>();
@@ -30,7 +30,7 @@ public class Menu_TrainerManagement : MonoBehaviour
 	/// </summary>
 	private MenuType GetCurrentMenuType()
 	{
-		if(_menu_type == MenuType.None)
+		if(_menu_type == MenuType.Invalid)
 			_menu_type = UISupportAgent.FindMenuType(this.transform);
 		
 		return _menu_type;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Syrorex;
+using ZaltaRix;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -852,7 +852,7 @@ namespace ZaltaRix
 		
 		public static MenuType FindMenuType( Transform t )
 		{
-			ZaltaRix.Menu_RootComponent temp = t.GetComponent<ZaltaRix.Menu_RootComponent>();
+			Menu_RootComponent temp = t.GetComponent<Menu_RootComponent>();
 			return temp.menu_type;
 		}
 		
@@ -2506,14 +2506,14 @@ namespace ZaltaRix
 				{
 					if( IsThisPlayerTeamSecondPlayer( 1258 ) ) // kavini
 					{
-						UserDataManager.instance.SetSecondPlayerInTeam( (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
+						UserDataManager.instance.SetSecondPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
 					}
 					
-					UserDataManager.instance.SetFirstPlayerInTeam( (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)1258 ); // kavini
+					UserDataManager.instance.SetFirstPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)1258 ); // kavini
 				}
 				else
 				{
-					UserDataManager.instance.SetSecondPlayerInTeam( (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
+					UserDataManager.instance.SetSecondPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
 				}
 			}
 		}
@@ -2790,10 +2790,10 @@ namespace ZaltaRix
 		{
 			TeamData data = UserDataManager.instance.current_team;
 			
-			UserInfoObj.Inst.userInfo.team_player_1_id = data.player_1_id;
-			UserInfoObj.Inst.userInfo.team_player_2_id = data.player_2_id;
-			UserInfoObj.Inst.userInfo.team_trainer_id = data.trainer_id;
-			UserInfoObj.Inst.userInfo.team_doctor_id = data.doctor_id;
+			UserInfoObj.Inst.userInfo.team_player_1_id = (SoccerKingLeague.Common.KeyTableEnum)data.player_1_id;
+			UserInfoObj.Inst.userInfo.team_player_2_id = (SoccerKingLeague.Common.KeyTableEnum)data.player_2_id;
+			UserInfoObj.Inst.userInfo.team_trainer_id = (SoccerKingLeague.Common.KeyTableEnum)data.trainer_id;
+			UserInfoObj.Inst.userInfo.team_doctor_id = (SoccerKingLeague.Common.KeyTableEnum)data.doctor_id;
 		}
 		
 		public static bool IsThisPlayerTeamFirstPlayer( int char_id )
@@ -3326,7 +3326,7 @@ namespace ZaltaRix
 			{
 				if( item.Value )
 				{
-					consumable_item_list.Add( item.Key );
+					consumable_item_list.Add( (SoccerKingLeague.Common.KeyTableEnum)item.Key );
 				}
 			}
 			

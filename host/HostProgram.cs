@@ -1,0 +1,242 @@
+// The start: plays the Unity player's part for the game's scripts. It registers what the build holds
+// (Registry), starts the game's server stand-in, opens the first scene (the LauncherComponent object),
+// runs frames, and turns typed commands into what a player does on the device.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using ZaltaRix;
+
+namespace Host
+{
+	public static class HostProgram
+	{
+		public static int Main(string[] args)
+		{
+			Register();
+			Boot();
+			string line;
+			while ((line = Console.In.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0)
+					continue;
+				Console.WriteLine("> " + line);
+				string output = Execute(line);
+				if (output.Length > 0)
+					Console.Write(output);
+				if (IsQuit(line) || EngineLoop.QuitRequested)
+					break;
+			}
+			GameServer.Stop();
+			return 0;
+		}
+
+		/// <summary>
+		/// Registers the build's prefabs and scenes with the engine.
+		/// </summary>
+		public static void Register()
+		{
+			Registry.RegisterAll();
+		}
+
+		/// <summary>
+		/// Starts the server stand-in, points the persistent data folder at the host's own folder unless set,
+		/// opens the first scene and runs its first frame.
+		/// </summary>
+		public static void Boot()
+		{
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")))
+			{
+				string path = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+				Directory.CreateDirectory(path);
+				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", path);
+			}
+			string url = GameServer.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url.TrimEnd('/'));
+
+			Registry.LoadScene(Registry.FirstScene);
+			EngineLoop.Step();
+		}
+
+		static bool IsQuit(string line)
+		{
+			return Split(line)[0] == "quit";
+		}
+
+		static string[] Split(string line)
+		{
+			return line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		}
+
+		/// <summary>
+		/// Runs one command and the frames after it; returns what it prints.
+		/// </summary>
+		public static string Execute(string command)
+		{
+			string[] words = Split(command);
+			if (words.Length == 0)
+				return string.Empty;
+			try
+			{
+				switch (words[0])
+				{
+				case "run":
+					EngineLoop.Run(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f);
+					return string.Empty;
+				case "click":
+					if (words.Length < 3)
+						return "usage: click OBJECT METHOD [ARG]\n";
+					return Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null);
+				case "back":
+					EngineLoop.PressKey(KeyCode.Escape);
+					EngineLoop.Step();
+					return string.Empty;
+				case "tap":
+					EngineLoop.Tap();
+					EngineLoop.Step();
+					return string.Empty;
+				case "pause":
+					EngineLoop.SendApplicationPause(true);
+					EngineLoop.Step();
+					return string.Empty;
+				case "resume":
+					EngineLoop.SendApplicationPause(false);
+					EngineLoop.Step();
+					return string.Empty;
+				case "push":
+					return Push(words);
+				case "show":
+					return Show();
+				case "quit":
+					return string.Empty;
+				default:
+					return "unknown command: " + words[0] + "\n";
+				}
+			}
+			catch (Exception e)
+			{
+				return "error: " + e.GetType().Name + ": " + e.Message + "\n";
+			}
+		}
+
+		// What an NGUI button wired to METHOD on that object does when pressed.
+		static string Click(string name, string method, string arg)
+		{
+			GameObject target = FindActive(name);
+			if (target == null)
+				return "no active object " + name + "\n";
+			if (arg == null)
+			{
+				target.SendMessage(method);
+			}
+			else
+			{
+				object value = arg;
+				foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
+				{
+					MethodInfo m = FindMethod(mb.GetType(), method);
+					if (m != null)
+					{
+						value = Convert(arg, m.GetParameters()[0].ParameterType);
+						break;
+					}
+				}
+				target.SendMessage(method, value);
+			}
+			EngineLoop.Step();
+			return string.Empty;
+		}
+
+		static MethodInfo FindMethod(Type type, string name)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name == name && m.GetParameters().Length == 1)
+						return m;
+				}
+			}
+			return null;
+		}
+
+		static object Convert(string text, Type type)
+		{
+			if (type == typeof(string) || type == typeof(object))
+				return text;
+			if (type.IsEnum)
+				return Enum.Parse(type, text);
+			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		}
+
+		// An active object by its name, by its name without the "(Clone)" Instantiate gives, or a menu by its MenuType name.
+		static GameObject FindActive(string name)
+		{
+			GameObject found = GameObject.Find(name);
+			if (found != null)
+				return found;
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				if (go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == name)
+					return go;
+			}
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				Menu_RootComponent root = go.GetComponent<Menu_RootComponent>();
+				if (root != null && go.activeInHierarchy && root.menu_type.ToString() == name)
+					return go;
+			}
+			return null;
+		}
+
+		// push TEXT KEY=N ...: a push message arriving with its additional data.
+		static string Push(string[] words)
+		{
+			StringBuilder text = new StringBuilder();
+			Dictionary<string, object> data = new Dictionary<string, object>();
+			for (int i = 1; i < words.Length; i++)
+			{
+				int eq = words[i].IndexOf('=');
+				if (eq > 0)
+				{
+					data[words[i].Substring(0, eq)] = words[i].Substring(eq + 1);
+				}
+				else
+				{
+					if (text.Length > 0)
+						text.Append(' ');
+					text.Append(words[i]);
+				}
+			}
+			PushNotificationAgent.Receive(text.ToString(), data, true);
+			EngineLoop.Step();
+			return string.Empty;
+		}
+
+		// The screen: each active menu and the text of every active label under it.
+		static string Show()
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (GameObject go in EngineLoop.AllObjects)
+			{
+				Menu_RootComponent root = go.GetComponent<Menu_RootComponent>();
+				if (root == null || !go.activeInHierarchy)
+					continue;
+				sb.Append(root.menu_type).Append(" (").Append(go.name).Append(")\n");
+				foreach (UILabel label in go.GetComponentsInChildren<UILabel>(false))
+				{
+					if (!label.enabled)
+						continue;
+					sb.Append("  ").Append(label.name).Append(": ").Append(label.text).Append('\n');
+				}
+			}
+			if (sb.Length == 0)
+				sb.Append("(no menu)\n");
+			return sb.ToString();
+		}
+	}
+}

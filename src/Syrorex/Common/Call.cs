@@ -1,0 +1,4 @@
+namespace Syrorex.Common
+{
+	public delegate void Call();
+}

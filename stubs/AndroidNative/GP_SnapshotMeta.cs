@@ -1,0 +1,10 @@
+// Stand-in for the Android native plug-in's Google Play saved-game description (GP_SnapshotMeta). Times are
+// in milliseconds; LastModifiedTimestamp counts from 1970-01-01 UTC.
+public class GP_SnapshotMeta
+{
+	public string Title;
+	public string Description;
+	public string CoverImageUrl;
+	public long LastModifiedTimestamp;
+	public long TotalPlayedTime;
+}

@@ -1,0 +1,127 @@
+// Stand-in for the Unity engine's WWW: a real HTTP request with HttpClient (GET, or POST of the body with the
+// given headers). When GAME_SERVER_URL is set, the request goes to that address with the path and query kept.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWW : IDisposable
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static readonly List<WWW> pending = new List<WWW>();
+
+		readonly Task task;
+		byte[] response = new byte[0];
+		string error_text;
+		bool disposed;
+
+		public WWW(string url) : this(url, null, null)
+		{
+		}
+
+		public WWW(string url, byte[] postData) : this(url, postData, null)
+		{
+		}
+
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			this.url = url;
+			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Target(url));
+			if (postData != null)
+			{
+				request.Content = new ByteArrayContent(postData);
+				request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+			}
+			if (headers != null)
+			{
+				foreach (var h in headers)
+				{
+					if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase) && request.Content != null)
+					{
+						request.Content.Headers.Remove("Content-Type");
+						request.Content.Headers.TryAddWithoutValidation("Content-Type", h.Value);
+					}
+					else
+						request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+				}
+			}
+			task = Send(request);
+			lock (pending)
+				pending.Add(this);
+		}
+
+		static string Target(string url)
+		{
+			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			if (string.IsNullOrEmpty(server))
+				return url;
+			Uri u = new Uri(url);
+			return server.TrimEnd('/') + u.PathAndQuery;
+		}
+
+		async Task Send(HttpRequestMessage request)
+		{
+			try
+			{
+				using (HttpResponseMessage r = await client.SendAsync(request).ConfigureAwait(false))
+				{
+					response = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					if (!r.IsSuccessStatusCode)
+						error_text = (int)r.StatusCode + " " + r.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				error_text = e is TaskCanceledException ? "Request timeout" : e.Message;
+			}
+		}
+
+		// The frame loop waits for the requests in flight, so each one is done by the next frame.
+		internal static void WaitPending()
+		{
+			WWW[] list;
+			lock (pending)
+			{
+				list = pending.ToArray();
+				pending.Clear();
+			}
+			foreach (WWW w in list)
+				w.task.Wait(TimeSpan.FromSeconds(15));
+		}
+
+		readonly string url;
+
+		public bool isDone
+		{
+			get { return !disposed && task.IsCompleted; }
+		}
+
+		public string error
+		{
+			get { return isDone ? error_text : null; }
+		}
+
+		public byte[] bytes
+		{
+			get { return isDone ? response : new byte[0]; }
+		}
+
+		public string text
+		{
+			get { return System.Text.Encoding.UTF8.GetString(bytes); }
+		}
+
+		// Image decoding is not done here: the texture is a blank placeholder.
+		public Texture2D texture
+		{
+			get { return new Texture2D { name = url }; }
+		}
+
+		public void Dispose()
+		{
+			disposed = true;
+		}
+	}
+}

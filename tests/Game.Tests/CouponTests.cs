@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+using Host;
+using UnityEngine;
+using Xunit;
+
+using ZaltaRix;
+
+namespace Game.Tests
+{
+	[Collection("EngineLoop")]
+	public class CouponTests : IDisposable
+	{
+		private readonly string _data_path;
+
+		public CouponTests()
+		{
+			_data_path = Path.Combine(Path.GetTempPath(), "coupon-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(_data_path);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
+
+			EngineLoop.Reset();
+			GameServer.Reset();
+			GooglePlayStandIn.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+			Directory.Delete(_data_path, true);
+		}
+
+		private static GameFlowState CurrentState()
+		{
+			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
+			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
+		}
+
+		private static GameObject ActiveMenu(MenuType menu_type)
+		{
+			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
+				&& go.GetComponent<Menu_RootComponent>() != null
+				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
+		}
+
+		private static void StepUntil(Func<bool> condition, int max_frames)
+		{
+			for (int frame = 0; frame < max_frames && !condition(); frame++)
+			{
+				EngineLoop.Step();
+			}
+		}
+
+		/// <summary>
+		/// Boots to the lobby, where the game signs in to Google Play and logs in to the game's
+		/// server (the access token a coupon is redeemed with), then opens the coupon menu.
+		/// </summary>
+		private Menu_CouponEvent OpenCouponMenu()
+		{
+			HostProgram.Register();
+			HostProgram.Boot();
+
+			string access_token_file = Path.Combine(_data_path, "access_token.json.txt");
+			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && File.Exists(access_token_file), 30 * 30);
+			Assert.Equal(GameFlowState.LobbyState, CurrentState());
+			Assert.True(File.Exists(access_token_file));
+
+			GlobalUIAgent.instance.OpenMenu(MenuType.Menu_CouponEvent, MenuStyle.Floating);
+			StepUntil(() => ActiveMenu(MenuType.Menu_CouponEvent) != null, 30);
+			GameObject menu = ActiveMenu(MenuType.Menu_CouponEvent);
+			Assert.NotNull(menu);
+			EngineLoop.Step();
+
+			return menu.GetComponent<Menu_CouponEvent>();
+		}
+
+		private static void EnterCode(Menu_CouponEvent coupon_menu, string code)
+		{
+			UIInput input = new GameObject("coupon_input").AddComponent<UIInput>();
+			input.value = code;
+			UIInput.current = input;
+			coupon_menu.OnChangeFirstCode();
+		}
+
+		[Fact]
+		public void CodeOfWrongLengthIsRefusedBeforeAnythingIsSent()
+		{
+			GameServer.AddCoupon("ABCDEFGHIJK", ("@GOLD", 100));
+			Menu_CouponEvent coupon_menu = OpenCouponMenu();
+			int message_count = UserDataManager.instance.message_list.Count;
+
+			EnterCode(coupon_menu, "ABCDEFGHIJK");
+			coupon_menu.OnClick_BtnSendCouponCode();
+			StepUntil(() => false, 60);
+
+			Assert.DoesNotContain("promocode", GameServer.Requests);
+			Assert.NotNull(ActiveMenu(MenuType.Menu_MsgBox));
+			Assert.NotNull(ActiveMenu(MenuType.Menu_CouponEvent));
+			Assert.Equal(message_count, UserDataManager.instance.message_list.Count);
+		}
+
+		[Fact]
+		public void ValidCodeTurnsTheServerRewardsIntoMailboxMessages()
+		{
+			GameServer.AddCoupon("ABCD-EFGH-IJ", ("@GOLD", 100), ("@ENERGY", 5));
+			Menu_CouponEvent coupon_menu = OpenCouponMenu();
+			int message_count = UserDataManager.instance.message_list.Count;
+
+			// Twelve characters with the dashes; the server gets the code without them.
+			EnterCode(coupon_menu, "abcd-efgh-ij");
+			coupon_menu.OnClick_BtnSendCouponCode();
+			StepUntil(() => UserDataManager.instance.message_list.Count > message_count, 30 * 10);
+
+			Assert.Contains("promocode", GameServer.Requests);
+			List<MessageData> new_messages = UserDataManager.instance.message_list.Skip(message_count).ToList();
+			Assert.Equal(2, new_messages.Count);
+			Assert.Equal(100, new_messages[0].coin_reward);
+			Assert.Equal(5, new_messages[1].energy);
+			Assert.All(new_messages, msg => Assert.False(msg.is_read));
+			Assert.True(UISupportAgent.IsNewMail());
+		}
+	}
+}
