@@ -112,6 +112,7 @@ namespace Host
 				case "show":
 					return Show();
 				case "quit":
+					Application.Quit();
 					return string.Empty;
 				default:
 					return "unknown command: " + words[0] + "\n";
@@ -212,9 +213,9 @@ namespace Host
 					text.Append(words[i]);
 				}
 			}
-			PushNotificationAgent.Receive(text.ToString(), data, true);
+			bool delivered = PushNotificationService.Deliver(text.ToString(), data, true);
 			EngineLoop.Step();
-			return string.Empty;
+			return delivered ? string.Empty : "push not delivered: no receiver registered yet\n";
 		}
 
 		// The screen: each active menu and the text of every active label under it.

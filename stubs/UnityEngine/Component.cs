@@ -26,19 +26,9 @@ namespace UnityEngine
 			set { game_object.name = value; }
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return game_object.GetComponent(type);
-		}
-
 		public T GetComponent<T>()
 		{
 			return game_object.GetComponent<T>();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return game_object.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>()

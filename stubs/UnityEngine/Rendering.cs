@@ -45,14 +45,11 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
 
-		readonly Shader shader;
-
 		public Color color = Color.white;
 		public Texture mainTexture;
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
 
 		public void SetTexture(int nameID, Texture value)

@@ -23,6 +23,8 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
 
 			EngineLoop.Reset();
+			GameServer.Reset();
+			GooglePlayStandIn.Reset();
 		}
 
 		public void Dispose()

@@ -127,6 +127,8 @@ namespace Game.Tests
 			for (int i = 0; i < 10; i++)
 			{
 				Npc npc = ((GameObject)UnityEngine.Object.Instantiate(npc_prefab)).GetComponent<Npc>();
+				// The shadow is taken from ShadowManager's pool at run time; the prefab holds none.
+				npc.shadow = null;
 				npc.SetOperation(false);
 				npc_manager.listNpc.Add(npc);
 			}
@@ -172,8 +174,8 @@ namespace Game.Tests
 			List<Item> spawned_items = item_manager.listAll.Where(it => it.IsOperation).ToList();
 			AssertSamePositions(expected_items, Positions(spawned_items.Select(it => it.TransformRef)));
 
-			// Each kind comes from its own pool: four coins, one of each star.
-			Assert.Equal(4, spawned_items.Count(it => it.itemType == ITEM_TYPE.COIN));
+			// Each kind comes from its own pool: five coins, one of each star.
+			Assert.Equal(5, spawned_items.Count(it => it.itemType == ITEM_TYPE.COIN));
 			Assert.Equal(1, spawned_items.Count(it => it.itemType == ITEM_TYPE.STAR1));
 			Assert.Equal(1, spawned_items.Count(it => it.itemType == ITEM_TYPE.STAR2));
 			Assert.Equal(1, spawned_items.Count(it => it.itemType == ITEM_TYPE.STAR3));

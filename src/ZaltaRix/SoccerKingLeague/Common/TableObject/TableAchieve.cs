@@ -1,7 +1,8 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// A Google Play achievement: its objective type and target (a league id for the league achievements) and the count to reach.
+	/// A Google Play achievement: its objective type and target (a league id for the league
+	/// achievements) and the count to reach.
 	/// </summary>
 	public class TableAchieve
 	{

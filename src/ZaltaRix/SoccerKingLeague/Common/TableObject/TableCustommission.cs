@@ -1,7 +1,9 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// The rules of a custom-mission stage (TableStage.custom_mission_id): success and fail conditions, up to three restrictions, a forced first player, and their text ids in TableStringmission.
+	/// The rules of a custom-mission stage (TableStage.custom_mission_id): success and fail
+	/// conditions, up to three restrictions, a forced first player, and their text ids in
+	/// TableStringmission.
 	/// </summary>
 	public class TableCustommission
 	{

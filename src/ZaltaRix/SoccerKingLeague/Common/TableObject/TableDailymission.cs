@@ -1,7 +1,8 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// The daily mission of one weekday: five first stages of three-stage mission chains and the reward item of each chain.
+	/// The daily mission of one weekday: five first stages of three-stage mission chains and the
+	/// reward item of each chain.
 	/// </summary>
 	public class TableDailymission
 	{

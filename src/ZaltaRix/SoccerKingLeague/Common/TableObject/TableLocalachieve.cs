@@ -1,7 +1,8 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// A local (per-league) achievement; the rows form a chain through next_id, which names the row itself on the last one.
+	/// A local (per-league) achievement; the rows form a chain through next_id, which names the row
+	/// itself on the last one.
 	/// </summary>
 	public class TableLocalachieve
 	{

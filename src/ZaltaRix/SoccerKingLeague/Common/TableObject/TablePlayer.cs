@@ -1,7 +1,8 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// A field player: shop data, in-game stats and resource names (model prefab 04_pc/<char_model_name>).
+	/// A field player: shop data, in-game stats and resource names (model prefab
+	/// 04_pc/<char_model_name>).
 	/// </summary>
 	public class TablePlayer
 	{

@@ -1,7 +1,8 @@
 namespace ZaltaRix.SoccerKingLeague.Common.TableObject
 {
 	/// <summary>
-	/// A stage. custom_mission_id 0 marks a league stage; next_stage_id chains the stages (the last names itself).
+	/// A stage. custom_mission_id 0 marks a league stage; next_stage_id chains the stages (the last
+	/// names itself).
 	/// </summary>
 	public class TableStage
 	{
