@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -177,6 +178,13 @@ namespace Host
 		// An active object by its name, by its name without the "(Clone)" Instantiate gives, or a menu by its MenuType name.
 		static GameObject FindActive(string name)
 		{
+			// NAME#N: the N-th active object of that name (list entries share one name).
+			int hash = name.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+			{
+				string plain = name.Substring(0, hash);
+				return EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == plain).ElementAtOrDefault(n - 1);
+			}
 			GameObject found = GameObject.Find(name);
 			if (found != null)
 				return found;
@@ -233,6 +241,19 @@ namespace Host
 					if (!label.enabled)
 						continue;
 					sb.Append("  ").Append(label.name).Append(": ").Append(label.text).Append('\n');
+				}
+			}
+			// The match screen is no menu: the in-game UI and its active labels.
+			if (InGameUI.Inst != null && InGameUI.Inst.gameObject.activeInHierarchy)
+			{
+				sb.Append("InGameUI\n");
+				foreach (UILabel label in InGameUI.Inst.GetComponentsInChildren<UILabel>(false))
+				{
+					Transform t = label.transform;
+					while (t != null && t.GetComponent<Menu_RootComponent>() == null)
+						t = t.parent;
+					if (label.enabled && t == null)
+						sb.Append("  ").Append(label.name).Append(": ").Append(label.text).Append('\n');
 				}
 			}
 			if (sb.Length == 0)

@@ -545,7 +545,6 @@ public class Menu_BuyTeamMember : MonoBehaviour
 
                 break;
             case TeamMemeberType.Trainer:
-                break;
             case TeamMemeberType.Doctor:
                 if (GlobalUIAgent.instance.able_to_lease_doctor_by_see_ad)
                 {

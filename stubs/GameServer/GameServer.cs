@@ -30,8 +30,8 @@ public static class GameServer
 	private const long ErrorAccountExists = 3;
 	private const long ErrorAccountNotFound = 4;
 	private const long ErrorPurchaseNotVerified = 7;
-	private const long ErrorCouponUnknown = 9;
-	private const long ErrorCouponUsed = 10;
+	private const long ErrorCouponUsed = 9;
+	private const long ErrorCouponUnknown = 10;
 
 	private static readonly object _lock = new object();
 	private static HttpListener _listener;

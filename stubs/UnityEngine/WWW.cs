@@ -12,7 +12,11 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		static readonly List<WWW> pending = new List<WWW>();
 
+		// A reply takes a network round trip: it is not seen before this much real time has passed.
+		const float Latency = 0.1f;
+
 		readonly Task task;
+		readonly float ready_time = Time.realtimeSinceStartup + Latency;
 		byte[] response = new byte[0];
 		string error_text;
 		bool disposed;
@@ -78,7 +82,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The frame loop waits for the requests in flight, so each one is done by the next frame.
+		// The frame loop waits for the requests in flight, so each one is done once its round trip has passed.
 		internal static void WaitPending()
 		{
 			WWW[] list;
@@ -95,7 +99,7 @@ namespace UnityEngine
 
 		public bool isDone
 		{
-			get { return !disposed && task.IsCompleted; }
+			get { return !disposed && task.IsCompleted && Time.realtimeSinceStartup >= ready_time; }
 		}
 
 		public string error

@@ -1,0 +1,335 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+using Host;
+using UnityEngine;
+using Xunit;
+
+using ZaltaRix;
+using ZaltaRix.SoccerKingLeague.Common;
+
+namespace Game.Tests
+{
+	// J10-J14: line-up, buying players, trainers, doctors and the doctor guide, driven through the
+	// host's typed commands on the first commit's menus.
+	[Collection("EngineLoop")]
+	public class TeamTests : IDisposable
+	{
+		private readonly string _data_path;
+
+		public TeamTests()
+		{
+			_data_path = Path.Combine(Path.GetTempPath(), "team-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(_data_path);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
+
+			EngineLoop.Reset();
+			GameServer.Reset();
+			GooglePlayStandIn.Reset();
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+			Directory.Delete(_data_path, true);
+		}
+
+		private static GameFlowState CurrentState()
+		{
+			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
+			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
+		}
+
+		private static GameObject ActiveMenu(MenuType menu_type)
+		{
+			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
+				&& go.GetComponent<Menu_RootComponent>() != null
+				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
+		}
+
+		private static void StepUntil(Func<bool> condition, int max_frames)
+		{
+			for (int frame = 0; frame < max_frames && !condition(); frame++)
+			{
+				EngineLoop.Step();
+			}
+		}
+
+		private static void Do(string command)
+		{
+			string output = HostProgram.Execute(command);
+			Assert.True(output.Length == 0, command + ": " + output);
+		}
+
+		// Opens a menu through its button and runs frames until it is active.
+		private static GameObject Open(string click, MenuType menu_type)
+		{
+			Do(click);
+			StepUntil(() => ActiveMenu(menu_type) != null, 60);
+			GameObject menu = ActiveMenu(menu_type);
+			Assert.NotNull(menu);
+			Do("run 0.5");
+			return menu;
+		}
+
+		private static string MsgboxText()
+		{
+			GameObject box = ActiveMenu(MenuType.Menu_MsgBox);
+			return box == null ? null : box.GetComponent<Menu_MsgBox>()._label_context.text;
+		}
+
+		private static string UIText(int id)
+		{
+			return LocalizeAgent.instance.GetTextForUIText(id);
+		}
+
+		private static UserDataManager UDM
+		{
+			get { return UserDataManager.instance; }
+		}
+
+		private static void BootToLobby()
+		{
+			HostProgram.Register();
+			HostProgram.Boot();
+			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null, 30 * 20);
+			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
+			Do("run 1");
+		}
+
+		// No rewarded ad is loaded for the doctor-lease placement (as when the ad network has no fill).
+		private static void NoLeaseAdLoaded()
+		{
+			FieldInfo field = typeof(AdsAgent).GetField("_ads_dic", BindingFlags.Instance | BindingFlags.NonPublic);
+			((IDictionary)field.GetValue(AdsAgent.instance)).Remove(AdsPlace.OnLeaseTeamDoctor);
+		}
+
+		// J10: choosing a player as first swaps the pair, saves the team and the lobby shows it.
+		[Fact]
+		public void LineUpChoiceSetsTeamAndLobbyShowsIt()
+		{
+			BootToLobby();
+			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_1_id);
+			Assert.Equal((KeyEnum_TablePlayer)1259, UDM.current_team.player_2_id);
+
+			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
+			Do("click Menu_PlayerManagement OnClick_BtnLocateFirstPlayer");
+
+			Assert.Equal((KeyEnum_TablePlayer)1259, UDM.current_team.player_1_id);
+			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_2_id);
+			Assert.Equal((KeyTableEnum)1259, UserInfoObj.Inst.userInfo.team_player_1_id);
+
+			// "Remove from second" on the second player empties the slot.
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1258");
+			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+
+			GameObject lobby = Open("click Menu_PlayerManagement OnClick_BtnBack", MenuType.Menu_Lobby);
+			Menu_Lobby menu = lobby.GetComponent<Menu_Lobby>();
+			Assert.Equal("Scimitar", menu._label_first_player_name.text);
+			Assert.Equal(string.Empty, menu._label_second_player_name.text);
+		}
+
+		// J10 rules: a daily mission without substitutes refuses a second player with 2286; making
+		// the first player second with no second player does nothing, before any mission rule.
+		[Fact]
+		public void LineUpRulesOfDailyMissionWithoutSubstitute()
+		{
+			BootToLobby();
+			Open("click Menu_Lobby OnClick_BtnTournament", MenuType.Menu_DailyMission);
+			Do("click Menu_DailyMission OnSelctedThisMission 1210");
+			Do("click Menu_DailyMission OnTap_BtnDifficultyHard");
+			Assert.Equal(1212, GlobalUIAgent.instance.selected_stage_id);
+			Open("click Menu_DailyMission OnClick_BtnStartGame", MenuType.Menu_GameReady);
+			// The start removed the substitute (custom mission 1605: no_2nd_player).
+			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+
+			Open("click Menu_GameReady OnClick_BtnGoToPlayerManagement", MenuType.Menu_PlayerManagement);
+
+			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Assert.Null(MsgboxText());
+			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_1_id);
+
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
+			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Assert.Equal(UIText(2286), MsgboxText());
+			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+		}
+
+		// J11: an unlocked coin player joins the owned players and the coins drop by the price.
+		[Fact]
+		public void BuyingUnlockedPlayerWithCoins()
+		{
+			BootToLobby();
+			UDM.achieve_component_record.total_goal_count = 15;	// unlocks 1260 (1000 coins)
+			UDM.AddCoin(700);
+			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");
+			Open("click Menu_PlayerManagement OnClickBtnBuyThisPlayer", MenuType.Menu_BuyTeamMember);
+
+			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			Assert.True(UISupportAgent.IsThisPlayerPossessed(1260));
+			Assert.Equal(200, UDM.account_data.coin);
+			Assert.Equal(1, UDM.player_list.Count(p => (int)p.char_table_id == 1260));
+		}
+
+		// J11 refusals: a locked player shows 2222; too few coins shows 2223; nothing changes.
+		[Fact]
+		public void BuyingPlayerRefusedWhenLockedOrShortOfCoins()
+		{
+			BootToLobby();
+			UDM.achieve_component_record.total_goal_count = 15;
+			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
+
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1261");	// needs league 1290
+			Do("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
+			Assert.Equal(UIText(2222), MsgboxText());
+			Do("click Menu_MsgBox OnClick_BtnConfirm");
+			Do("run 0.5");
+
+			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");	// 1000 coins, 500 owned
+			Do("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
+			Assert.Equal(UIText(2223), MsgboxText());
+
+			Do("run 0.5");
+			Assert.Null(ActiveMenu(MenuType.Menu_BuyTeamMember));
+			Assert.Equal(500, UDM.account_data.coin);
+			Assert.False(UISupportAgent.IsThisPlayerPossessed(1260));
+			Assert.False(UISupportAgent.IsThisPlayerPossessed(1261));
+		}
+
+		// J12: hiring by the lease ad reaches the trainer list (the joined DoProcessGettingTeamMember),
+		// "select" sets the team's trainer and "level up" raises the level.
+		[Fact]
+		public void TrainerHireSelectAndLevelUp()
+		{
+			BootToLobby();
+			Open("click Menu_Lobby OnClick_BtnTrainerManagement", MenuType.Menu_TrainerManagement);
+			Open("click trainer_comp OnClick_BtnBuyThisTrainer", MenuType.Menu_BuyTeamMember);
+			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			TrainerData trainer = UISupportAgent.GetTrainerData(1425);
+			Assert.True(UISupportAgent.IsThisTrainerOnEmploying(trainer));
+			Assert.True(File.Exists(Path.Combine(_data_path, "trainer_list.xml")));
+			Assert.Equal(500, UDM.account_data.coin);
+
+			Do("click Menu_BuyTeamMember OnClick_BtnClose");
+			Do("click trainer_comp OnClick_EmployThisTrainer");
+			Assert.Equal((KeyEnum_TableTrainer)1425, UDM.current_team.trainer_id);
+
+			Open("click trainer_comp OnClick_BtnLevelUp", MenuType.Menu_TrainerLevelUp);
+			Do("click Menu_TrainerLevelUp OnClick_BtnConfirmLevelUp");
+			Assert.Equal(1, trainer.level);
+		}
+
+		// J12 checks: level up does not open for a trainer missing from the list or at level 5, and
+		// the level never passes 6.
+		[Fact]
+		public void TrainerLevelUpRefusedWhenNotOwnedOrAtTop()
+		{
+			BootToLobby();
+			Open("click Menu_Lobby OnClick_BtnTrainerManagement", MenuType.Menu_TrainerManagement);
+			TrainerData trainer = UISupportAgent.GetTrainerData(1425);
+
+			trainer.level = 5;
+			Do("click trainer_comp OnClick_BtnLevelUp");
+			Do("run 0.5");
+			Assert.Null(ActiveMenu(MenuType.Menu_TrainerLevelUp));
+
+			UDM.trainer_list.Remove(trainer);
+			Do("click trainer_comp OnClick_BtnLevelUp");
+			Do("run 0.5");
+			Assert.Null(ActiveMenu(MenuType.Menu_TrainerLevelUp));
+
+			UDM.trainer_list.Add(trainer);
+			trainer.level = 6;
+			UISupportAgent.LevelUpTrainerData(UISupportAgent.GetTableTrainer(1425), trainer);
+			Assert.Equal(6, trainer.level);
+		}
+
+		// J13: a finished lease ad employs the doctor for 3 hours, "enter team" sets the team's
+		// doctor, and once the 3 hours have passed the doctor leaves the team.
+		[Fact]
+		public void DoctorLeasedByAdEntersTeamAndLeavesOnExpiry()
+		{
+			BootToLobby();
+			Open("click Menu_Lobby OnClick_BtnTeamDoctorManagement", MenuType.Menu_TeamDoctorManagement);
+			Open("click doctor_comp OnClick_BtnBuyThisDoctor", MenuType.Menu_BuyTeamMember);
+			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			TeamDoctorData doctor = UISupportAgent.GetTeamDoctorData(1430);
+			Assert.True(doctor.on_employ);
+			Assert.InRange((DateTime.Now - doctor.employ_start_time).TotalSeconds, 0, 60);
+			Assert.Equal(500, UDM.account_data.coin);
+
+			Do("click Menu_BuyTeamMember OnClick_BtnEnterTeam");
+			Assert.Equal((KeyEnum_TableDoctor)1430, UDM.current_team.doctor_id);
+
+			GameObject lobby = Open("click Menu_TeamDoctorManagement OnClick_BtnBack", MenuType.Menu_Lobby);
+			Assert.Equal("Dr. Shield", lobby.GetComponent<Menu_Lobby>()._label_doctor_name.text);
+
+			// Three hours later: the lobby's timer for the doctor runs out when the lobby shows again.
+			doctor.employ_start_time = DateTime.Now.AddSeconds(-10801);
+			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
+			Open("click Menu_PlayerManagement OnClick_BtnBack", MenuType.Menu_Lobby);
+			Assert.Equal((KeyEnum_TableDoctor)0, UDM.current_team.doctor_id);
+			Assert.False(UISupportAgent.IsThisDoctorOnEmploying(doctor));
+		}
+
+		// J13 coin path: with no ad loaded the lease costs 500 coins; with fewer it shows 2223.
+		[Fact]
+		public void DoctorLeaseForCoinsWhenNoAdIsLoaded()
+		{
+			BootToLobby();
+			Open("click Menu_Lobby OnClick_BtnTeamDoctorManagement", MenuType.Menu_TeamDoctorManagement);
+			NoLeaseAdLoaded();
+			UDM.RemoveCoin(1);
+			Open("click doctor_comp OnClick_BtnBuyThisDoctor", MenuType.Menu_BuyTeamMember);
+			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			Assert.Equal(UIText(2223), MsgboxText());
+			Assert.Equal(499, UDM.account_data.coin);
+			Assert.False(UISupportAgent.GetTeamDoctorData(1430).on_employ);
+
+			Do("click Menu_MsgBox OnClick_BtnConfirm");
+			Do("run 0.5");
+			UDM.AddCoin(1);
+			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			Assert.Equal(0, UDM.account_data.coin);
+			Assert.True(UISupportAgent.IsThisDoctorOnEmploying(UISupportAgent.GetTeamDoctorData(1430)));
+		}
+
+		// J14: on a first game the lobby opens the tap-through guide; a tap before the slide-in has
+		// finished is ignored; leaving it ends the first-game state and saves it.
+		[Fact]
+		public void FirstGameGuideIgnoresEarlyTapsAndEndsTutorial()
+		{
+			HostProgram.Register();
+			HostProgram.Boot();
+			StepUntil(() => ActiveMenu(MenuType.Menu_TeamDoctor_Guide) != null, 30 * 20);
+			GameObject guide = ActiveMenu(MenuType.Menu_TeamDoctor_Guide);
+			Assert.NotNull(guide);
+			UILabel message = guide.GetComponent<Menu_TeamDoctorGuide>().tutorial.l_msg;
+
+			Do("tap");
+			Assert.Equal(string.Empty, message.text);
+
+			StepUntil(() => message.text.Length > 0, 30 * 5);
+			Assert.Equal("Hello! I am your team doctor.", message.text);
+
+			for (int i = 0; i < 4; i++)
+				Do("tap");
+			Do("run 2");
+
+			Assert.Null(ActiveMenu(MenuType.Menu_TeamDoctor_Guide));
+			Assert.False(UISupportAgent.IsFirstGame());
+			Assert.False(UDM.user_game_setting._is_first_game);
+		}
+	}
+}
