@@ -44,7 +44,7 @@ public class Menu_GameResultDailyMission : MonoBehaviour
 	MenuType _menu_type;
 
 	/// <summary>
-	/// The menu type is looked up once from the hierarchy and cached; Menu_Empty doubles as "not
+	/// The menu type is looked up once from the hierarchy and cached; Invalid doubles as "not
 	/// looked up yet".
 	/// </summary>
 	MenuType GetCurrentMenuType()

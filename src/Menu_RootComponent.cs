@@ -8,7 +8,7 @@ using ZaltaRix.SoccerKingLeague.Common.UsedData;
 using ZaltaRix;
 
 /// <summary>
-/// Per-menu record of the type and uid set by Create; both keep their defaults (Unknown, 0) until
+/// Per-menu record of the type and uid set by Create; both keep their defaults (Invalid, 0) until
 /// Create is called.
 /// </summary>
 public class Menu_RootComponent : MonoBehaviour

@@ -60,7 +60,7 @@ public class Menu_SelectStage : MonoBehaviour
 		#region Local Method
 		MenuType GetCurrentMenuType ()
 		{
-			// Resolved lazily on first use and cached, since None is the only value that triggers
+			// Resolved lazily on first use and cached, since Invalid is the only value that triggers
 			// a lookup.
 			if (_menu_type == MenuType.Invalid) {
 				_menu_type = UISupportAgent.FindMenuType (transform);

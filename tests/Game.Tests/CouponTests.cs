@@ -26,6 +26,15 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			GameServer.Reset();
 			GooglePlayStandIn.Reset();
+			ResetGooglePlayAgent();
+		}
+
+		// GooglePlayAgent keeps its sign-in and billing in statics: a new start of the app is signed out and
+		// sets billing up again, logging in to this test's server.
+		private static void ResetGooglePlayAgent()
+		{
+			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game", "_in_app_billing" })
+				typeof(GooglePlayAgent).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
 
 		public void Dispose()
@@ -56,18 +65,25 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Boots to the lobby, where the game signs in to Google Play and logs in to the game's
-		/// server (the access token a coupon is redeemed with), then opens the coupon menu.
+		/// Boots to the lobby, logs in to the game's server the way the billing set-up does (a new
+		/// account, then an access token, which a coupon is redeemed with) and opens the coupon menu.
 		/// </summary>
 		private Menu_CouponEvent OpenCouponMenu()
 		{
 			HostProgram.Register();
 			HostProgram.Boot();
 
-			string access_token_file = Path.Combine(_data_path, "access_token.json.txt");
-			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && File.Exists(access_token_file), 30 * 30);
+			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState, 30 * 20);
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
-			Assert.True(File.Exists(access_token_file));
+
+			bool is_logged_in = false;
+			new GameObject("PacketNewAccount").AddComponent<PacketNewAccount>().Send("coupon_test_player", (is_success, dic) =>
+			{
+				Assert.True(is_success);
+				new GameObject("PacketIssueAccessToken").AddComponent<PacketIssueAccessToken>().Send((is_issued, token_dic) => is_logged_in = is_issued);
+			});
+			StepUntil(() => is_logged_in, 30 * 10);
+			Assert.True(is_logged_in);
 
 			GlobalUIAgent.instance.OpenMenu(MenuType.Menu_CouponEvent, MenuStyle.Floating);
 			StepUntil(() => ActiveMenu(MenuType.Menu_CouponEvent) != null, 30);

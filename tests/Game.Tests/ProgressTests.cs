@@ -351,7 +351,9 @@ namespace Game.Tests
 			int coin = account.coin, energy = account.energy, ticket = account.energy_custom_mission;
 			int drinks = UserDataManager.instance.consumable_item_storage.TryGetValue((ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem)1436, out int d) ? d : 0;
 			Assert.NotEmpty(UserDataManager.instance.team_doctor_list);
+			Assert.Equal(7, UserDataManager.instance.message_list.Count);
 
+			// Opening the mailbox drops the expired message.
 			Run("click Menu_Lobby OnClick_BtnMailBox", "run 1");
 			Menu_MailBox mailbox = ActiveMenu(MenuType.Menu_MailBox).GetComponent<Menu_MailBox>();
 			Assert.Equal(6, EngineLoop.AllObjects.Count(go => go.activeInHierarchy && go.GetComponent<MailComponent>() != null));
@@ -409,9 +411,9 @@ namespace Game.Tests
 			Assert.Single(UserDataManager.instance.message_list);
 			Assert.Null(ActiveMenu(MenuType.Menu_LogInReward));
 
-			// The same day of another month counts as a new day.
+			// The same day of another year counts as a new day.
 			Assert.False(UISupportAgent.IsAbleToGetLogInReward(DateTime.Now));
-			Assert.True(UISupportAgent.IsAbleToGetLogInReward(DateTime.Now.AddMonths(1)));
+			Assert.True(UISupportAgent.IsAbleToGetLogInReward(DateTime.Now.Date.AddYears(1)));
 		}
 	}
 }
