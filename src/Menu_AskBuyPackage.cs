@@ -388,8 +388,8 @@ public class Menu_AskBuyPackage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The reward panel is filled from the list before UISupportAgent.OnBuyPackage runs, and both
-	/// use the same package table that the ask panel loaded.
+	/// The reward panel is filled from the package table that the ask panel loaded. The package
+	/// itself is granted by UserDataManager, which hears the same purchase message.
 	/// </summary>
 	void OnSuccessBuyingPackage()
 	{
@@ -398,8 +398,6 @@ public class Menu_AskBuyPackage : MonoBehaviour
 		ToggleAskPanel(false);
 
 		UpdateSuccesBuyingPanel(_table_shop_package);
-
-		UISupportAgent.OnBuyPackage(_table_shop_package);
 	}
 
 	#endregion Logic Area

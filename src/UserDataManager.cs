@@ -308,10 +308,12 @@ public class UserDataManager : MonoBehaviour
 			instance.OnBuyFreeLeasePlayer();
 		}
 
-		// Both slots are added as they are, with no ownership check. A slot value of 0 still adds
-		// an entry.
-		instance.AddNewPlayer(table_shop_package.character01_id);
-		instance.AddNewPlayer(table_shop_package.character02_id);
+		// A player already owned is not added again: the restore at each start sends the package
+		// again.
+		if (!UISupportAgent.IsThisPlayerPossessed(table_shop_package.character01_id))
+			instance.AddNewPlayer(table_shop_package.character01_id);
+		if (!UISupportAgent.IsThisPlayerPossessed(table_shop_package.character02_id))
+			instance.AddNewPlayer(table_shop_package.character02_id);
 	}
 	//---------------------------------------------------------------------------------------
 	// Utility method

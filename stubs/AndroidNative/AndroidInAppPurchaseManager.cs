@@ -80,6 +80,16 @@ public class AndroidInAppPurchaseManager
 		ActionProductConsumed?.Invoke(new BillingResult(true, bought));
 	}
 
+	// For tests only: a new start of the app, with no products, purchases or listeners.
+	public static void Reset()
+	{
+		_instance = null;
+		ActionProductPurchased = null;
+		ActionProductConsumed = null;
+		ActionBillingSetupFinished = null;
+		ActionRetrieveProducsFinished = null;
+	}
+
 	// For tests only: the product counts as paid for and owned from now on, until it is consumed.
 	public static void MarkBoughtForTest(string sku)
 	{

@@ -44,6 +44,7 @@ public static class GameServer
 	private static Dictionary<string, List<KeyValuePair<string, int>>> _coupons = new Dictionary<string, List<KeyValuePair<string, int>>>();
 	private static List<KeyValuePair<string, bool>> _switches = new List<KeyValuePair<string, bool>>();
 	private static List<string> _requests = new List<string>();
+	private static HashSet<string> _failing = new HashSet<string>();
 
 	static GameServer()
 	{
@@ -164,13 +165,25 @@ public static class GameServer
 		}
 	}
 
+	/// <summary>
+	/// Makes an endpoint answer 503, as when the server or the network is down (e.g. "issueaccesstoken");
+	/// "" is the internet check (any path outside "/api/").
+	/// </summary>
+	public static void FailEndpoint(string endpoint)
+	{
+		lock (_lock)
+		{
+			_failing.Add(endpoint);
+		}
+	}
+
 	/// <summary>Endpoint names received so far, in order (e.g. "checkupdate", "promocode").</summary>
 	public static IReadOnlyList<string> Requests
 	{
 		get { lock (_lock) { return _requests.ToArray(); } }
 	}
 
-	/// <summary>Forgets every account, token, mail, coupon and request and sets the knobs back to defaults.</summary>
+	/// <summary>Forgets every account, token, mail, coupon, request and failing endpoint and sets the knobs back to defaults.</summary>
 	public static void Reset()
 	{
 		lock (_lock)
@@ -180,6 +193,7 @@ public static class GameServer
 			_mails.Clear();
 			_coupons.Clear();
 			_requests.Clear();
+			_failing.Clear();
 			_switches.Clear();
 			_switches.Add(new KeyValuePair<string, bool>("player_half_sale", false));
 			for (int i = 1; i < 5; i++)
@@ -228,6 +242,20 @@ public static class GameServer
 	private static void Handle(HttpListenerContext context)
 	{
 		string path = context.Request.Url.AbsolutePath;
+		string failing = path.StartsWith("/api/", StringComparison.Ordinal) ? path.Substring("/api/".Length).Trim('/') : string.Empty;
+		bool is_failing;
+		lock (_lock)
+		{
+			is_failing = _failing.Contains(failing);
+			if (is_failing && failing.Length > 0)
+				_requests.Add(failing);
+		}
+		if (is_failing)
+		{
+			Console.WriteLine("[GameServer] " + path + " -> 503");
+			Reply(context, 503, "unavailable");
+			return;
+		}
 		if (!path.StartsWith("/api/", StringComparison.Ordinal))
 		{
 			Reply(context, 200, "ok");

@@ -33,6 +33,8 @@ namespace Game.Tests
 			GameServer.Reset();
 			GooglePlayStandIn.Reset();
 			LocalNotificationService.Reset();
+			// Players and leagues a won match in an earlier test opened would come up as unlock panels.
+			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 
 			// The stand-ins of the analytics tracker and of the URL opener only print what they are given.
 			_console = Console.Out;

@@ -29,6 +29,7 @@ namespace Game.Tests
 			GameServer.Reset();
 			GooglePlayStandIn.Reset();
 			ResetGooglePlayAgent();
+			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
 
 		public void Dispose()

@@ -137,10 +137,12 @@ namespace Game.Tests
 			int coin_before = UserDataManager.instance.account_data.coin;
 			int ticket_before = UserDataManager.instance.account_data.energy_custom_mission;
 			InGameCalc.CoinCount = 10;
+			InGameCalc.Star_2_Count = 3;
 			Menu_GameResult result = WinStage();
 
 			Assert.True(result._transform_win_panel.gameObject.activeSelf);
 			Assert.Equal("+5,440 (1)", result._label_goal.text);
+			Assert.Equal("+600 (3)", result._label_get_star.text);
 			// Reward 1590: 5 coins a pickup, 100 for the win, one ticket.
 			Assert.Equal("+50(10)", result._label_coin_from_play.text);
 			Assert.Equal("+100", result._label_coin_from_win_reward.text);
@@ -149,6 +151,7 @@ namespace Game.Tests
 			Assert.True(result._transform_btn_set.gameObject.activeSelf);
 
 			// No damage and no missed shot: three stars; the next stage is open.
+			Assert.Equal(3, result._transform_rank_star.Count(star => star.gameObject.activeSelf));
 			StageData played = Stage(1192);
 			Assert.Equal(3, played.clear_rank);
 			Assert.Equal(1, played.win_count);
