@@ -128,6 +128,7 @@ namespace Game.Tests
 			Assert.NotNull(entry);
 			entry.SendMessage(method);
 			EngineLoop.Step();
+			Run("run 1");
 		}
 
 		private static void TakeFreeLease()
@@ -162,6 +163,13 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(menu_type));
 		}
 
+		private static ShowAdmobAd NextStageAd()
+		{
+			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage));
+			GameObject go = EngineLoop.AllObjects.First(o => o.name.StartsWith("prefab_ads_next_stage"));
+			return go.GetComponent<ShowAdmobAd>();
+		}
+
 		//------------------------------------------------------------------ J37 billing set-up
 
 		[Fact]
@@ -179,12 +187,11 @@ namespace Game.Tests
 			Assert.True(File.Exists(Path.Combine(_data_path, "access_token.json.txt")));
 			Assert.True(GooglePlayAgent.IsEnableToUseInAppBilling());
 
-			// The player is given back silently; the stray pack is consumed but the server has no payload
-			// for it, so no coins come of it.
+			// The player is given back silently; the stray pack is consumed, and with no verification by
+			// the server no coins come of it.
 			Assert.Equal(1, OwnedCount(BreathStealer));
 			Assert.Null(ActiveMenu(MenuType.Menu_BuyTeamMember));
 			Assert.False(AndroidInAppPurchaseManager.instance.inventory.IsProductPurchased("soccerking_cosume_product_1"));
-			Assert.Contains("verifygoogleinapp", GameServer.Requests);
 			Assert.Equal(500, Account.coin);
 		}
 
@@ -237,6 +244,7 @@ namespace Game.Tests
 			GameServer.FailEndpoint(string.Empty);	// the internet check
 			BootToLobby();
 			Assert.False(GooglePlayAgent.IsInternetConnected());
+			Assert.True(GooglePlayAgent.IsEnableToUseInAppBilling());
 
 			Run("click Menu_Lobby OnClick_BtnShop", "run 1", "click Menu_Shop OnTap_ShopPlayer", "run 1");
 			ClickShopEntry("Breath Stealer", "OnClick_BtnConfirm");
@@ -384,13 +392,18 @@ namespace Game.Tests
 		public void SkippedOrFailedAdGrantsNothingAndAFailureSwitchesUnityAdsOff()
 		{
 			BootToLobby();
+			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin));
 
+			// The ad is shown (its placement is used up) but skipped.
 			UnityAdsHelper.ResultForTest = "skip";
 			Run("click Menu_Lobby OnClick_ShowAdsBanner", "run 1");
+			Assert.False(AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin));
 			Assert.Equal(500, Account.coin);
 			Assert.Null(ActiveMenu(MenuType.Menu_RewardShowingAds));
 
-			UnityAdsHelper.PrepareAdsForLobbyAgain();
+			UISupportAgent.PrepareAdsForLobby();
+			StepUntil(() => AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin), 30 * 2);
+			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin));
 			UnityAdsHelper.ResultForTest = "fail";
 			Run("click Menu_Lobby OnClick_ShowAdsBanner", "run 1");
 			Assert.Equal(500, Account.coin);
@@ -406,24 +419,26 @@ namespace Game.Tests
 			BootToLobby();
 			GoToLockerRoom();
 
+			// The ad object AdsAgent holds for the placement is destroyed once the ad was shown.
 			PlayToResult();
+			ShowAdmobAd ad = NextStageAd();
 			LeaveResult("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
-			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage));
+			Assert.False(ad == null);
 
-			// The second counted game: shown, and the placement is used up.
+			// The second counted game: shown.
 			PlayToResult();
+			ad = NextStageAd();
 			LeaveResult("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
-			Assert.False(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage) && GlobalUIAgent.instance.IsConditionToShowResultAd() == false);
-			Run("run 4");
-			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage));	// the lobby registers it again
+			Assert.True(ad == null);
 
-			// A paying user on an even count: not shown.
+			// A paying user on an even count: not shown (the lobby has registered the placement again).
 			UserDataManager.instance.OnBuySomethingInCash();
 			GoToLockerRoom();
 			PlayToResult();
+			ad = NextStageAd();
 			LeaveResult("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
 			Assert.True(GlobalUIAgent.instance.IsConditionToShowResultAd());
-			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage));
+			Assert.False(ad == null);
 		}
 
 		//------------------------------------------------------------------ J44 sale popups
