@@ -1,9 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -12,51 +6,13 @@ using ZaltaRix;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class BootTests : IDisposable
+	public class BootTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public BootTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "boot-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
 		[Fact]
 		public void BootThroughLauncherReachesLobby()
 		{
-			HostProgram.Register();
-			HostProgram.Boot();
-
 			// System -> Title -> Lobby; the menu context holds the transition for three seconds.
-			for (int frame = 0; frame < 30 * 20 && (GameFlowAgent.instance == null || CurrentState() != GameFlowState.LobbyState); frame++)
-			{
-				EngineLoop.Step();
-			}
+			BootToLobby();
 
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
 

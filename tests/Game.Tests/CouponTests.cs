@@ -1,10 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -13,68 +9,15 @@ using ZaltaRix;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class CouponTests : IDisposable
+	public class CouponTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public CouponTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "coupon-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			ResetGooglePlayAgent();
-		}
-
-		// GooglePlayAgent keeps its sign-in and billing in statics: a new start of the app is signed out and
-		// sets billing up again, logging in to this test's server.
-		private static void ResetGooglePlayAgent()
-		{
-			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game", "_in_app_billing" })
-				typeof(GooglePlayAgent).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void StepUntil(Func<bool> condition, int max_frames)
-		{
-			for (int frame = 0; frame < max_frames && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
-		}
-
 		/// <summary>
 		/// Boots to the lobby, logs in to the game's server the way the billing set-up does (a new
 		/// account, then an access token, which a coupon is redeemed with) and opens the coupon menu.
 		/// </summary>
 		private Menu_CouponEvent OpenCouponMenu()
 		{
-			HostProgram.Register();
-			HostProgram.Boot();
-
-			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState, 30 * 20);
-			Assert.Equal(GameFlowState.LobbyState, CurrentState());
+			BootToLobby();
 
 			bool is_logged_in = false;
 			new GameObject("PacketNewAccount").AddComponent<PacketNewAccount>().Send("coupon_test_player", (is_success, dic) =>

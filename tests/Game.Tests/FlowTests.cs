@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 
 using Host;
 using UnityEngine;
@@ -16,110 +15,49 @@ namespace Game.Tests
 	/// analytics (J01-J05, J22, J49, J51), through the host's start and commands.
 	/// </summary>
 	[Collection("EngineLoop")]
-	public class FlowTests : IDisposable
+	public class FlowTests : TestGame
 	{
-		private readonly string _data_path;
 		private readonly TextWriter _console;
 		private readonly StringWriter _printed = new StringWriter();
 
 		public FlowTests()
 		{
-			_data_path = Path.Combine(Path.GetTempPath(), "flow-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-			Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			LocalNotificationService.Reset();
-			// Players and leagues a won match in an earlier test opened would come up as unlock panels.
-			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-
 			// The stand-ins of the analytics tracker and of the URL opener only print what they are given.
 			_console = Console.Out;
 			Console.SetOut(_printed);
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Console.SetOut(_console);
-			Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null);
-			EngineLoop.Reset();
-			LocalNotificationService.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void StepUntil(Func<bool> condition, int max_frames)
-		{
-			for (int frame = 0; frame < max_frames && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
-		}
-
-		private static bool InState(GameFlowState state)
-		{
-			return GameFlowAgent.instance != null && CurrentState() == state;
-		}
-
-		private static void Type(string command)
-		{
-			Assert.Equal(string.Empty, HostProgram.Execute(command));
-		}
-
-		private static void BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			StepUntil(() => InState(GameFlowState.LobbyState), 30 * 20);
-			Assert.Equal(GameFlowState.LobbyState, CurrentState());
+			base.Dispose();
 		}
 
 		// Lobby -> the first league -> its highest playable stage -> locker room -> start.
 		private static void StartFirstStage()
 		{
-			Type("click Menu_Lobby OnClick_BtnStartGame");
-			Type("run 1");
-			Type("click league_comp OnClick_EnterThisLeague");
-			Type("run 1");
-			Type("click Menu_SelectStage OnClick_BtnGoToPlayReady");
-			Type("run 1");
-			Type("click Menu_GameReady OnClick_BtnGameStart");
+			Run("click Menu_Lobby OnClick_BtnStartGame");
+			Run("run 1");
+			Run("click league_comp OnClick_EnterThisLeague");
+			Run("run 1");
+			Run("click Menu_SelectStage OnClick_BtnGoToPlayReady");
+			Run("run 1");
+			Run("click Menu_GameReady OnClick_BtnGameStart");
 			StepUntil(() => InState(GameFlowState.ModNormalStage) && InGameMain.Inst != null && InGameMain.Inst.IsReady, 30 * 20);
 			Assert.Equal(GameFlowState.ModNormalStage, CurrentState());
 			// The loading panel stays up for half a second of game time after the move.
-			Type("run 1");
+			Run("run 1");
 		}
 
 		// The back key opens the pause panel, whose exit button leaves the match.
 		private static void LeaveMatchFromPause()
 		{
-			Type("back");
-			Type("run 0.5");
+			Run("back");
+			Run("run 0.5");
 			Assert.NotNull(ActiveMenu(MenuType.Menu_PausePanel));
-			Type("click Menu_PausePanel OnClick_BtnConfirm");
+			Run("click Menu_PausePanel OnClick_BtnConfirm");
 			StepUntil(() => InState(GameFlowState.LobbyState) && InGameMain.Inst == null, 30 * 20);
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
-		}
-
-		private static string MsgboxText()
-		{
-			GameObject msgbox = ActiveMenu(MenuType.Menu_MsgBox);
-			return msgbox == null ? null : msgbox.GetComponent<Menu_MsgBox>()._label_context.text;
 		}
 
 		// ------------------------------------------------------------------ J01
@@ -150,7 +88,7 @@ namespace Game.Tests
 
 			Assert.Equal(LocalizeAgent.instance.GetTextForUIText(2444), MsgboxText());
 
-			Type("click Menu_MsgBox OnClick_BtnConfirm");
+			Run("click Menu_MsgBox OnClick_BtnConfirm");
 			Assert.Contains("OpenURL: market://details?id=com.example.soccer", _printed.ToString());
 			Assert.Null(ActiveMenu(MenuType.Menu_MsgBox));
 		}
@@ -198,32 +136,32 @@ namespace Game.Tests
 		public void BackReturnsMenuByMenuClosesPopupsFirstAndAsksBeforeQuitting()
 		{
 			BootToLobby();
-			Type("click Menu_Lobby OnClick_BtnStartGame");
-			Type("run 1");
-			Type("click league_comp OnClick_EnterThisLeague");
-			Type("run 1");
+			Run("click Menu_Lobby OnClick_BtnStartGame");
+			Run("run 1");
+			Run("click league_comp OnClick_EnterThisLeague");
+			Run("run 1");
 			Assert.NotNull(ActiveMenu(MenuType.Menu_SelectStage));
 
-			Type("back");
-			Type("run 0.5");
+			Run("back");
+			Run("run 0.5");
 			Assert.NotNull(ActiveMenu(MenuType.Menu_SelectLeague));
 			Assert.Null(ActiveMenu(MenuType.Menu_SelectStage));
-			Type("back");
-			Type("run 0.5");
+			Run("back");
+			Run("run 0.5");
 			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
 
 			// At the lobby the key asks first; pressed again it closes that popup.
-			Type("back");
-			Type("run 0.5");
+			Run("back");
+			Run("run 0.5");
 			Assert.Equal(LocalizeAgent.instance.GetTextForUIText(2300), MsgboxText());
-			Type("back");
-			Type("run 0.5");
+			Run("back");
+			Run("run 0.5");
 			Assert.Null(ActiveMenu(MenuType.Menu_MsgBox));
 			Assert.False(EngineLoop.QuitRequested);
 
-			Type("back");
-			Type("run 0.5");
-			Type("click Menu_MsgBox OnClick_BtnConfirm");
+			Run("back");
+			Run("run 0.5");
+			Run("click Menu_MsgBox OnClick_BtnConfirm");
 			Assert.True(EngineLoop.QuitRequested);
 		}
 
@@ -235,7 +173,7 @@ namespace Game.Tests
 			StepUntil(() => InState(GameFlowState.TitleState), 30 * 5);
 			Assert.Equal(GameFlowState.TitleState, CurrentState());
 
-			Type("back");
+			Run("back");
 			StepUntil(() => InState(GameFlowState.LobbyState), 30 * 20);
 
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
@@ -256,7 +194,7 @@ namespace Game.Tests
 			Assert.Null(ActiveMenu(MenuType.Menu_HudOutGame));
 
 			LeaveMatchFromPause();
-			Type("run 1");
+			Run("run 1");
 
 			Assert.DoesNotContain(EngineLoop.AllObjects, go => go.GetComponent<InGameMain>() != null || go.GetComponent<InGameUI>() != null || go.GetComponent<NpcManager>() != null);
 			Assert.Null(InGameUI.Inst);
@@ -302,8 +240,8 @@ namespace Game.Tests
 		{
 			BootToLobby();
 
-			Type("pause");
-			Type("resume");
+			Run("pause");
+			Run("resume");
 			Assert.Equal(new[] { 86400, 172800, 345600 }, LocalNotificationService.Scheduled.Select(n => n.seconds));
 
 			StartFirstStage();
@@ -317,12 +255,12 @@ namespace Game.Tests
 		public void AlarmSettingOffSchedulesNothing()
 		{
 			BootToLobby();
-			Type("click Menu_Lobby OnClick_BtnSetting");
-			Type("run 1");
-			Type("click Menu_Setting OnTap_Alarm");
+			Run("click Menu_Lobby OnClick_BtnSetting");
+			Run("run 1");
+			Run("click Menu_Setting OnTap_Alarm");
 			Assert.False(UserDataManager.instance.user_game_setting._alarm_on);
 
-			Type("pause");
+			Run("pause");
 
 			Assert.Empty(LocalNotificationService.Scheduled);
 		}

@@ -10,25 +10,9 @@ using ZaltaRix;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class FrameworkTests : IDisposable
+	public class FrameworkTests : TestGame
 	{
 		private const string DelayCallPrefabPath = "02_system/01_prefabs/prefab_delay_call";
-
-		private readonly string _data_path;
-
-		public FrameworkTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "framework-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-
-			EngineLoop.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
 
 		[Fact]
 		public void SavedRecordReadsBackEqual()

@@ -1,11 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 
-using Host;
-using UnityEngine;
 using Xunit;
 
 using ZaltaRix;
@@ -15,78 +11,8 @@ namespace Game.Tests
 {
 	// Google Play sign-in, achievements and leaderboards (J48) and pushes into the mailbox (J50), through the host.
 	[Collection("EngineLoop")]
-	public class GooglePlayTests : IDisposable
+	public class GooglePlayTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public GooglePlayTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "google-play-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			ResetGooglePlayAgent();
-			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		// GooglePlayAgent keeps its sign-in and billing in statics: a new start of the app is signed out and
-		// sets billing up again, logging in to this test's server.
-		private static void ResetGooglePlayAgent()
-		{
-			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game", "_in_app_billing" })
-				typeof(GooglePlayAgent).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-
-		// As after a sign-in the player cancelled: the lobby then does not sign in by itself.
-		private static void CancelledSignInBefore()
-		{
-			typeof(GooglePlayAgent).GetField("_is_user_canceled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
-		}
-
-		private static GameFlowState FlowState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void Run(params string[] commands)
-		{
-			foreach (string command in commands)
-				Assert.Equal(string.Empty, HostProgram.Execute(command));
-		}
-
-		private static void StepUntil(Func<bool> condition, float seconds)
-		{
-			for (int frame = 0; frame < seconds * 30 && !condition(); frame++)
-				EngineLoop.Step();
-			Assert.True(condition());
-		}
-
-		private static Menu_Lobby BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			StepUntil(() => GameFlowAgent.instance != null && FlowState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null, 20);
-			Run("run 2");
-			return ActiveMenu(MenuType.Menu_Lobby).GetComponent<Menu_Lobby>();
-		}
-
 		private static void AssertGoogleButtons(Menu_Lobby lobby, bool connected)
 		{
 			Assert.Equal(connected, lobby._transform_btn_leaderboard.gameObject.activeSelf);
@@ -104,8 +30,8 @@ namespace Game.Tests
 		[Fact]
 		public void LobbySignsInAndShowsLeaderboardAndAchievementButtons()
 		{
-			Menu_Lobby lobby = BootToLobby();
-			StepUntil(() => GooglePlayAgent.IsEnableToUseInAppBilling(), 10);
+			Menu_Lobby lobby = BootToLobby(2);
+			WaitUntil(() => GooglePlayAgent.IsEnableToUseInAppBilling(), 10);
 
 			Assert.True(GooglePlayAgent.IsConnectedToGooglePlay());
 			Assert.True(File.Exists(Path.Combine(_data_path, "access_token.json.txt")));
@@ -118,7 +44,7 @@ namespace Game.Tests
 		public void AfterCancelledSignInTheButtonSignsIn()
 		{
 			CancelledSignInBefore();
-			Menu_Lobby lobby = BootToLobby();
+			Menu_Lobby lobby = BootToLobby(2);
 			Assert.False(GooglePlayStandIn.IsSignedIn);
 			AssertGoogleButtons(lobby, false);
 
@@ -139,22 +65,22 @@ namespace Game.Tests
 		{
 			if (!connected)
 				CancelledSignInBefore();
-			BootToLobby();
+			BootToLobby(2);
 			Assert.Equal(connected, GooglePlayAgent.IsConnectedToGooglePlay());
 
 			UserDataManager.instance.ChangeStageDataContext(new StageData() { stage_id = (KeyEnum_TableStage)1194 });
 			GlobalUIAgent.instance.SetPlayableMaxStageId(1194);
 			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1", "click league_comp OnClick_EnterThisLeague", "run 1",
 				"click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 1", "click Menu_GameReady OnClick_BtnGameStart");
-			StepUntil(() => InGameMain.Inst != null && InGameMain.Inst.IsReady, 15);
+			WaitUntil(() => InGameMain.Inst != null && InGameMain.Inst.IsReady, 15);
 			for (int goal = 1; goal <= 2; goal++)
 			{
-				StepUntil(() => InGameMain.Inst.CurGameState.GameStateType == GAME_STATE_TYPE.RUN && InGameCalc.Cur_Shoot_Gauge >= 1f, 30);
-				StepUntil(() => InGameMain.Inst.KeeperBlock.IsBarInclude(InGameMain.Inst.ShootIndicator.TransformRef.position.x), 3);
+				WaitUntil(() => InGameMain.Inst.CurGameState.GameStateType == GAME_STATE_TYPE.RUN && InGameCalc.Cur_Shoot_Gauge >= 1f, 30);
+				WaitUntil(() => InGameMain.Inst.KeeperBlock.IsBarInclude(InGameMain.Inst.ShootIndicator.TransformRef.position.x), 3);
 				Run("click InGameUI OnShoot");
-				StepUntil(() => InGameCalc.GoalCount == goal, 5);
+				WaitUntil(() => InGameCalc.GoalCount == goal, 5);
 			}
-			StepUntil(() => ActiveMenu(MenuType.Menu_GameResult) != null, 10);
+			WaitUntil(() => ActiveMenu(MenuType.Menu_GameResult) != null, 10);
 			Run("run 3");
 
 			UserDataManager user = UserDataManager.instance;
@@ -184,7 +110,7 @@ namespace Game.Tests
 		[Fact]
 		public void PushWithCoinsBecomesMailboxMessageThePlayerClaims()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			UserDataManager user = UserDataManager.instance;
 			int coins = user.account_data.coin;
 
@@ -207,7 +133,7 @@ namespace Game.Tests
 		[Fact]
 		public void PushTakesFirstKnownKeyAndIgnoresUnknownKeys()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			List<MessageData> messages = UserDataManager.instance.message_list;
 			int count = messages.Count;
 

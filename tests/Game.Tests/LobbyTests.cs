@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -14,70 +11,8 @@ namespace Game.Tests
 {
 	// Lobby hub, league and stage select, locker room and energy (J06-J09), driven through the host's commands.
 	[Collection("EngineLoop")]
-	public class LobbyTests : IDisposable
+	public class LobbyTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public LobbyTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "lobby-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static T Menu<T>(MenuType menu_type) where T : Component
-		{
-			GameObject menu = ActiveMenu(menu_type);
-			Assert.True(menu != null, menu_type + " is not open");
-			return menu.GetComponent<T>();
-		}
-
-		private static void Run(params string[] commands)
-		{
-			foreach (string command in commands)
-				Assert.Equal(string.Empty, HostProgram.Execute(command));
-		}
-
-		private static UserDataManager User
-		{
-			get { return UserDataManager.instance; }
-		}
-
-		// Boots through the launcher to the lobby, then lets the lobby's entry settle.
-		private static void BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			for (int frame = 0; frame < 30 * 20 && (GameFlowAgent.instance == null || CurrentState() != GameFlowState.LobbyState); frame++)
-				EngineLoop.Step();
-			Assert.Equal(GameFlowState.LobbyState, CurrentState());
-			Run("run 2");
-			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
-		}
-
 		// Lobby -> league list -> first league's stage map -> "Go" -> locker room.
 		private static void GoToLockerRoom()
 		{
@@ -87,16 +22,11 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_GameReady));
 		}
 
-		private static string MsgboxText()
-		{
-			return Menu<Menu_MsgBox>(MenuType.Menu_MsgBox)._label_context.text;
-		}
-
 		// J06
 		[Fact]
 		public void LobbyShowsTeamAndEachButtonOpensItsScreen()
 		{
-			BootToLobby();
+			BootToLobby(2);
 
 			Menu_Lobby lobby = Menu<Menu_Lobby>(MenuType.Menu_Lobby);
 			Assert.Equal("Kavini", lobby._label_first_player_name.text);
@@ -138,7 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void ExpiredStaffLeavesTeamAndHiredStaffShowsTimer()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			// The trainer list is made on first use, as the trainer screen does.
 			int trainer_id = (int)UISupportAgent.GetTrainerData()[0].char_table_id;
 			int doctor_id = (int)User.team_doctor_list[0].char_table_id;
@@ -166,7 +96,7 @@ namespace Game.Tests
 		[Fact]
 		public void LeagueListLocksUnopenedLeaguesAndGoOpensLockerRoom()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1");
 
 			LeagueComponent[] leagues = EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name == "league_comp")
@@ -195,7 +125,7 @@ namespace Game.Tests
 		[Fact]
 		public void StageMapOpensAtHighestReachedStageAndGoNeedsAStage()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.ChangeStageDataContext(new StageData() { stage_id = KeyEnum_TableStage.STAGE_01, play_count = 1, win_count = 1, clear_rank = 2 });
 			User.ChangeStageDataContext(new StageData() { stage_id = (KeyEnum_TableStage)1193 });
 			GlobalUIAgent.instance.SetPlayableMaxStageId(1193);
@@ -219,7 +149,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartChargesSelectedItemsUsesStockAndStartsMatch()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.AddConsumableItemToStorage((int)KeyEnum_TableItem.TIME_BONUS, 1);
 			GoToLockerRoom();
 			Assert.True(User.consumable_item_dic[KeyEnum_TableItem.TIME_BONUS]);
@@ -246,7 +176,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartWithTooFewCoinsShowsMessageAndTakesNothing()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.RemoveCoin(User.account_data.coin - 100);
 			GoToLockerRoom();
 
@@ -263,7 +193,7 @@ namespace Game.Tests
 		[Fact]
 		public void TutorialStageForcesItsItemsFree()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.ChangeStageDataContext(new StageData() { stage_id = (KeyEnum_TableStage)1193 });
 			GlobalUIAgent.instance.SetPlayableMaxStageId(1193);
 			GoToLockerRoom();
@@ -285,7 +215,7 @@ namespace Game.Tests
 		[Fact]
 		public void EnergyRegeneratesOnePointPerTenMinutesUpToEight()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.ChangeEnergy(3);
 			User.account_data.energy_modified_time = DateTime.Now.AddSeconds(-1250);
 			Messenger.Broadcast("update_energy");
@@ -305,7 +235,7 @@ namespace Game.Tests
 		[Fact]
 		public void BuyEnergyRefillsForCoinsAfterConfirmAndRefusesWhenFull()
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.ChangeEnergy(5);
 			int coin = User.account_data.coin;
 

@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -15,58 +12,8 @@ namespace Game.Tests
 	// The match (J23-J33): lobby -> league -> stage -> locker room -> start, then the InGameUI buttons, through the
 	// host's commands and the league scene it registers.
 	[Collection("EngineLoop")]
-	public class MatchTests : IDisposable
+	public class MatchTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public MatchTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState FlowState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void Run(params string[] commands)
-		{
-			foreach (string command in commands)
-				Assert.Equal(string.Empty, HostProgram.Execute(command));
-		}
-
-		private static void StepUntil(Func<bool> condition, float seconds)
-		{
-			for (int frame = 0; frame < seconds * 30 && !condition(); frame++)
-				EngineLoop.Step();
-			Assert.True(condition());
-		}
-
-		private static UserDataManager User
-		{
-			get { return UserDataManager.instance; }
-		}
-
 		private static InGameMain Main
 		{
 			get { return InGameMain.Inst; }
@@ -77,28 +24,19 @@ namespace Game.Tests
 			get { return InGameMain.Inst.CurGameState.GameStateType; }
 		}
 
-		private static void BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			for (int frame = 0; frame < 30 * 20 && (GameFlowAgent.instance == null || FlowState() != GameFlowState.LobbyState); frame++)
-				EngineLoop.Step();
-			Run("run 2");
-		}
-
 		// Boots to the lobby; before_start may change the saved team or stages; then the league's highest
 		// playable stage (stage, unlocked when it is not the first) is started with the chosen items, and
 		// the match runs until its objects are loaded.
 		private static void StartMatch(int stage, Action before_start, params KeyEnum_TableItem[] items)
 		{
 			LoadMatch(stage, before_start, items);
-			StepUntil(() => InGameMain.Inst.IsReady, 10);
+			WaitUntil(() => InGameMain.Inst.IsReady, 10);
 		}
 
 		// The same up to the league scene's first frame: the match root exists, its objects are not loaded yet.
 		private static void LoadMatch(int stage, Action before_start, params KeyEnum_TableItem[] items)
 		{
-			BootToLobby();
+			BootToLobby(2);
 			if (stage != 1192)
 			{
 				User.ChangeStageDataContext(new StageData() { stage_id = (KeyEnum_TableStage)stage });
@@ -111,7 +49,7 @@ namespace Game.Tests
 			foreach (KeyEnum_TableItem item in items)
 				Run("click Menu_GameReady OnSelectConsumableItem " + (int)item);
 			Run("click Menu_GameReady OnClick_BtnGameStart");
-			StepUntil(() => InGameMain.Inst != null, 5);
+			WaitUntil(() => InGameMain.Inst != null, 5);
 		}
 
 		private static void StartMatch(int stage, params KeyEnum_TableItem[] items)
@@ -122,14 +60,14 @@ namespace Game.Tests
 		// From the intro (and the turn start) to running.
 		private static void RunToRunState()
 		{
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 5);
 		}
 
 		// Waits for a full shoot gauge, then for the swinging indicator to stand where wanted, and shoots.
 		private static void ShootWhen(Func<float, bool> indicator_x)
 		{
-			StepUntil(() => InGameCalc.Cur_Shoot_Gauge >= 1f, 25);
-			StepUntil(() => indicator_x(Main.ShootIndicator.TransformRef.position.x), 3);
+			WaitUntil(() => InGameCalc.Cur_Shoot_Gauge >= 1f, 25);
+			WaitUntil(() => indicator_x(Main.ShootIndicator.TransformRef.position.x), 3);
 			Run("click InGameUI OnShoot");
 			Assert.Equal(GAME_STATE_TYPE.SHOOT, State);
 		}
@@ -162,7 +100,7 @@ namespace Game.Tests
 			RunToRunState();
 			Assert.Equal("0 - 1", InGameUI.Inst.GoalScore.l_goal_score.text);
 			// the first pattern block's opponents come on as the player nears them
-			StepUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation), 5);
+			WaitUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation), 5);
 		}
 
 		// J24: lane changes are ignored until the player runs, then move two units a tap within x -4..4;
@@ -180,8 +118,8 @@ namespace Game.Tests
 			Run("click InGameUI OnRight", "run 1");
 			Assert.Equal(-2f, Main.CurPC.TransformRef.position.x, 3);
 
-			StepUntil(() => Main.CurPC.TransformRef.position.z > 140f, 25);
-			StepUntil(() => Main.CurPC.TransformRef.position.z < 0f, 2);
+			WaitUntil(() => Main.CurPC.TransformRef.position.z > 140f, 25);
+			WaitUntil(() => Main.CurPC.TransformRef.position.z < 0f, 2);
 			Assert.Equal(GAME_STATE_TYPE.RUN, State);
 			Assert.Equal(-21f, Main.CurPC.TransformRef.position.z, 0);
 			Assert.Equal(0, InGameCalc.ShootCount);
@@ -200,13 +138,13 @@ namespace Game.Tests
 			Assert.Equal(GAME_STATE_TYPE.RUN, State);
 
 			ShootWhen(InBar);
-			StepUntil(() => State == GAME_STATE_TYPE.TURN_START || State == GAME_STATE_TYPE.RUN && InGameCalc.GoalCount == 1, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.TURN_START || State == GAME_STATE_TYPE.RUN && InGameCalc.GoalCount == 1, 5);
 			Assert.Equal(1, InGameCalc.GoalCount);
 			Assert.Equal("1 - 1", InGameUI.Inst.GoalScore.l_goal_score.text);
 			Assert.Equal(-21f, Main.CurPC.TransformRef.position.z, 0);
 
 			ShootWhen(InBar);
-			StepUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
 			Run("run 1");
 			Assert.Equal(2, InGameCalc.GoalCount);
 			Assert.True(UserInfoObj.Inst.userInfo.is_clear_game);
@@ -221,7 +159,7 @@ namespace Game.Tests
 			RunToRunState();
 
 			ShootWhen(x => Mathf.Abs(x) < 1f);
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 5);
 			Assert.Equal(0, InGameCalc.GoalCount);
 			Assert.Equal(1, InGameCalc.ShootCount);
 			Assert.Equal(-21f, Main.CurPC.TransformRef.position.z, 0);
@@ -237,7 +175,7 @@ namespace Game.Tests
 			Assert.Equal(0f, Main.CurPC.GetData().CUR_USED_ATTACK_COUNT);
 
 			RunToRunState();
-			StepUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation
+			WaitUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation
 				&& (npc.TransformRef.position - Main.CurPC.TransformRef.position).sqrMagnitude < 400f), 10);
 			Run("click InGameUI OnAttack");
 			Assert.Equal(1f, Main.CurPC.GetData().CUR_USED_ATTACK_COUNT);
@@ -265,7 +203,7 @@ namespace Game.Tests
 			Run("click InGameUI OnPilsalShoot");
 			Assert.Equal(GAME_STATE_TYPE.PILSAL_SHOOT, State);
 			Assert.Equal(0f, InGameCalc.Cur_Pilsal_Gauge);
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 10);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 10);
 			Assert.Equal(1, InGameCalc.GoalCount);
 			Assert.Equal(1, InGameCalc.PilsalShootCount);
 			Assert.Equal(5000f, InGameCalc.GetCurWinninPoint());
@@ -293,7 +231,7 @@ namespace Game.Tests
 
 			InGameCalc.AddRushGaugeByStar(ITEM_TYPE.STAR3);
 			Assert.Equal(0f, InGameCalc.Cur_Rush_Gauge);
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 3);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 3);
 			Assert.Equal(1f, Time.timeScale);
 		}
 
@@ -314,7 +252,7 @@ namespace Game.Tests
 			SoccerPlayer player = Main.CurPC;
 			while (player.HP > 0)
 			{
-				StepUntil(() => !player.IsBuff(BUFF_STATE.INVINCIBILITY), 5);
+				WaitUntil(() => !player.IsBuff(BUFF_STATE.INVINCIBILITY), 5);
 				player.Tumble();
 			}
 			Assert.Equal(GAME_STATE_TYPE.DEAD, State);
@@ -328,14 +266,14 @@ namespace Game.Tests
 			RunToRunState();
 			SoccerPlayer first = Main.PC1;
 			HitUntilDown();
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 5);
 			Assert.Same(Main.PC2, Main.CurPC);
 			Assert.True(Main.CurPC.IsBuff(BUFF_STATE.INVINCIBILITY));
 			Assert.False(first.IsOperation);
 			Assert.False(InGameCalc.Is_Player_Change);
 
 			HitUntilDown();
-			StepUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
 			Assert.False(UserInfoObj.Inst.userInfo.is_clear_game);
 			Assert.Equal(6, InGameCalc.DamagedCount);
 		}
@@ -353,13 +291,13 @@ namespace Game.Tests
 			Assert.Null(Main.PC2);
 			RunToRunState();
 			HitUntilDown();
-			StepUntil(() => State == GAME_STATE_TYPE.RUN, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 5);
 			Assert.Same(Main.PC1, Main.CurPC);
 			Assert.Equal(1, Main.CurPC.HP);
 			Assert.Equal(DOCTOR_TYPE.NONE, InGameCalc.Doctor_Type);
 
 			HitUntilDown();
-			StepUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
 		}
 
 		// J30: the pattern blocks' coins and stars spawn as the player nears them, and item_spawn_min..max field
@@ -374,8 +312,8 @@ namespace Game.Tests
 				+ agent.list_item_seed_spawn_attack.Count + agent.list_item_seed_spawn_magnet.Count;
 			Assert.InRange(seeded, 2, 4);
 
-			StepUntil(() => ItemManager.Inst.listCoin.Any(item => item.IsOperation), 5);
-			StepUntil(() => agent.list_item_seed_spawn_pass.Concat(agent.list_item_seed_spawn_heart)
+			WaitUntil(() => ItemManager.Inst.listCoin.Any(item => item.IsOperation), 5);
+			WaitUntil(() => agent.list_item_seed_spawn_pass.Concat(agent.list_item_seed_spawn_heart)
 				.Concat(agent.list_item_seed_spawn_attack).Concat(agent.list_item_seed_spawn_magnet).All(data => data.isSpawned), 25);
 			Assert.Contains(ItemManager.Inst.listAll, item => item.IsOperation && item.itemType >= ITEM_TYPE.ATTACK);
 		}
@@ -383,13 +321,13 @@ namespace Game.Tests
 		// A daily mission (J17's menu) with a ticket: the set's component, then a difficulty tab unless Easy.
 		private static void StartMission(int set, string difficulty)
 		{
-			BootToLobby();
+			BootToLobby(2);
 			User.AddEnergyCustomMission(1);
 			Run("click Menu_Lobby OnClick_BtnTournament", "run 1", "click mission_comp#" + set + " OnClickThisComponent");
 			if (difficulty != null)
 				Run("click Menu_DailyMission OnTap_BtnDifficulty" + difficulty);
 			Run("click Menu_DailyMission OnClick_BtnStartGame", "run 1", "click Menu_GameReady OnClick_BtnGameStart");
-			StepUntil(() => InGameMain.Inst != null && InGameMain.Inst.IsReady, 10);
+			WaitUntil(() => InGameMain.Inst != null && InGameMain.Inst.IsReady, 10);
 			Assert.True(Main.CustomMission.IsCustomMissionMode);
 		}
 
@@ -405,7 +343,7 @@ namespace Game.Tests
 			RunToRunState();
 			while (State == GAME_STATE_TYPE.RUN)
 			{
-				StepUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation
+				WaitUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation
 					&& (npc.TransformRef.position - Main.CurPC.TransformRef.position).sqrMagnitude < 400f), 10);
 				Run("run 1.5", "click InGameUI OnAttack");
 			}
@@ -421,7 +359,7 @@ namespace Game.Tests
 		{
 			StartMission(4, null);
 			Assert.Equal(30f, InGameCalc.StageTime);
-			StepUntil(() => State == GAME_STATE_TYPE.RESULT, 31);
+			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 31);
 			Assert.True(Main.CustomMission.IsComplete);
 			Assert.True(InGameCalc.IsStageClear());
 		}
@@ -445,7 +383,7 @@ namespace Game.Tests
 			StartMatch(1192);
 			Run("click InGameUI OnPause");
 			Assert.Null(ActiveMenu(MenuType.Menu_PausePanel));
-			StepUntil(() => State == GAME_STATE_TYPE.TUTORIAL_COMMAND, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.TUTORIAL_COMMAND, 5);
 			Run("click InGameUI OnPause", "run 1");
 			Assert.Null(ActiveMenu(MenuType.Menu_PausePanel));
 			Assert.Equal(0.001f, Time.timeScale);
@@ -456,7 +394,7 @@ namespace Game.Tests
 			Assert.Equal(GAME_STATE_TYPE.RUN, State);
 			Assert.Equal(1f, Time.timeScale);
 
-			StepUntil(() => State == GAME_STATE_TYPE.TUTORIAL_SHOOT, 25);
+			WaitUntil(() => State == GAME_STATE_TYPE.TUTORIAL_SHOOT, 25);
 			Run("run 1");
 			Assert.Equal(0.001f, Time.timeScale);
 			Run("click InGameUI OnPause");
@@ -471,7 +409,7 @@ namespace Game.Tests
 		public void ItemTutorialShowsTwoPages()
 		{
 			StartMatch(1193);
-			StepUntil(() => State == GAME_STATE_TYPE.TUTORIAL_ITEM, 5);
+			WaitUntil(() => State == GAME_STATE_TYPE.TUTORIAL_ITEM, 5);
 			Run("tap");
 			Assert.Equal(GAME_STATE_TYPE.TUTORIAL_ITEM, State);
 			Run("tap", "run 1");
@@ -502,9 +440,9 @@ namespace Game.Tests
 			Run("back", "run 1");
 			Assert.NotNull(ActiveMenu(MenuType.Menu_PausePanel));
 			Run("click Menu_PausePanel OnClick_BtnConfirm");
-			StepUntil(() => InGameMain.Inst == null, 10);
+			WaitUntil(() => InGameMain.Inst == null, 10);
 			Assert.Null(InGameUI.Inst);
-			Assert.Equal(GameFlowState.LobbyState, FlowState());
+			Assert.Equal(GameFlowState.LobbyState, CurrentState());
 			Assert.NotNull(ActiveMenu(MenuType.Menu_GameReady));
 			Assert.Null(ActiveMenu(MenuType.Menu_GameResult));
 			Assert.False(User.consumable_item_dic[KeyEnum_TableItem.HEALTH_DRINK]);
@@ -517,7 +455,7 @@ namespace Game.Tests
 			LoadMatch(1194, null);
 			Assert.False(Main.IsReady);
 			Run("click InGameUI OnPause", "click InGameUI OnLeft", "click InGameUI OnAttack");
-			StepUntil(() => Main.IsReady, 5);
+			WaitUntil(() => Main.IsReady, 5);
 			Run("run 1");
 			Assert.Null(ActiveMenu(MenuType.Menu_PausePanel));
 			Assert.Equal(1f, Time.timeScale);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 
 using Host;
 using UnityEngine;
@@ -12,71 +11,8 @@ using ZaltaRix;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class ProgressTests : IDisposable
+	public class ProgressTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public ProgressTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "progress-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void StepUntil(Func<bool> condition, int max_frames)
-		{
-			for (int frame = 0; frame < max_frames && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
-		}
-
-		private static void Run(params string[] commands)
-		{
-			foreach (string command in commands)
-			{
-				Assert.Equal(string.Empty, HostProgram.Execute(command));
-			}
-		}
-
-		private static void BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			WaitForLobby();
-		}
-
-		private static void WaitForLobby()
-		{
-			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null, 30 * 30);
-			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
-			Run("run 1");
-		}
-
 		// What GameStateShoot does when a shot goes in (Delayed_1_StartUI).
 		private static void ScoreGoals(int count)
 		{
@@ -113,14 +49,6 @@ namespace Game.Tests
 			Assert.True(InGameMain.Inst != null && InGameMain.Inst.IsReady);
 		}
 
-		// A result button that leaves the match: back in the menus with the match's root gone.
-		private static void LeaveMatch(string command, MenuType menu_type)
-		{
-			Run(command);
-			StepUntil(() => ActiveMenu(menu_type) != null && InGameMain.Inst == null, 30 * 10);
-			Assert.NotNull(ActiveMenu(menu_type));
-		}
-
 		private static Menu_GameResult WinStage()
 		{
 			ScoreGoals(InGameCalc.ClearGoalScore + 1);
@@ -130,7 +58,7 @@ namespace Game.Tests
 		[Fact]
 		public void WinningTheStagesOfALeagueOpensTheNextStagesAndTheNextLeague()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
 			PlayFromStageMap();
 
@@ -181,7 +109,7 @@ namespace Game.Tests
 		[Fact]
 		public void LostLeagueMatchSavesThePlayButOpensNothingAndRetryGoesToTheLockerRoom()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
 			PlayFromStageMap();
 
@@ -209,7 +137,7 @@ namespace Game.Tests
 		[Fact]
 		public void LocalAchievementIsStoredShownAndRewardedOnce()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
 			PlayFromStageMap();
 			int mail_before = UserDataManager.instance.message_list.Count;
@@ -279,7 +207,7 @@ namespace Game.Tests
 		[Fact]
 		public void DailyMissionUsesATicketRecordsItsClearAndPaysTheTierOnce()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Run("click Menu_Lobby OnClick_BtnTournament", "run 2");
 			Menu_DailyMission mission = ActiveMenu(MenuType.Menu_DailyMission).GetComponent<Menu_DailyMission>();
 			Assert.Equal(5, EngineLoop.AllObjects.Count(go => go.activeInHierarchy && go.GetComponent<MissionComponent>() != null));
@@ -339,7 +267,7 @@ namespace Game.Tests
 		[Fact]
 		public void MailboxShowsMessagesGrantsEachAttachmentOnceAndClearsExpiredOnes()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			UserDataManager.instance.RemoveMessageFromMessageDataList(UserDataManager.instance.message_list[0]); // the login reward
 			Run("push Gift coin=100", "push Balls ap=3", "push Tickets ticket=2", "push Drinks health_boost=2");
 			UserDataManager.instance.EnrollNewMessageDataList(new System.Collections.Generic.List<MessageData> {
@@ -396,7 +324,7 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_LogInReward));
 			StepUntil(() => ActiveMenu(MenuType.Menu_LogInReward) == null, 30 * 5);
 			Assert.Null(ActiveMenu(MenuType.Menu_LogInReward));
-			WaitForLobby();
+			WaitForLobby(1);
 			MessageData reward = Assert.Single(UserDataManager.instance.message_list);
 			Assert.Equal("Daily login reward", reward.subject);
 			// Monday 2585 ... Sunday 2591.
@@ -410,7 +338,7 @@ namespace Game.Tests
 
 			// A second start the same day: nothing more.
 			EngineLoop.Reset();
-			BootToLobby();
+			BootToLobby(1);
 			Assert.Single(UserDataManager.instance.message_list);
 			Assert.Null(ActiveMenu(MenuType.Menu_LogInReward));
 

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 
 using Host;
 using Syrorex.Common;
@@ -15,84 +13,31 @@ namespace Game.Tests
 {
 	// Settings (J21), local save with version migration (J34), cloud save (J35) and reset (J36).
 	[Collection("EngineLoop")]
-	public class SaveTests : IDisposable
+	public class SaveTests : TestGame
 	{
-		private const string UserDataPrefab = "02_system/01_prefabs/prefab_user_data";
 		// The snapshot name GoogleplaySavedGame_Impl saves under.
 		private const string SnapshotName = "auto_save";
 
-		private readonly string _root;
-
 		public SaveTests()
 		{
-			_root = Path.Combine(Path.GetTempPath(), "save-tests-" + Guid.NewGuid().ToString("N"));
 			UseDataPath("device");
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			ResetGooglePlayAgent();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_root, true);
 		}
 
 		private string UseDataPath(string name)
 		{
-			string path = Path.Combine(_root, name);
+			string path = Path.Combine(_data_path, name);
 			Directory.CreateDirectory(path);
 			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", path);
 			return path;
 		}
 
-		// GooglePlayAgent keeps its sign-in state in statics: a new start of the app begins signed out.
-		private static void ResetGooglePlayAgent()
-		{
-			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game" })
-				SetAgentFlag(name, false);
-		}
-
-		private static void SetAgentFlag(string name, bool value)
-		{
-			typeof(GooglePlayAgent).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void RunUntil(Func<bool> done, int max_frames = 30 * 20)
-		{
-			for (int frame = 0; frame < max_frames && !done(); frame++)
-				EngineLoop.Step();
-		}
-
-		private static void StartToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			RunUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null);
-			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
-			HostProgram.Execute("run 1");
-		}
-
-		// The app is closed: the engine is torn down, saved files and the Google Play account stay.
+		// The app is closed: the engine is torn down, saved files and the Google Play account stay; GooglePlayAgent
+		// keeps its sign-in state in statics, and a new start of the app begins signed out.
 		private static void CloseApp()
 		{
 			EngineLoop.Reset();
-			ResetGooglePlayAgent();
+			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game" })
+				SetStatic(typeof(GooglePlayAgent), name, false);
 		}
 
 		private static void Do(string command)
@@ -102,23 +47,12 @@ namespace Game.Tests
 			Assert.DoesNotContain("no receiver", output);
 		}
 
-		private static string MsgBoxText()
-		{
-			GameObject box = ActiveMenu(MenuType.Menu_MsgBox);
-			return box == null ? null : box.GetComponent<Menu_MsgBox>()._label_context.text;
-		}
-
-		private static string Text(int id)
-		{
-			return LocalizeAgent.instance.GetTextForUIText(id);
-		}
-
 		//------------------------------------------------------------------ J21
 
 		[Fact]
 		public void SettingTogglesPersistAcrossRestart()
 		{
-			StartToLobby();
+			BootToLobby(1);
 			Do("click Menu_Lobby OnClick_BtnSetting");
 			Do("run 1");
 			Do("click Menu_Setting OnTap_Bgm");
@@ -128,7 +62,7 @@ namespace Game.Tests
 			Do("click Menu_Setting OnTap_GraphicQuality");
 
 			CloseApp();
-			StartToLobby();
+			BootToLobby(1);
 			Do("click Menu_Lobby OnClick_BtnSetting");
 			Do("run 1");
 
@@ -147,17 +81,14 @@ namespace Game.Tests
 		public void OlderSavedRecordsAreMigratedOnLobbyEntry()
 		{
 			// An install of bundle version 0 (the prefab's field left at 0) writes its defaults.
-			Resources.RegisterPrefab(UserDataPrefab, typeof(UserDataManager), typeof(UserInfoObj));
-			GameObject global_ui = new GameObject("global_ui_agent");
-			global_ui.AddComponent<GlobalUIAgent>().enabled = false;
-			UnityEngine.Object.Instantiate(Resources.Load(UserDataPrefab));
-			EngineLoop.Step();
+			RegisterUserData();
+			StartUserData();
 			Assert.Equal(0, UserDataManager.instance.account_data.version);
 			int old_coin = UserDataManager.instance.account_data.coin;
 			CloseApp();
 
 			// The update opens the same files; the lobby entry syncs each record up to version 2.
-			StartToLobby();
+			BootToLobby(1);
 
 			UserDataManager manager = UserDataManager.instance;
 			Assert.Equal(2, manager.bundle_version);
@@ -179,7 +110,7 @@ namespace Game.Tests
 		[Fact]
 		public void RecordOfCurrentVersionIsNotMigrated()
 		{
-			StartToLobby();
+			BootToLobby(1);
 			int coin = UserDataManager.instance.account_data.coin;
 
 			UserDataManager.instance.SyncSavedUserData();
@@ -191,19 +122,15 @@ namespace Game.Tests
 		[Fact]
 		public void MissingFileGivesDefaultsAndKeepsTheOtherRecords()
 		{
-			Resources.RegisterPrefab(UserDataPrefab, typeof(UserDataManager), typeof(UserInfoObj));
-			GameObject global_ui = new GameObject("global_ui_agent");
-			global_ui.AddComponent<GlobalUIAgent>().enabled = false;
-			UnityEngine.Object.Instantiate(Resources.Load(UserDataPrefab));
-			EngineLoop.Step();
+			RegisterUserData();
+			StartUserData();
 			UserDataManager.instance.AddCoin(300);
 			UserDataManager.instance.AddNewPlayer((int)KeyEnum_TablePlayer.ID_ST_10_A);
 			UnityEngine.Object.Destroy(UserDataManager.instance.gameObject);
 			EngineLoop.Step();
 
 			File.Delete(GuUtil.GetPersistentFilePath("account_data.xml"));
-			UnityEngine.Object.Instantiate(Resources.Load(UserDataPrefab));
-			EngineLoop.Step();
+			StartUserData();
 
 			Assert.Equal(500, UserDataManager.instance.account_data.coin);
 			Assert.Equal(8, UserDataManager.instance.account_data.energy);
@@ -217,15 +144,15 @@ namespace Game.Tests
 		public void CloudSaveLoadsOnAnotherDeviceThroughSelectionAndConfirm()
 		{
 			// Device one: vibration off, a minute played, saved to Google from the settings.
-			StartToLobby();
+			BootToLobby(1);
 			Assert.True(GooglePlayAgent.IsConnectedToGooglePlay());
 			UserDataManager.instance.AddAppPlayedTime(60 * 1000);
 			Do("click Menu_Lobby OnClick_BtnSetting");
 			Do("run 1");
 			Do("click Menu_Setting OnTap_Vibration");
 			Do("click Menu_Setting OnClick_BtnSaveToGoogle");
-			RunUntil(() => MsgBoxText() != null, 60);
-			Assert.Equal(Text(2309), MsgBoxText());
+			StepUntil(() => MsgboxText() != null, 60);
+			Assert.Equal(Text(2309), MsgboxText());
 			Assert.True(GooglePlayAgent.IsSynchedWithGooglePlaySavedGame());
 
 			// Another device saved too, so the next load has two versions to choose from.
@@ -234,7 +161,7 @@ namespace Game.Tests
 			// Device two: a fresh install signs in at the lobby and meets the conflict.
 			CloseApp();
 			UseDataPath("device-two");
-			StartToLobby();
+			BootToLobby(1);
 			Assert.True(UserDataManager.instance.user_game_setting._vibration_on);
 			Assert.NotNull(ActiveMenu(MenuType.Menu_AutosaveSelection));
 
@@ -248,12 +175,12 @@ namespace Game.Tests
 			Assert.Equal("0:01:00", ask.GetComponent<Menu_LoadAutoSaveData>()._label_time.text);
 
 			Do("click Menu_LoadAutoSaveData OnClick_BtnConfirm");
-			RunUntil(() => CurrentState() == GameFlowState.LobbyState && MsgBoxText() == Text(2304));
+			StepUntil(() => CurrentState() == GameFlowState.LobbyState && MsgboxText() == Text(2304), 30 * 20);
 
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
 			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
 			Assert.Null(ActiveMenu(MenuType.Menu_LoadAutoSaveData));
-			Assert.Equal(Text(2304), MsgBoxText());
+			Assert.Equal(Text(2304), MsgboxText());
 			Assert.False(UserDataManager.instance.user_game_setting._vibration_on);
 			Assert.Equal(60 * 1000, UserDataManager.instance.account_data.time_app_playing);
 		}
@@ -262,28 +189,28 @@ namespace Game.Tests
 		public void CloudSaveAndLoadWithoutSignInShowMessages()
 		{
 			// The player cancelled the sign-in before, so the lobby does not sign in.
-			SetAgentFlag("_is_user_canceled", true);
-			StartToLobby();
+			CancelledSignInBefore();
+			BootToLobby(1);
 			Assert.False(GooglePlayAgent.IsConnectedToGooglePlay());
 			Do("click Menu_Lobby OnClick_BtnSetting");
 			Do("run 1");
 
 			Do("click Menu_Setting OnClick_BtnSaveToGoogle");
-			RunUntil(() => MsgBoxText() != null, 30);
-			Assert.Equal(Text(2455), MsgBoxText());
+			StepUntil(() => MsgboxText() != null, 30);
+			Assert.Equal(Text(2455), MsgboxText());
 			Do("click Menu_MsgBox OnClick_BtnConfirm");
 			Do("run 1");
 
 			Do("click Menu_Setting OnClick_BtnRecoverFromGoogle");
-			RunUntil(() => MsgBoxText() != null, 30);
-			Assert.Equal(Text(2456), MsgBoxText());
+			StepUntil(() => MsgboxText() != null, 30);
+			Assert.Equal(Text(2456), MsgboxText());
 			Assert.Null(ActiveMenu(MenuType.Menu_LoadAutoSaveData));
 		}
 
 		[Fact]
 		public void LoadPromptNeedsMoreThanTenSecondsAndStopsAfterCancel()
 		{
-			StartToLobby();
+			BootToLobby(1);
 			long local = UserDataManager.instance.account_data.time_app_playing;
 
 			UISupportAgent.CheckSaveDataTimeIntervalAndAskUpdateSaveData(new GP_SnapshotMeta { TotalPlayedTime = local + 10 * 1000 });
@@ -310,7 +237,7 @@ namespace Game.Tests
 		[Fact]
 		public void ResetDeletesSavedDataOnlyWhenConfirmed()
 		{
-			StartToLobby();
+			BootToLobby(1);
 			string[] files = { "account_data.xml", "player_list.xml", "user_game_setting.xml", "mission_data_list.xml" };
 
 			Do("click Menu_Lobby OnClick_InsertCoupon");

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -13,100 +12,16 @@ namespace Game.Tests
 {
 	// Billing, real-money purchases, the free lease, ads and the sale popups (J37-J44).
 	[Collection("EngineLoop")]
-	public class ShopTests : IDisposable
+	public class ShopTests : TestGame
 	{
 		private const int BreathStealer = 1264;	// cash player, PRODUCT_1
 		private const int Grimboy = 1520;		// the free lease player, PRODUCT_2
 		private const int Kavini = 1258;
 
-		private readonly string _data_path;
-
-		public ShopTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-			UnityAdsHelper.ResultForTest = "finish";
-			NewAppStart();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			UnityAdsHelper.ResultForTest = "finish";
-			AndroidInAppPurchaseManager.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		// What a new start of the app has fresh: GooglePlayAgent's sign-in and billing, the billing
-		// plug-in's listeners and products (Google's purchases are marked again by the caller), the unlocks.
-		private static void NewAppStart()
-		{
-			foreach (string name in new[] { "_is_connected", "_is_user_canceled", "_is_synched_with_saved_game", "_in_app_billing" })
-				typeof(GooglePlayAgent).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			AndroidInAppPurchaseManager.Reset();
-			typeof(UnlockManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static T Menu<T>(MenuType menu_type) where T : Component
-		{
-			GameObject menu = ActiveMenu(menu_type);
-			Assert.NotNull(menu);
-			return menu.GetComponent<T>();
-		}
-
-		private static void StepUntil(Func<bool> condition, int max_frames)
-		{
-			for (int frame = 0; frame < max_frames && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
-		}
-
-		private static void Run(params string[] commands)
-		{
-			foreach (string command in commands)
-			{
-				Assert.Equal(string.Empty, HostProgram.Execute(command));
-			}
-		}
-
 		// Boots to the lobby and waits for the sign-in and the billing server login to finish.
-		private static void BootToLobby()
+		private static void BootSignedInToLobby()
 		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null
-				&& GameServer.Requests.Contains("issueaccesstoken"), 30 * 30);
-			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
-			Run("run 1");
-		}
-
-		private static string Text(int ui_text_id)
-		{
-			return LocalizeAgent.instance.GetTextForUIText(ui_text_id);
-		}
-
-		private static string MsgboxText()
-		{
-			return Menu<Menu_MsgBox>(MenuType.Menu_MsgBox)._label_context.text;
+			BootToLobby(1, () => GameServer.Requests.Contains("issueaccesstoken"));
 		}
 
 		private static AccountData Account
@@ -156,13 +71,6 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_GameResult));
 		}
 
-		private static void LeaveResult(string command, MenuType menu_type)
-		{
-			Run(command);
-			StepUntil(() => ActiveMenu(menu_type) != null && InGameMain.Inst == null, 30 * 10);
-			Assert.NotNull(ActiveMenu(menu_type));
-		}
-
 		private static ShowAdmobAd NextStageAd()
 		{
 			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage));
@@ -178,7 +86,7 @@ namespace Game.Tests
 			// Google still holds a premium player bought earlier and a coin pack never consumed.
 			AndroidInAppPurchaseManager.MarkBoughtForTest("soccerking_product_1");
 			AndroidInAppPurchaseManager.MarkBoughtForTest("soccerking_cosume_product_1");
-			BootToLobby();
+			BootSignedInToLobby();
 
 			// No auth file yet: recovery fails, a new account is made, then the token is issued.
 			Assert.Equal(new[] { "recoveryaccount", "newaccount", "issueaccesstoken" },
@@ -199,7 +107,7 @@ namespace Game.Tests
 		public void WithoutTheServerTokenBillingStaysOffAndPurchasesShow2220()
 		{
 			GameServer.FailEndpoint("issueaccesstoken");
-			BootToLobby();
+			BootSignedInToLobby();
 
 			Assert.True(GooglePlayAgent.IsConnectedToGooglePlay());
 			Assert.False(GooglePlayAgent.IsEnableToUseInAppBilling());
@@ -217,7 +125,7 @@ namespace Game.Tests
 		[Fact]
 		public void CoinPackIsGrantedOnlyWhenTheStoreReportsItBought()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			Run("click Menu_Lobby OnClick_BtnShop", "run 1", "click Menu_Shop OnTap_ShopGold", "run 1");
 
 			// The stand-in answers unpaid: the purchase starts with a server payload and ends with nothing.
@@ -242,7 +150,7 @@ namespace Game.Tests
 		public void OfflineStartRefusesRealMoneyPurchasesWith2219()
 		{
 			GameServer.FailEndpoint(string.Empty);	// the internet check
-			BootToLobby();
+			BootSignedInToLobby();
 			Assert.False(GooglePlayAgent.IsInternetConnected());
 			Assert.True(GooglePlayAgent.IsEnableToUseInAppBilling());
 
@@ -259,7 +167,7 @@ namespace Game.Tests
 		[Fact]
 		public void PackageHoldingAnOwnedPlayerIsRefusedWith2685()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			TakeFreeLease();
 			Run("click Menu_Lobby OnClick_BtnShop", "run 1");
 
@@ -273,7 +181,7 @@ namespace Game.Tests
 		[Fact]
 		public void BoughtPackageIsGrantedOnceAndNotAddedAgainAtTheNextStart()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			Run("click Menu_Lobby OnClick_BtnShop", "run 1");
 			ClickShopEntry("Package A", "OnClick_BtnBuyThisPackage");
 			Run("click Menu_AskBuyPackage OnClick_BtnBuyThisPackage", "run 2");
@@ -295,7 +203,7 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			NewAppStart();
 			AndroidInAppPurchaseManager.MarkBoughtForTest("soccerking_gold_package_a");
-			BootToLobby();
+			BootSignedInToLobby();
 			Assert.Equal(5500, Account.coin);
 			Assert.Equal(1, OwnedCount(BreathStealer));
 			Assert.Equal(1, OwnedCount(1266));
@@ -306,7 +214,7 @@ namespace Game.Tests
 		[Fact]
 		public void PremiumPlayerIsAddedOnlyWhenBoughtAndThenTheSaveToGoogleIsAsked()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			Run("click Menu_Lobby OnClick_BtnShop", "run 1", "click Menu_Shop OnTap_ShopPlayer", "run 1");
 			ClickShopEntry("Breath Stealer", "OnClick_BtnConfirm");
 
@@ -330,7 +238,7 @@ namespace Game.Tests
 		[Fact]
 		public void FreeLeaseEndsAfterFiveGamesAndOffersThePlayerForSale()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			Menu_Lobby lobby = Menu<Menu_Lobby>(MenuType.Menu_Lobby);
 			Assert.True(lobby._transform_banner_free_lease.gameObject.activeSelf);
 
@@ -345,7 +253,7 @@ namespace Game.Tests
 			PlayToResult();
 			Assert.Equal(1, Account.using_free_player_count);
 			Account.using_free_player_count = 4;
-			LeaveResult("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
+			LeaveMatch("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
 			PlayToResult();
 
 			Assert.True(Account.have_finished_rent_period);
@@ -354,7 +262,7 @@ namespace Game.Tests
 			Assert.Equal(Kavini, (int)UserDataManager.instance.current_team.player_1_id);
 
 			// Back in the lobby the purchase offer opens; unpaid, the player is not given back.
-			LeaveResult("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
+			LeaveMatch("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
 			StepUntil(() => ActiveMenu(MenuType.Menu_EndLeasePlayerFree) != null, 30 * 5);
 			Run("click Menu_EndLeasePlayerFree OnClick_GoToBuyThisPlayer", "click Menu_EndLeasePlayerFree OnClick_ConfirmBuyThisPlayer", "run 2");
 			Assert.Contains("buygoogleinapp", GameServer.Requests);
@@ -368,7 +276,7 @@ namespace Game.Tests
 		[Fact]
 		public void FreeCoinBannerShowsAfterFiveMinutesAndAFinishedAdGrantsCoins()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			TakeFreeLease();	// the banner would overlap the lease banner otherwise
 			Menu_Lobby lobby = Menu<Menu_Lobby>(MenuType.Menu_Lobby);
 			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin));
@@ -391,7 +299,7 @@ namespace Game.Tests
 		[Fact]
 		public void SkippedOrFailedAdGrantsNothingAndAFailureSwitchesUnityAdsOff()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			Assert.True(AdsAgent.instance.IsAdsReady(AdsPlace.OnFreeCoin));
 
 			// The ad is shown (its placement is used up) but skipped.
@@ -416,19 +324,19 @@ namespace Game.Tests
 		[Fact]
 		public void ResultInterstitialShowsOnEverySecondGameOfUnpaidUsersOnly()
 		{
-			BootToLobby();
+			BootSignedInToLobby();
 			GoToLockerRoom();
 
 			// The ad object AdsAgent holds for the placement is destroyed once the ad was shown.
 			PlayToResult();
 			ShowAdmobAd ad = NextStageAd();
-			LeaveResult("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
+			LeaveMatch("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
 			Assert.False(ad == null);
 
 			// The second counted game: shown.
 			PlayToResult();
 			ad = NextStageAd();
-			LeaveResult("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
+			LeaveMatch("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
 			Assert.True(ad == null);
 
 			// A paying user on an even count: not shown (the lobby has registered the placement again).
@@ -436,7 +344,7 @@ namespace Game.Tests
 			GoToLockerRoom();
 			PlayToResult();
 			ad = NextStageAd();
-			LeaveResult("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
+			LeaveMatch("click Menu_GameResult OnClick_BtnRetry", MenuType.Menu_GameReady);
 			Assert.True(GlobalUIAgent.instance.IsConditionToShowResultAd());
 			Assert.False(ad == null);
 		}
@@ -447,7 +355,7 @@ namespace Game.Tests
 		public void HalfSaleSwitchOpensTheFirstSalePopupLeadingToPlayerManagement()
 		{
 			GameServer.SetSwitch("player_half_sale", true);
-			BootToLobby();
+			BootSignedInToLobby();
 
 			Assert.NotNull(ActiveMenu(MenuType.Menu_FirstSalePopup));
 			Assert.Null(ActiveMenu(MenuType.Menu_EventPromotionPopup));
@@ -464,7 +372,7 @@ namespace Game.Tests
 		{
 			GameServer.SetSwitch("player_half_sale", true);
 			GameServer.FailEndpoint("checkinappswitch");
-			BootToLobby();
+			BootSignedInToLobby();
 
 			Assert.False(GlobalUIAgent.instance.on_half_sale_player);
 			Assert.Null(ActiveMenu(MenuType.Menu_FirstSalePopup));

@@ -12,7 +12,7 @@ using Syrorex.Common;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class SpawnTests : IDisposable
+	public class SpawnTests : TestGame
 	{
 		// The game state a turn is in while the player runs.
 		private class RunningState : GameStateBase
@@ -21,16 +21,6 @@ namespace Game.Tests
 			{
 				GameStateType = GAME_STATE_TYPE.RUN;
 			}
-		}
-
-		public SpawnTests()
-		{
-			EngineLoop.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
 		}
 
 		// The npc prefab as it is built in the editor: every action with its animation states, each

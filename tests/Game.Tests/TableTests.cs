@@ -10,18 +10,12 @@ using ZaltaRix.SoccerKingLeague.Common.TableObject;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class TableTests : IDisposable
+	public class TableTests : TestGame
 	{
 		public TableTests()
 		{
-			EngineLoop.Reset();
 			new GameObject("prefab_resource_factory").AddComponent<ResourceFactory>().LoadTables();
 			new GameObject("prefab_localizing_comp").AddComponent<LocalizeAgent>()._current_language_type = SystemLanguage.English;
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
 		}
 
 		[Fact]

@@ -16,88 +16,17 @@ namespace Game.Tests
 	// J10-J14: line-up, buying players, trainers, doctors and the doctor guide, driven through the
 	// host's typed commands on the first commit's menus.
 	[Collection("EngineLoop")]
-	public class TeamTests : IDisposable
+	public class TeamTests : TestGame
 	{
-		private readonly string _data_path;
-
-		public TeamTests()
-		{
-			_data_path = Path.Combine(Path.GetTempPath(), "team-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			GameServer.Reset();
-			GooglePlayStandIn.Reset();
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static GameFlowState CurrentState()
-		{
-			FieldInfo field = typeof(GameFlowAgent).GetField("_current_game_flow_state", BindingFlags.Instance | BindingFlags.NonPublic);
-			return (GameFlowState)field.GetValue(GameFlowAgent.instance);
-		}
-
-		private static GameObject ActiveMenu(MenuType menu_type)
-		{
-			return EngineLoop.AllObjects.FirstOrDefault(go => go.activeInHierarchy
-				&& go.GetComponent<Menu_RootComponent>() != null
-				&& go.GetComponent<Menu_RootComponent>().menu_type == menu_type);
-		}
-
-		private static void StepUntil(Func<bool> condition, int max_frames)
-		{
-			for (int frame = 0; frame < max_frames && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
-		}
-
-		private static void Do(string command)
-		{
-			string output = HostProgram.Execute(command);
-			Assert.True(output.Length == 0, command + ": " + output);
-		}
-
 		// Opens a menu through its button and runs frames until it is active.
 		private static GameObject Open(string click, MenuType menu_type)
 		{
-			Do(click);
+			Run(click);
 			StepUntil(() => ActiveMenu(menu_type) != null, 60);
 			GameObject menu = ActiveMenu(menu_type);
 			Assert.NotNull(menu);
-			Do("run 0.5");
+			Run("run 0.5");
 			return menu;
-		}
-
-		private static string MsgboxText()
-		{
-			GameObject box = ActiveMenu(MenuType.Menu_MsgBox);
-			return box == null ? null : box.GetComponent<Menu_MsgBox>()._label_context.text;
-		}
-
-		private static string UIText(int id)
-		{
-			return LocalizeAgent.instance.GetTextForUIText(id);
-		}
-
-		private static UserDataManager UDM
-		{
-			get { return UserDataManager.instance; }
-		}
-
-		private static void BootToLobby()
-		{
-			HostProgram.Register();
-			HostProgram.Boot();
-			StepUntil(() => GameFlowAgent.instance != null && CurrentState() == GameFlowState.LobbyState && ActiveMenu(MenuType.Menu_Lobby) != null, 30 * 20);
-			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
-			Do("run 1");
 		}
 
 		// No rewarded ad is loaded for the doctor-lease placement (as when the ad network has no fill).
@@ -111,22 +40,22 @@ namespace Game.Tests
 		[Fact]
 		public void LineUpChoiceSetsTeamAndLobbyShowsIt()
 		{
-			BootToLobby();
-			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_1_id);
-			Assert.Equal((KeyEnum_TablePlayer)1259, UDM.current_team.player_2_id);
+			BootToLobby(1);
+			Assert.Equal((KeyEnum_TablePlayer)1258, User.current_team.player_1_id);
+			Assert.Equal((KeyEnum_TablePlayer)1259, User.current_team.player_2_id);
 
 			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
-			Do("click Menu_PlayerManagement OnClick_BtnLocateFirstPlayer");
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
+			Run("click Menu_PlayerManagement OnClick_BtnLocateFirstPlayer");
 
-			Assert.Equal((KeyEnum_TablePlayer)1259, UDM.current_team.player_1_id);
-			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_2_id);
+			Assert.Equal((KeyEnum_TablePlayer)1259, User.current_team.player_1_id);
+			Assert.Equal((KeyEnum_TablePlayer)1258, User.current_team.player_2_id);
 			Assert.Equal((KeyTableEnum)1259, UserInfoObj.Inst.userInfo.team_player_1_id);
 
 			// "Remove from second" on the second player empties the slot.
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1258");
-			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
-			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1258");
+			Run("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Assert.Equal((KeyEnum_TablePlayer)0, User.current_team.player_2_id);
 
 			GameObject lobby = Open("click Menu_PlayerManagement OnClick_BtnBack", MenuType.Menu_Lobby);
 			Menu_Lobby menu = lobby.GetComponent<Menu_Lobby>();
@@ -139,66 +68,66 @@ namespace Game.Tests
 		[Fact]
 		public void LineUpRulesOfDailyMissionWithoutSubstitute()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Open("click Menu_Lobby OnClick_BtnTournament", MenuType.Menu_DailyMission);
-			Do("click Menu_DailyMission OnSelctedThisMission 1210");
-			Do("click Menu_DailyMission OnTap_BtnDifficultyHard");
+			Run("click Menu_DailyMission OnSelctedThisMission 1210");
+			Run("click Menu_DailyMission OnTap_BtnDifficultyHard");
 			Assert.Equal(1212, GlobalUIAgent.instance.selected_stage_id);
 			Open("click Menu_DailyMission OnClick_BtnStartGame", MenuType.Menu_GameReady);
 			// The start removed the substitute (custom mission 1605: no_2nd_player).
-			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+			Assert.Equal((KeyEnum_TablePlayer)0, User.current_team.player_2_id);
 
 			Open("click Menu_GameReady OnClick_BtnGoToPlayerManagement", MenuType.Menu_PlayerManagement);
 
-			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Run("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
 			Assert.Null(MsgboxText());
-			Assert.Equal((KeyEnum_TablePlayer)1258, UDM.current_team.player_1_id);
+			Assert.Equal((KeyEnum_TablePlayer)1258, User.current_team.player_1_id);
 
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
-			Do("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
-			Assert.Equal(UIText(2286), MsgboxText());
-			Assert.Equal((KeyEnum_TablePlayer)0, UDM.current_team.player_2_id);
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1259");
+			Run("click Menu_PlayerManagement OnClick_BtnLocateSecondPlayer");
+			Assert.Equal(Text(2286), MsgboxText());
+			Assert.Equal((KeyEnum_TablePlayer)0, User.current_team.player_2_id);
 		}
 
 		// J11: an unlocked coin player joins the owned players and the coins drop by the price.
 		[Fact]
 		public void BuyingUnlockedPlayerWithCoins()
 		{
-			BootToLobby();
-			UDM.achieve_component_record.total_goal_count = 15;	// unlocks 1260 (1000 coins)
-			UDM.AddCoin(700);
+			BootToLobby(1);
+			User.achieve_component_record.total_goal_count = 15;	// unlocks 1260 (1000 coins)
+			User.AddCoin(700);
 			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");
 			Open("click Menu_PlayerManagement OnClickBtnBuyThisPlayer", MenuType.Menu_BuyTeamMember);
 
-			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
 
 			Assert.True(UISupportAgent.IsThisPlayerPossessed(1260));
-			Assert.Equal(200, UDM.account_data.coin);
-			Assert.Equal(1, UDM.player_list.Count(p => (int)p.char_table_id == 1260));
+			Assert.Equal(200, User.account_data.coin);
+			Assert.Equal(1, User.player_list.Count(p => (int)p.char_table_id == 1260));
 		}
 
 		// J11 refusals: a locked player shows 2222; too few coins shows 2223; nothing changes.
 		[Fact]
 		public void BuyingPlayerRefusedWhenLockedOrShortOfCoins()
 		{
-			BootToLobby();
-			UDM.achieve_component_record.total_goal_count = 15;
+			BootToLobby(1);
+			User.achieve_component_record.total_goal_count = 15;
 			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
 
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1261");	// needs league 1290
-			Do("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
-			Assert.Equal(UIText(2222), MsgboxText());
-			Do("click Menu_MsgBox OnClick_BtnConfirm");
-			Do("run 0.5");
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1261");	// needs league 1290
+			Run("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
+			Assert.Equal(Text(2222), MsgboxText());
+			Run("click Menu_MsgBox OnClick_BtnConfirm");
+			Run("run 0.5");
 
-			Do("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");	// 1000 coins, 500 owned
-			Do("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
-			Assert.Equal(UIText(2223), MsgboxText());
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");	// 1000 coins, 500 owned
+			Run("click Menu_PlayerManagement OnClickBtnBuyThisPlayer");
+			Assert.Equal(Text(2223), MsgboxText());
 
-			Do("run 0.5");
+			Run("run 0.5");
 			Assert.Null(ActiveMenu(MenuType.Menu_BuyTeamMember));
-			Assert.Equal(500, UDM.account_data.coin);
+			Assert.Equal(500, User.account_data.coin);
 			Assert.False(UISupportAgent.IsThisPlayerPossessed(1260));
 			Assert.False(UISupportAgent.IsThisPlayerPossessed(1261));
 		}
@@ -208,22 +137,22 @@ namespace Game.Tests
 		[Fact]
 		public void TrainerHireSelectAndLevelUp()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Open("click Menu_Lobby OnClick_BtnTrainerManagement", MenuType.Menu_TrainerManagement);
 			Open("click trainer_comp OnClick_BtnBuyThisTrainer", MenuType.Menu_BuyTeamMember);
-			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
 
 			TrainerData trainer = UISupportAgent.GetTrainerData(1425);
 			Assert.True(UISupportAgent.IsThisTrainerOnEmploying(trainer));
 			Assert.True(File.Exists(Path.Combine(_data_path, "trainer_list.xml")));
-			Assert.Equal(500, UDM.account_data.coin);
+			Assert.Equal(500, User.account_data.coin);
 
-			Do("click Menu_BuyTeamMember OnClick_BtnClose");
-			Do("click trainer_comp OnClick_EmployThisTrainer");
-			Assert.Equal((KeyEnum_TableTrainer)1425, UDM.current_team.trainer_id);
+			Run("click Menu_BuyTeamMember OnClick_BtnClose");
+			Run("click trainer_comp OnClick_EmployThisTrainer");
+			Assert.Equal((KeyEnum_TableTrainer)1425, User.current_team.trainer_id);
 
 			Open("click trainer_comp OnClick_BtnLevelUp", MenuType.Menu_TrainerLevelUp);
-			Do("click Menu_TrainerLevelUp OnClick_BtnConfirmLevelUp");
+			Run("click Menu_TrainerLevelUp OnClick_BtnConfirmLevelUp");
 			Assert.Equal(1, trainer.level);
 		}
 
@@ -232,21 +161,21 @@ namespace Game.Tests
 		[Fact]
 		public void TrainerLevelUpRefusedWhenNotOwnedOrAtTop()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Open("click Menu_Lobby OnClick_BtnTrainerManagement", MenuType.Menu_TrainerManagement);
 			TrainerData trainer = UISupportAgent.GetTrainerData(1425);
 
 			trainer.level = 5;
-			Do("click trainer_comp OnClick_BtnLevelUp");
-			Do("run 0.5");
+			Run("click trainer_comp OnClick_BtnLevelUp");
+			Run("run 0.5");
 			Assert.Null(ActiveMenu(MenuType.Menu_TrainerLevelUp));
 
-			UDM.trainer_list.Remove(trainer);
-			Do("click trainer_comp OnClick_BtnLevelUp");
-			Do("run 0.5");
+			User.trainer_list.Remove(trainer);
+			Run("click trainer_comp OnClick_BtnLevelUp");
+			Run("run 0.5");
 			Assert.Null(ActiveMenu(MenuType.Menu_TrainerLevelUp));
 
-			UDM.trainer_list.Add(trainer);
+			User.trainer_list.Add(trainer);
 			trainer.level = 6;
 			UISupportAgent.LevelUpTrainerData(UISupportAgent.GetTableTrainer(1425), trainer);
 			Assert.Equal(6, trainer.level);
@@ -257,18 +186,18 @@ namespace Game.Tests
 		[Fact]
 		public void DoctorLeasedByAdEntersTeamAndLeavesOnExpiry()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Open("click Menu_Lobby OnClick_BtnTeamDoctorManagement", MenuType.Menu_TeamDoctorManagement);
 			Open("click doctor_comp OnClick_BtnBuyThisDoctor", MenuType.Menu_BuyTeamMember);
-			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
 
 			TeamDoctorData doctor = UISupportAgent.GetTeamDoctorData(1430);
 			Assert.True(doctor.on_employ);
 			Assert.InRange((DateTime.Now - doctor.employ_start_time).TotalSeconds, 0, 60);
-			Assert.Equal(500, UDM.account_data.coin);
+			Assert.Equal(500, User.account_data.coin);
 
-			Do("click Menu_BuyTeamMember OnClick_BtnEnterTeam");
-			Assert.Equal((KeyEnum_TableDoctor)1430, UDM.current_team.doctor_id);
+			Run("click Menu_BuyTeamMember OnClick_BtnEnterTeam");
+			Assert.Equal((KeyEnum_TableDoctor)1430, User.current_team.doctor_id);
 
 			GameObject lobby = Open("click Menu_TeamDoctorManagement OnClick_BtnBack", MenuType.Menu_Lobby);
 			Assert.Equal("Dr. Shield", lobby.GetComponent<Menu_Lobby>()._label_doctor_name.text);
@@ -277,7 +206,7 @@ namespace Game.Tests
 			doctor.employ_start_time = DateTime.Now.AddSeconds(-10801);
 			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
 			Open("click Menu_PlayerManagement OnClick_BtnBack", MenuType.Menu_Lobby);
-			Assert.Equal((KeyEnum_TableDoctor)0, UDM.current_team.doctor_id);
+			Assert.Equal((KeyEnum_TableDoctor)0, User.current_team.doctor_id);
 			Assert.False(UISupportAgent.IsThisDoctorOnEmploying(doctor));
 		}
 
@@ -285,23 +214,23 @@ namespace Game.Tests
 		[Fact]
 		public void DoctorLeaseForCoinsWhenNoAdIsLoaded()
 		{
-			BootToLobby();
+			BootToLobby(1);
 			Open("click Menu_Lobby OnClick_BtnTeamDoctorManagement", MenuType.Menu_TeamDoctorManagement);
 			NoLeaseAdLoaded();
-			UDM.RemoveCoin(1);
+			User.RemoveCoin(1);
 			Open("click doctor_comp OnClick_BtnBuyThisDoctor", MenuType.Menu_BuyTeamMember);
-			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
 
-			Assert.Equal(UIText(2223), MsgboxText());
-			Assert.Equal(499, UDM.account_data.coin);
+			Assert.Equal(Text(2223), MsgboxText());
+			Assert.Equal(499, User.account_data.coin);
 			Assert.False(UISupportAgent.GetTeamDoctorData(1430).on_employ);
 
-			Do("click Menu_MsgBox OnClick_BtnConfirm");
-			Do("run 0.5");
-			UDM.AddCoin(1);
-			Do("click Menu_BuyTeamMember OnClick_BtnConfirm");
+			Run("click Menu_MsgBox OnClick_BtnConfirm");
+			Run("run 0.5");
+			User.AddCoin(1);
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
 
-			Assert.Equal(0, UDM.account_data.coin);
+			Assert.Equal(0, User.account_data.coin);
 			Assert.True(UISupportAgent.IsThisDoctorOnEmploying(UISupportAgent.GetTeamDoctorData(1430)));
 		}
 
@@ -317,19 +246,19 @@ namespace Game.Tests
 			Assert.NotNull(guide);
 			UILabel message = guide.GetComponent<Menu_TeamDoctorGuide>().tutorial.l_msg;
 
-			Do("tap");
+			Run("tap");
 			Assert.Equal(string.Empty, message.text);
 
 			StepUntil(() => message.text.Length > 0, 30 * 5);
 			Assert.Equal("Hello! I am your team doctor.", message.text);
 
 			for (int i = 0; i < 4; i++)
-				Do("tap");
-			Do("run 2");
+				Run("tap");
+			Run("run 2");
 
 			Assert.Null(ActiveMenu(MenuType.Menu_TeamDoctor_Guide));
 			Assert.False(UISupportAgent.IsFirstGame());
-			Assert.False(UDM.user_game_setting._is_first_game);
+			Assert.False(User.user_game_setting._is_first_game);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 
 using UnityEngine;
@@ -11,39 +10,11 @@ using ZaltaRix.SoccerKingLeague.Common;
 namespace Game.Tests
 {
 	[Collection("EngineLoop")]
-	public class UserDataTests : IDisposable
+	public class UserDataTests : TestGame
 	{
-		private const string PrefabPath = "02_system/01_prefabs/prefab_user_data";
-
-		private readonly string _data_path;
-
 		public UserDataTests()
 		{
-			_data_path = Path.Combine(Path.GetTempPath(), "user-data-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_data_path);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", _data_path);
-
-			EngineLoop.Reset();
-			Resources.RegisterPrefab(PrefabPath, typeof(UserDataManager), typeof(UserInfoObj));
-
-			// Loading a saved settings file hands the first-game flag to GlobalUIAgent.instance. Its
-			// Start needs the whole UI, so the agent stays disabled: Awake alone sets the instance.
-			GameObject global_ui = new GameObject("global_ui_agent");
-			global_ui.AddComponent<GlobalUIAgent>().enabled = false;
-		}
-
-		public void Dispose()
-		{
-			EngineLoop.Reset();
-			Directory.Delete(_data_path, true);
-		}
-
-		private static UserDataManager StartManager()
-		{
-			GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(PrefabPath));
-			// Start sets the file paths and loads (or creates) every saved record.
-			EngineLoop.Step();
-			return go.GetComponent<UserDataManager>();
+			RegisterUserData();
 		}
 
 		private static void StopManager(UserDataManager manager)
@@ -55,7 +26,7 @@ namespace Game.Tests
 		[Fact]
 		public void SavedDataLoadsBackAfterRestart()
 		{
-			UserDataManager manager = StartManager();
+			UserDataManager manager = StartUserData();
 			int coin = manager.account_data.coin;
 
 			manager.AddCoin(250);
@@ -66,7 +37,7 @@ namespace Game.Tests
 			manager.OnChangeSettingBgmOn(false);
 
 			StopManager(manager);
-			UserDataManager restarted = StartManager();
+			UserDataManager restarted = StartUserData();
 
 			Assert.NotSame(manager, restarted);
 			Assert.Equal(coin + 250, restarted.account_data.coin);
@@ -82,7 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void CloudSaveStringReadsBack()
 		{
-			UserDataManager manager = StartManager();
+			UserDataManager manager = StartUserData();
 			manager.AddCoin(100);
 			manager.AddNewPlayer((int)KeyEnum_TablePlayer.ID_ST_10_A);
 			manager.OnChangeSettingVibrationOn(false);
@@ -98,7 +69,7 @@ namespace Game.Tests
 			// A fresh install: no files, default data.
 			manager.ResetSavedUserData();
 			StopManager(manager);
-			UserDataManager fresh = StartManager();
+			UserDataManager fresh = StartUserData();
 			Assert.NotEqual(coin, fresh.account_data.coin);
 
 			fresh.LoadFromGoogleSave(save_string);
