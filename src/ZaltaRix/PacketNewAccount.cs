@@ -7,10 +7,6 @@ namespace ZaltaRix {
     public class PacketNewAccount : PacketBehaviour {
         public delegate void ResponseCallback(bool is_success, Dictionary<string, object> dic);
 
-        public PacketNewAccount() {
-
-        }
-
         public void Send(string google_play_id, ResponseCallback callback) {
             try {
                 Dictionary<string, object> body = new Dictionary<string, object>();

@@ -5,10 +5,6 @@ namespace ZaltaRix {
     using UnityEngine;
 
     public class PacketPromoCode : PacketBehaviour {
-        public PacketPromoCode() {
-
-        }
-
         /// <summary>
         /// Redeems a coupon code for the signed-in account. The callback gets the server's error code
         /// (0 = accepted, -1 = no reply or no access token) and, when accepted, the reward pairs

@@ -5,10 +5,6 @@ namespace ZaltaRix {
     using UnityEngine;
 
     public class PacketVerifyGoogleInApp : PacketBehaviour {
-        public PacketVerifyGoogleInApp() {
-
-        }
-
         /// <summary>
         /// Asks the server whether a consumed purchase is one it issued a developer payload for. The
         /// callback gets (true, product id) only when the server accepts it.

@@ -43,12 +43,6 @@ public static class GooglePlayStandIn
 			on_done(true);
 	}
 
-	public static void SignOut()
-	{
-		_is_signed_in = false;
-		Console.WriteLine("[GooglePlay] signed out");
-	}
-
 	#endregion
 
 	#region saved games

@@ -98,12 +98,6 @@ public static class GameServer
 			listener.Close();
 	}
 
-	/// <summary>The running server's base URL, or null.</summary>
-	public static string BaseUrl
-	{
-		get { lock (_lock) { return _base_url; } }
-	}
-
 	// ------------------------------------------------------------------ knobs
 
 	/// <summary>Version that checkupdate reports (default "1.0.0").</summary>
@@ -153,15 +147,6 @@ public static class GameServer
 		lock (_lock)
 		{
 			_coupons[NormalizeCoupon(code)] = list;
-		}
-	}
-
-	/// <summary>Adds a mail that mailget hands once to every account.</summary>
-	public static void AddMail(string title, string body)
-	{
-		lock (_lock)
-		{
-			_mails.Add(new KeyValuePair<string, string>(title, body));
 		}
 	}
 

@@ -9,12 +9,6 @@ namespace UnityEngine
 		public float x;
 		public float y;
 
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
-
 		public override string ToString()
 		{
 			return string.Format("({0:F1}, {1:F1})", x, y);
@@ -84,7 +78,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
 		// Unity compares vectors approximately.
@@ -306,7 +299,6 @@ namespace UnityEngine
 
 	public struct Bounds
 	{
-		public Vector3 center;
 		public Vector3 extents;
 	}
 

@@ -82,10 +82,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-	}
-
 	public sealed class TextMesh : Component
 	{
 		public string text;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -225,11 +224,6 @@ namespace UnityEngine
 		public byte[] bytes
 		{
 			get { return data; }
-		}
-
-		public string text
-		{
-			get { return Encoding.UTF8.GetString(data); }
 		}
 	}
 

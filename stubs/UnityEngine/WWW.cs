@@ -112,11 +112,6 @@ namespace UnityEngine
 			get { return isDone ? response : new byte[0]; }
 		}
 
-		public string text
-		{
-			get { return System.Text.Encoding.UTF8.GetString(bytes); }
-		}
-
 		// Image decoding is not done here: the texture is a blank placeholder.
 		public Texture2D texture
 		{
