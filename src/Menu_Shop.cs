@@ -421,6 +421,10 @@ public class Menu_Shop : MonoBehaviour
 
     private void OnBuyingThisCharacter(TablePlayer table_player)
     {
+        // A pooled, inactive shop keeps this listener, so it leaves the purchase to the active menu.
+        if (false == gameObject.activeSelf)
+            return;
+
         // The price is paid before the player is added. Only the coin path deducts here. A player
         // already owned is not added again, but the price is still taken.
         PayCharacterPrice(table_player);

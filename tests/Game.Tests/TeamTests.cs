@@ -107,6 +107,24 @@ namespace Game.Tests
 			Assert.Equal(1, User.player_list.Count(p => (int)p.char_table_id == 1260));
 		}
 
+		// J11: a shop opened earlier stays pooled with its purchase listener; the price is taken once.
+		[Fact]
+		public void BuyingPlayerAfterTheShopWasOpenedChargesOnce()
+		{
+			BootToLobby(1);
+			User.achieve_component_record.total_goal_count = 15;	// unlocks 1260 (1000 coins)
+			User.AddCoin(2500);
+			Open("click Menu_Lobby OnClick_BtnShop", MenuType.Menu_Shop);
+			Run("back");
+			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
+			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");
+			Open("click Menu_PlayerManagement OnClickBtnBuyThisPlayer", MenuType.Menu_BuyTeamMember);
+
+			Run("click Menu_BuyTeamMember OnClick_BtnConfirm");
+
+			Assert.Equal(2000, User.account_data.coin);
+		}
+
 		// J11 refusals: a locked player shows 2222; too few coins shows 2223; nothing changes.
 		[Fact]
 		public void BuyingPlayerRefusedWhenLockedOrShortOfCoins()
