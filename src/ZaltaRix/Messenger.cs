@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Syrorex.Common;
 
 namespace ZaltaRix
 {
@@ -13,22 +14,12 @@ namespace ZaltaRix
 
 		public static void AddListener(string event_type, Callback handler)
 		{
-			Callback listeners;
-			_event_table.TryGetValue(event_type, out listeners);
-			_event_table[event_type] = listeners + handler;
+			ListenerTable.Add(_event_table, event_type, handler);
 		}
 
 		public static void RemoveListener(string event_type, Callback handler)
 		{
-			Callback listeners;
-			if (_event_table.TryGetValue(event_type, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				_event_table.Remove(event_type);
-			else
-				_event_table[event_type] = listeners;
+			ListenerTable.Remove(_event_table, event_type, handler);
 		}
 
 		public static void Broadcast(string event_type)
@@ -45,22 +36,12 @@ namespace ZaltaRix
 
 		public static void AddListener(string event_type, Callback<T> handler)
 		{
-			Callback<T> listeners;
-			_event_table.TryGetValue(event_type, out listeners);
-			_event_table[event_type] = listeners + handler;
+			ListenerTable.Add(_event_table, event_type, handler);
 		}
 
 		public static void RemoveListener(string event_type, Callback<T> handler)
 		{
-			Callback<T> listeners;
-			if (_event_table.TryGetValue(event_type, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				_event_table.Remove(event_type);
-			else
-				_event_table[event_type] = listeners;
+			ListenerTable.Remove(_event_table, event_type, handler);
 		}
 
 		public static void Broadcast(string event_type, T arg1)
@@ -77,22 +58,12 @@ namespace ZaltaRix
 
 		public static void AddListener(string event_type, Callback<T, U> handler)
 		{
-			Callback<T, U> listeners;
-			_event_table.TryGetValue(event_type, out listeners);
-			_event_table[event_type] = listeners + handler;
+			ListenerTable.Add(_event_table, event_type, handler);
 		}
 
 		public static void RemoveListener(string event_type, Callback<T, U> handler)
 		{
-			Callback<T, U> listeners;
-			if (_event_table.TryGetValue(event_type, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				_event_table.Remove(event_type);
-			else
-				_event_table[event_type] = listeners;
+			ListenerTable.Remove(_event_table, event_type, handler);
 		}
 
 		public static void Broadcast(string event_type, T arg1, U arg2)
@@ -109,22 +80,12 @@ namespace ZaltaRix
 
 		public static void AddListener(string event_type, Callback<T, U, V> handler)
 		{
-			Callback<T, U, V> listeners;
-			_event_table.TryGetValue(event_type, out listeners);
-			_event_table[event_type] = listeners + handler;
+			ListenerTable.Add(_event_table, event_type, handler);
 		}
 
 		public static void RemoveListener(string event_type, Callback<T, U, V> handler)
 		{
-			Callback<T, U, V> listeners;
-			if (_event_table.TryGetValue(event_type, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				_event_table.Remove(event_type);
-			else
-				_event_table[event_type] = listeners;
+			ListenerTable.Remove(_event_table, event_type, handler);
 		}
 
 		public static void Broadcast(string event_type, T arg1, U arg2, V arg3)

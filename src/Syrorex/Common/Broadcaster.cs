@@ -13,9 +13,7 @@ namespace Syrorex.Common
 
 		public static void EnableListener(string evt, Call handler)
 		{
-			Call listeners;
-			dic_event.TryGetValue(evt, out listeners);
-			dic_event[evt] = listeners + handler;
+			ListenerTable.Add(dic_event, evt, handler);
 		}
 
 		/// <summary>
@@ -23,15 +21,7 @@ namespace Syrorex.Common
 		/// </summary>
 		public static void DisableListener(string evt, Call handler)
 		{
-			Call listeners;
-			if (dic_event.TryGetValue(evt, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				dic_event.Remove(evt);
-			else
-				dic_event[evt] = listeners;
+			ListenerTable.Remove(dic_event, evt, handler);
 		}
 
 		public static bool IsRegistered(string evt)
@@ -59,22 +49,12 @@ namespace Syrorex.Common
 
 		public static void EnableListener(string evt, Action<T> handler)
 		{
-			Action<T> listeners;
-			dic_event.TryGetValue(evt, out listeners);
-			dic_event[evt] = listeners + handler;
+			ListenerTable.Add(dic_event, evt, handler);
 		}
 
 		public static void DisableListener(string evt, Action<T> handler)
 		{
-			Action<T> listeners;
-			if (dic_event.TryGetValue(evt, out listeners) == false)
-				return;
-
-			listeners -= handler;
-			if (listeners == null)
-				dic_event.Remove(evt);
-			else
-				dic_event[evt] = listeners;
+			ListenerTable.Remove(dic_event, evt, handler);
 		}
 
 		public static void SendEvent(string evt, T arg)
