@@ -1,7 +1,8 @@
 // Stand-in for the game's server (the billing/account API the Packet* classes post to under
 // "/api/..."): an HttpListener on 127.0.0.1 that answers each endpoint in the reply shape the
-// client's readers expect and keeps accounts, tokens, saved data, mails, pending purchases and
-// coupons in memory. Any path outside "/api/" answers 200 "ok" (the client's internet check).
+// client's readers expect and keeps accounts, tokens, saved data, pending purchases and coupons in
+// memory; it holds no mail, so mailget answers an empty list. Any path outside "/api/" answers
+// 200 "ok" (the client's internet check).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,6 @@ public static class GameServer
 		public Dictionary<long, string> data = new Dictionary<long, string>();
 		public HashSet<string> used_coupons = new HashSet<string>();
 		public Dictionary<string, string> pending_purchases = new Dictionary<string, string>(); // developer_payload -> product_id
-		public int delivered_mail_count;
 	}
 
 	private const long ErrorNone = 0;
@@ -40,7 +40,6 @@ public static class GameServer
 
 	private static List<Account> _accounts = new List<Account>();
 	private static Dictionary<string, Account> _tokens = new Dictionary<string, Account>();
-	private static List<KeyValuePair<string, string>> _mails = new List<KeyValuePair<string, string>>();
 	private static Dictionary<string, List<KeyValuePair<string, int>>> _coupons = new Dictionary<string, List<KeyValuePair<string, int>>>();
 	private static List<KeyValuePair<string, bool>> _switches = new List<KeyValuePair<string, bool>>();
 	private static List<string> _requests = new List<string>();
@@ -168,14 +167,13 @@ public static class GameServer
 		get { lock (_lock) { return _requests.ToArray(); } }
 	}
 
-	/// <summary>Forgets every account, token, mail, coupon, request and failing endpoint and sets the knobs back to defaults.</summary>
+	/// <summary>Forgets every account, token, coupon, request and failing endpoint and sets the knobs back to defaults.</summary>
 	public static void Reset()
 	{
 		lock (_lock)
 		{
 			_accounts.Clear();
 			_tokens.Clear();
-			_mails.Clear();
 			_coupons.Clear();
 			_requests.Clear();
 			_failing.Clear();
@@ -392,16 +390,7 @@ public static class GameServer
 				if (account == null)
 					return Error(ErrorInvalidToken);
 
-				List<object> mails = new List<object>();
-				for (int i = account.delivered_mail_count; i < _mails.Count; i++)
-				{
-					mails.Add(new Dictionary<string, object> {
-						{ "message_title", _mails[i].Key },
-						{ "message_body", _mails[i].Value },
-					});
-				}
-				account.delivered_mail_count = _mails.Count;
-				return mails;
+				return new List<object>();
 			}
 
 			case "buygoogleinapp":
