@@ -181,18 +181,10 @@ namespace Host
 			// NAME#N: the N-th active object of that name (list entries share one name).
 			int hash = name.LastIndexOf('#');
 			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
-			{
-				string plain = name.Substring(0, hash);
-				return EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == plain).ElementAtOrDefault(n - 1);
-			}
-			GameObject found = GameObject.Find(name);
+				return Named(name.Substring(0, hash)).ElementAtOrDefault(n - 1);
+			GameObject found = GameObject.Find(name) ?? Named(name).FirstOrDefault();
 			if (found != null)
 				return found;
-			foreach (GameObject go in EngineLoop.AllObjects)
-			{
-				if (go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == name)
-					return go;
-			}
 			foreach (GameObject go in EngineLoop.AllObjects)
 			{
 				Menu_RootComponent root = go.GetComponent<Menu_RootComponent>();
@@ -200,6 +192,12 @@ namespace Host
 					return go;
 			}
 			return null;
+		}
+
+		// The active objects of that name, with or without the "(Clone)" Instantiate gives.
+		static IEnumerable<GameObject> Named(string name)
+		{
+			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == name);
 		}
 
 		// push TEXT KEY=N ...: a push message arriving with its additional data.
