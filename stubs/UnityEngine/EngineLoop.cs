@@ -185,6 +185,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// A request sent in the last frames is let finish, so it reaches no server that starts afresh.
+			WWW.WaitPending();
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.transform.parent_ref == null && !go.is_destroyed)

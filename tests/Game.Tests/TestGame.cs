@@ -47,8 +47,6 @@ namespace Game.Tests
 		private static void ResetAll()
 		{
 			EngineLoop.Reset();
-			// A request sent in a test's last frames would otherwise reach the server stand-in after its reset.
-			typeof(WWW).GetMethod("WaitPending", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 
 			GameServer.Reset();
 			GooglePlayStandIn.Reset();
@@ -146,10 +144,7 @@ namespace Game.Tests
 		/// <summary>Runs frames until the condition holds, at most seconds of game time, and fails if it does not.</summary>
 		protected static void WaitUntil(Func<bool> condition, float seconds)
 		{
-			for (int frame = 0; frame < seconds * 30 && !condition(); frame++)
-			{
-				EngineLoop.Step();
-			}
+			StepUntil(condition, (int)Math.Ceiling(seconds * 30));
 			Assert.True(condition());
 		}
 
