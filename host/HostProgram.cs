@@ -108,6 +108,10 @@ namespace Host
 					EngineLoop.SendApplicationPause(false);
 					EngineLoop.Step();
 					return string.Empty;
+				case "touch":
+					if (words.Length < 2)
+						return "usage: touch OBJECT\n";
+					return Touch(words[1]);
 				case "push":
 					return Push(words);
 				case "show":
@@ -200,6 +204,31 @@ namespace Host
 			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == name);
 		}
 
+		// What the physics engine reports when the current player runs into that object: the contact method of each
+		// side's scripts, with the other side's collider. A collider that is off takes part in no contact.
+		static string Touch(string name)
+		{
+			GameObject target = FindActive(name);
+			if (target == null)
+				return "no active object " + name + "\n";
+			if (InGameMain.Inst == null || InGameMain.Inst.CurPC == null)
+				return "no match\n";
+			Collider player = InGameMain.Inst.CurPC.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+			Collider other = target.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+			if (player == null || other == null)
+				return "no contact: a collider is off\n";
+			ReportContact(player, other);
+			ReportContact(other, player);
+			EngineLoop.Step();
+			return string.Empty;
+		}
+
+		static void ReportContact(Collider self, Collider other)
+		{
+			if (self.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), "OnTriggerEnter") != null))
+				self.gameObject.SendMessage("OnTriggerEnter", other);
+		}
+
 		// push TEXT KEY=N ...: a push message arriving with its additional data.
 		static string Push(string[] words)
 		{
@@ -252,6 +281,15 @@ namespace Host
 						t = t.parent;
 					if (label.enabled && t == null)
 						sb.Append("  ").Append(label.name).Append(": ").Append(label.text).Append('\n');
+				}
+				// The current player's hearts, and what is in play on the field by the names touch takes.
+				if (InGameMain.Inst != null && InGameMain.Inst.IsReady)
+				{
+					SoccerPlayer pc = InGameMain.Inst.CurPC;
+					sb.Append("  hearts: ").Append(pc.HP).Append(" of ").Append(pc.GetData().max_hp).Append('\n');
+					IEnumerable<string> field = ItemManager.Inst.listAll.Where(item => item.IsOperation).Select(item => item.name)
+						.Concat(NpcManager.Inst.listNpc.Where(npc => npc.IsOperation).Select(npc => npc.name));
+					sb.Append("  field: ").Append(string.Join(" ", field)).Append('\n');
 				}
 			}
 			if (sb.Length == 0)

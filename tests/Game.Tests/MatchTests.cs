@@ -77,6 +77,28 @@ namespace Game.Tests
 			return Main.KeeperBlock.IsBarInclude(x);
 		}
 
+		// An item of that type placed 20 units ahead on the middle lane, as the spawn agent places a block's items.
+		private static Item SpawnAhead(ITEM_TYPE type)
+		{
+			float z = Main.CurPC.TransformRef.position.z + 20f;
+			ItemManager.Inst.SpawnItem(type, new DataSpawnItem { itemType = type, distance = z });
+			return ItemManager.Inst.listAll.First(item => item.IsOperation && item.itemType == type && item.TransformRef.position.z == z);
+		}
+
+		// An opponent in play whose collider is on.
+		private static Npc OpponentInPlay()
+		{
+			Func<Npc> find = () => NpcManager.Inst.listNpc.FirstOrDefault(npc => npc.IsOperation && npc.collides.All(c => c.enabled));
+			WaitUntil(() => find() != null, 10);
+			return find();
+		}
+
+		// The current player runs into it, as the host's touch command reports the contact.
+		private static void Touch(Component target)
+		{
+			Run("touch " + target.name);
+		}
+
 		// J23: the locker room's stage, team and items reach the match; the keeper, both players and the pools are
 		// loaded, and the match starts with the intro, then runs.
 		[Fact]
@@ -213,26 +235,46 @@ namespace Game.Tests
 			Assert.Equal(1, InGameCalc.PilsalShootCount);
 		}
 
-		// J28: stars fill the rush gauge (the star pickup that calls AddRushGaugeByStar is not in src, so the test
-		// calls it); at 100 the rush runs 2 s at double speed, invincible, and stars add nothing meanwhile.
+		// Stars touched fill the rush gauge by 3.2 each; at 100 the rush runs 2 s at double speed, invincible, and
+		// stars add nothing meanwhile.
 		[Fact]
 		public void FullRushGaugeStartsRushAndStarsDoNotFillItMeanwhile()
 		{
 			StartMatch(1194);
 			RunToRunState();
-			for (int i = 0; i < 31; i++)
-				InGameCalc.AddRushGaugeByStar(ITEM_TYPE.STAR1);
+			InGameCalc.Cur_Rush_Gauge = 96f;
+			Touch(SpawnAhead(ITEM_TYPE.STAR1));
 			Assert.Equal(GAME_STATE_TYPE.RUN, State);
-			InGameCalc.AddRushGaugeByStar(ITEM_TYPE.STAR1);
+			Touch(SpawnAhead(ITEM_TYPE.STAR1));
 			Assert.Equal(GAME_STATE_TYPE.RUSH_ATTACK, State);
 			Assert.Equal(2f, Time.timeScale);
 			Assert.True(Main.CurPC.IsBuff(BUFF_STATE.INVINCIBILITY));
 			Assert.Equal(0f, InGameCalc.Cur_Rush_Gauge);
 
-			InGameCalc.AddRushGaugeByStar(ITEM_TYPE.STAR3);
+			Touch(SpawnAhead(ITEM_TYPE.STAR3));
 			Assert.Equal(0f, InGameCalc.Cur_Rush_Gauge);
 			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 3);
 			Assert.Equal(1f, Time.timeScale);
+		}
+
+		// A coin and two stars touched in play leave the field, and the result screen counts them.
+		[Fact]
+		public void TouchedCoinAndStarsShowOnTheResultScreen()
+		{
+			StartMatch(1194);
+			RunToRunState();
+			Item coin = SpawnAhead(ITEM_TYPE.COIN);
+			Touch(coin);
+			Touch(SpawnAhead(ITEM_TYPE.STAR1));
+			Touch(SpawnAhead(ITEM_TYPE.STAR2));
+			Assert.False(coin.IsOperation);
+
+			Run("click InGameRoot ChangeState RESULT");
+			WaitUntil(() => ActiveMenu(MenuType.Menu_GameResult) != null, 5);
+			Run("run 5");
+			Menu_GameResult result = Menu<Menu_GameResult>(MenuType.Menu_GameResult);
+			Assert.Equal("+300 (2)", result._label_get_star_in_lose.text);
+			Assert.Equal("+5(1)", result._label_coin_from_play_in_lose.text);
 		}
 
 		// J28: the start-rush item gives the first run of the turn 1.5x speed, a magnet and invincibility.
@@ -245,17 +287,55 @@ namespace Game.Tests
 			Assert.True(Main.CurPC.IsBuff(BUFF_STATE.MAGNET | BUFF_STATE.INVINCIBILITY));
 		}
 
-		// Hits the current player until its HP is gone, waiting out the invincibility after each hit (the collision
-		// that calls SoccerPlayer.Tumble is Unity physics, not in src).
+		// Runs the current player into opponents until its HP is gone, a heart a hit, waiting out the invincibility
+		// after each hit.
 		private static void HitUntilDown()
 		{
 			SoccerPlayer player = Main.CurPC;
 			while (player.HP > 0)
 			{
 				WaitUntil(() => !player.IsBuff(BUFF_STATE.INVINCIBILITY), 5);
-				player.Tumble();
+				int hp = player.HP;
+				Touch(OpponentInPlay());
+				Assert.Equal(hp - 1, player.HP);
 			}
 			Assert.Equal(GAME_STATE_TYPE.DEAD, State);
+		}
+
+		// Touching an opponent while invincible costs nothing; an attacking player (the attack item's bonus time)
+		// tackles it instead of being hit. A heart gives one back, a magnet turns on the pull, and a pass item hands
+		// the ball to the second player.
+		[Fact]
+		public void ContactsWithOpponentsAndItemsFollowTheirRules()
+		{
+			StartMatch(1194);
+			RunToRunState();
+			SoccerPlayer player = Main.CurPC;
+			Touch(OpponentInPlay());
+			Assert.Equal(2, player.HP);
+			Touch(OpponentInPlay());
+			Assert.Equal(2, player.HP);
+			Assert.Equal(1, InGameCalc.DamagedCount);
+
+			Touch(SpawnAhead(ITEM_TYPE.HEART));
+			Assert.Equal(3, player.HP);
+			Touch(SpawnAhead(ITEM_TYPE.MAGNET));
+			Assert.True(player.IsBuff(BUFF_STATE.MAGNET));
+
+			WaitUntil(() => !player.IsBuff(BUFF_STATE.INVINCIBILITY), 5);
+			Touch(SpawnAhead(ITEM_TYPE.ATTACK));
+			Assert.True(player.IsAttack());
+			Npc opponent = OpponentInPlay();
+			Touch(opponent);
+			Assert.Equal(3, player.HP);
+			Assert.Equal(1, InGameCalc.AttackCount);
+			Assert.False(opponent.collides[0].enabled);
+
+			Touch(SpawnAhead(ITEM_TYPE.PASS));
+			Assert.Equal(GAME_STATE_TYPE.PASS, State);
+			WaitUntil(() => State == GAME_STATE_TYPE.RUN, 5);
+			Assert.Same(Main.PC2, Main.CurPC);
+			Assert.Equal(1, InGameCalc.PassCount);
 		}
 
 		// J29: at 0 HP the second player comes on once, invincible for 3 s; when it falls too the match is lost.
@@ -301,7 +381,7 @@ namespace Game.Tests
 		}
 
 		// J30: the pattern blocks' coins and stars spawn as the player nears them, and item_spawn_min..max field
-		// items are placed on the seed points (the pickup that collects them is not in src).
+		// items are placed on the seed points.
 		[Fact]
 		public void PatternBlockItemsSpawnAlongTheField()
 		{
@@ -362,6 +442,17 @@ namespace Game.Tests
 			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 31);
 			Assert.True(Main.CustomMission.IsComplete);
 			Assert.True(InGameCalc.IsStageClear());
+		}
+
+		// Survival, hard (mission 4: 60 s, one hit allowed): the first hit loses the mission.
+		[Fact]
+		public void SurvivalMissionIsLostOnItsDamageLimit()
+		{
+			StartMission(4, "Hard");
+			RunToRunState();
+			Touch(OpponentInPlay());
+			Assert.Equal(GAME_STATE_TYPE.RESULT, State);
+			Assert.False(Main.CustomMission.IsComplete);
 		}
 
 		// J31: the no_2nd_player rule (mission 2, hard) plays without the substitute.
