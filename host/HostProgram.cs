@@ -108,6 +108,10 @@ namespace Host
 					EngineLoop.SendApplicationPause(false);
 					EngineLoop.Step();
 					return string.Empty;
+				case "type":
+					if (words.Length < 4)
+						return "usage: type INPUT METHOD TEXT\n";
+					return Type(words[1], words[2], string.Join(" ", words, 3, words.Length - 3));
 				case "touch":
 					if (words.Length < 2)
 						return "usage: touch OBJECT\n";
@@ -144,7 +148,7 @@ namespace Host
 				object value = arg;
 				foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
 				{
-					MethodInfo m = FindMethod(mb.GetType(), method);
+					MethodInfo m = FindMethod(mb.GetType(), method, 1);
 					if (m != null)
 					{
 						value = Convert(arg, m.GetParameters()[0].ParameterType);
@@ -157,13 +161,13 @@ namespace Host
 			return string.Empty;
 		}
 
-		static MethodInfo FindMethod(Type type, string name)
+		static MethodInfo FindMethod(Type type, string name, int parameters)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (m.Name == name && m.GetParameters().Length == 1)
+					if (m.Name == name && m.GetParameters().Length == parameters)
 						return m;
 				}
 			}
@@ -204,6 +208,31 @@ namespace Host
 			return EngineLoop.AllObjects.Where(go => go.activeInHierarchy && go.name.Replace("(Clone)", string.Empty) == name);
 		}
 
+		// Text typed into an NGUI input wired to METHOD: the input keeps TEXT, and while METHOD runs on the script it
+		// is wired to (the nearest one up from the input that has it), UIInput.current is that input.
+		static string Type(string name, string method, string text)
+		{
+			GameObject target = FindActive(name);
+			if (target == null)
+				return "no active object " + name + "\n";
+			UIInput input = target.GetComponent<UIInput>();
+			if (input == null)
+				return name + " is no input\n";
+			input.value = text;
+			for (Transform t = target.transform; t != null; t = t.parent)
+			{
+				if (t.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), method, 0) != null))
+				{
+					UIInput.current = input;
+					t.gameObject.SendMessage(method);
+					UIInput.current = null;
+					EngineLoop.Step();
+					return string.Empty;
+				}
+			}
+			return "nothing is wired to " + method + "\n";
+		}
+
 		// What the physics engine reports when the current player runs into that object: the contact method of each
 		// side's scripts, with the other side's collider. A collider that is off takes part in no contact.
 		static string Touch(string name)
@@ -225,7 +254,7 @@ namespace Host
 
 		static void ReportContact(Collider self, Collider other)
 		{
-			if (self.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), "OnTriggerEnter") != null))
+			if (self.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), "OnTriggerEnter", 1) != null))
 				self.gameObject.SendMessage("OnTriggerEnter", other);
 		}
 

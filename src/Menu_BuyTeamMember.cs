@@ -700,8 +700,10 @@ public class Menu_BuyTeamMember : MonoBehaviour
 
     public void OnClick_BtnEnterTeam()
     {
-        // Sent even when the bought member is not a doctor, in which case _table_doctor is null.
-        Messenger<TableDoctor>.Broadcast("doctor_entering_to_team", _table_doctor);
+        // Only a doctor is put in the team through the doctors screen; a player or trainer has no
+        // _table_doctor.
+        if (_buying_member_type == TeamMemeberType.Doctor)
+            Messenger<TableDoctor>.Broadcast("doctor_entering_to_team", _table_doctor);
         GlobalUIAgent.instance.CloseMenu(gameObject);
     }
 }

@@ -291,8 +291,10 @@ public class Menu_Setting : MonoBehaviour
 
     private void ProcessSaveCurrentGame()
     {
-        // The save block is cleared in the callback on both outcomes, and the overlay is then
-        // redrawn from the shared flag.
+        // The save block starts before the asynchronous save and is cleared in the callback on
+        // both outcomes; the overlay is redrawn from the shared flag each time.
+        GlobalUIAgent.instance.OnStartConnectingForSaveToGoogle();
+        ToggleSaveButtonBlock(GlobalUIAgent.instance.on_connecting_for_save_to_google);
         GooglePlayAgent.AutoSaveGame(delegate (bool is_success)
         {
             if (is_success)

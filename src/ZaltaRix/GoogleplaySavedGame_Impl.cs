@@ -12,9 +12,18 @@ namespace ZaltaRix
 		private const string SnapshotName = "auto_save";
 		private const string SnapshotDescription = "auto save";
 
+		/// <summary>
+		/// The snapshot's cover picture is the screen at the end of this frame, so the save goes
+		/// to Google Play once that picture is taken.
+		/// </summary>
 		public void Save(string save_string, long played_time, Action<bool, GP_Snapshot> on_done)
 		{
-			GooglePlayStandIn.SaveSnapshot(SnapshotName, save_string, SnapshotDescription, played_time, on_done);
+			UnityEngine.GameObject go = new UnityEngine.GameObject("GoogleGameSaveComponent");
+			go.AddComponent<GoogleGameSaveComponent>().GenerateScreenshot((UnityEngine.Texture2D cover) =>
+			{
+				UnityEngine.Object.Destroy(go);
+				GooglePlayStandIn.SaveSnapshot(SnapshotName, save_string, SnapshotDescription, cover, played_time, on_done);
+			});
 		}
 
 		/// <summary>

@@ -24,11 +24,6 @@ namespace ZaltaRix {
                 Dictionary<string, object> dic = MiniJSON.Json.Deserialize(content) as Dictionary<string, object>;
                 string access_token = (string)dic["access_token"];
 
-                // Create a key/value pair for the key holder and 
-                // signaturegenerator crypto service provider object
-                RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(512);
-                rsa.ImportCspBlob(System.Convert.FromBase64String("YOUR_RSA_PUBLIC_KEY_BLOB_BASE64"));
-
 
                 Dictionary<string, object> body = new Dictionary<string, object>();
                 body.Add("access_token", access_token);

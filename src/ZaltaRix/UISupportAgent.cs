@@ -2591,6 +2591,7 @@ namespace ZaltaRix
 					trainer_list[i].level = Mathf.Clamp( trainer_list[i].level + 1, 0, 6 );
 				}
 			}
+			UserDataManager.instance.SaveTrainerList();
 		}
 		
 		public static bool IsAbleToLevelUpTrainer( ZaltaRix.SoccerKingLeague.Common.TableObject.TableTrainer table_trainer )
@@ -3581,6 +3582,7 @@ namespace ZaltaRix
 
 					temp_msg_data.sender_name = "GM";
 					temp_msg_data.received_time = System.DateTime.Now;
+					temp_msg_data.expired_time = System.DateTime.Now.AddDays( 30 );
 				}
 				
 				list_new_msg.Add( temp_msg_data );

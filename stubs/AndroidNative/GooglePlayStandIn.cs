@@ -1,9 +1,11 @@
 // Stand-in for the Google Play Games services that the Android native plug-in wraps (sign-in, saved games,
 // achievements, leaderboards), for the project's GooglePlayAgent to call. One local player signs in; the
-// snapshots, achievement steps and best scores live in memory. Every call answers at once: its callback
+// snapshots, achievement steps and best scores live in memory, a snapshot's cover picture in a file. Every call answers at once: its callback
 // runs before the call returns. Each call prints one line.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 
 public static class GooglePlayStandIn
 {
@@ -47,7 +49,7 @@ public static class GooglePlayStandIn
 
 	#region saved games
 
-	public static void SaveSnapshot(string name, string data, string description, long played_time_ms, Action<bool, GP_Snapshot> on_done)
+	public static void SaveSnapshot(string name, string data, string description, Texture2D cover, long played_time_ms, Action<bool, GP_Snapshot> on_done)
 	{
 		if (!_is_signed_in)
 		{
@@ -63,7 +65,8 @@ public static class GooglePlayStandIn
 			_saved_games[name] = saved;
 		}
 		saved.stored = MakeSnapshot(name, data, description, played_time_ms);
-		Console.WriteLine("[GooglePlay] saved {0} ({1} chars, played {2} ms)", name, data.Length, played_time_ms);
+		saved.stored.meta.CoverImageUrl = KeepCover(name, cover);
+		Console.WriteLine("[GooglePlay] saved {0} ({1} chars, played {2} ms, cover {3})", name, data.Length, played_time_ms, saved.stored.meta.CoverImageUrl);
 		on_done(true, saved.stored);
 	}
 
@@ -109,6 +112,19 @@ public static class GooglePlayStandIn
 			saved.stored = other;
 		else
 			saved.conflicting = other;
+	}
+
+	// The cover picture goes to an image file that the snapshot's CoverImageUrl points at, as Google Play hosts
+	// it. The engine stand-in's textures hold no pixels, so the file is a blank placeholder; no cover, no address.
+	static string KeepCover(string name, Texture2D cover)
+	{
+		if (cover == null)
+			return string.Empty;
+		string folder = Path.Combine(Path.GetTempPath(), "google_play_stand_in");
+		Directory.CreateDirectory(folder);
+		string path = Path.Combine(folder, name + "_cover.png");
+		File.WriteAllBytes(path, new byte[0]);
+		return new Uri(path).AbsoluteUri;
 	}
 
 	static GP_Snapshot MakeSnapshot(string name, string data, string description, long played_time_ms)

@@ -1,7 +1,7 @@
 // Stand-in for the game's server (the billing/account API the Packet* classes post to under
 // "/api/..."): an HttpListener on 127.0.0.1 that answers each endpoint in the reply shape the
-// client's readers expect and keeps accounts, tokens, saved data, pending purchases and coupons in
-// memory; it holds no mail, so mailget answers an empty list. Any path outside "/api/" answers
+// client's readers expect and keeps accounts, tokens, saved data, pending purchases, coupons and
+// mail in memory. Any path outside "/api/" answers
 // 200 "ok" (the client's internet check).
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,7 @@ public static class GameServer
 		public string google_play_id;
 		public Dictionary<long, string> data = new Dictionary<long, string>();
 		public HashSet<string> used_coupons = new HashSet<string>();
+		public List<object> mail = new List<object>();
 		public Dictionary<string, string> pending_purchases = new Dictionary<string, string>(); // developer_payload -> product_id
 	}
 
@@ -146,6 +147,18 @@ public static class GameServer
 		lock (_lock)
 		{
 			_coupons[NormalizeCoupon(code)] = list;
+		}
+	}
+
+	/// <summary>
+	/// Sends a mail (title and body) to every account there is; mailget hands it to the account once.
+	/// </summary>
+	public static void SendMail(string title, string body)
+	{
+		lock (_lock)
+		{
+			foreach (Account account in _accounts)
+				account.mail.Add(new Dictionary<string, object> { { "message_title", title }, { "message_body", body } });
 		}
 	}
 
@@ -390,7 +403,9 @@ public static class GameServer
 				if (account == null)
 					return Error(ErrorInvalidToken);
 
-				return new List<object>();
+				List<object> mail = account.mail;
+				account.mail = new List<object>();
+				return mail;
 			}
 
 			case "buygoogleinapp":

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's WWW: a real HTTP request with HttpClient (GET, or POST of the body with the
-// given headers). When GAME_SERVER_URL is set, the request goes to that address with the path and query kept.
+// given headers), or a file:// read. When GAME_SERVER_URL is set, an HTTP request goes to that address with the
+// path and query kept.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -32,6 +34,20 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			// An address that is no absolute URL is reported through error, as Unity does; a file:// URL is
+			// read from the disk.
+			Uri address;
+			if (!Uri.TryCreate(url, UriKind.Absolute, out address))
+			{
+				error_text = "malformed URL: \"" + url + "\"";
+				task = Task.CompletedTask;
+				return;
+			}
+			if (address.IsFile)
+			{
+				task = Task.Run(() => ReadFile(address.LocalPath));
+				return;
+			}
 			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Target(url));
 			if (postData != null)
 			{
@@ -79,6 +95,18 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				error_text = e is TaskCanceledException ? "Request timeout" : e.Message;
+			}
+		}
+
+		void ReadFile(string path)
+		{
+			try
+			{
+				response = File.ReadAllBytes(path);
+			}
+			catch (Exception e)
+			{
+				error_text = e.Message;
 			}
 		}
 

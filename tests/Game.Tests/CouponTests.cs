@@ -32,17 +32,15 @@ namespace Game.Tests
 			StepUntil(() => ActiveMenu(MenuType.Menu_CouponEvent) != null, 30);
 			GameObject menu = ActiveMenu(MenuType.Menu_CouponEvent);
 			Assert.NotNull(menu);
-			EngineLoop.Step();
+			Run("run 1");
 
 			return menu.GetComponent<Menu_CouponEvent>();
 		}
 
+		// The code typed into the menu's first input.
 		private static void EnterCode(Menu_CouponEvent coupon_menu, string code)
 		{
-			UIInput input = new GameObject("coupon_input").AddComponent<UIInput>();
-			input.value = code;
-			UIInput.current = input;
-			coupon_menu.OnChangeFirstCode();
+			Run("type _first_input_comp OnChangeFirstCode " + code);
 		}
 
 		[Fact]

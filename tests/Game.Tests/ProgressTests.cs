@@ -314,6 +314,20 @@ namespace Game.Tests
 			Assert.True(mailbox._transform_no_message_sign.gameObject.activeSelf);
 		}
 
+		// Mail the server holds for the account comes in at a lobby entry as a GM message, once, and it is still in
+		// the mailbox after the next entry.
+		[Fact]
+		public void ServerMailReachesTheMailboxAndStays()
+		{
+			BootToLobby(1);
+			GameServer.SendMail("Welcome", "A gift from the team");
+			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1", "back", "run 2");
+			Assert.Single(User.message_list, m => m.subject == "Welcome" && m.context == "A gift from the team" && m.sender_name == "GM");
+
+			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1", "back", "run 2");
+			Assert.Single(User.message_list, m => m.subject == "Welcome");
+		}
+
 		[Fact]
 		public void LoginRewardIsGrantedOnTheFirstEntryOfADayOnly()
 		{

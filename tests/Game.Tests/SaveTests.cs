@@ -150,9 +150,13 @@ namespace Game.Tests
 			Do("click Menu_Lobby OnClick_BtnSetting");
 			Do("run 1");
 			Do("click Menu_Setting OnTap_Vibration");
-			Do("click Menu_Setting OnClick_BtnSaveToGoogle");
+			// The save button is blocked from the tap until Google Play has answered.
+			Menu_Setting setting = Menu<Menu_Setting>(MenuType.Menu_Setting);
+			setting.gameObject.SendMessage("OnClick_BtnSaveToGoogle");
+			Assert.True(setting._transform_btn_save_disabled.gameObject.activeSelf);
 			StepUntil(() => MsgboxText() != null, 60);
 			Assert.Equal(Text(2309), MsgboxText());
+			Assert.False(setting._transform_btn_save_disabled.gameObject.activeSelf);
 			Assert.True(GooglePlayAgent.IsSynchedWithGooglePlaySavedGame());
 
 			// Another device saved too, so the next load has two versions to choose from.
@@ -173,6 +177,9 @@ namespace Game.Tests
 			GameObject ask = ActiveMenu(MenuType.Menu_LoadAutoSaveData);
 			Assert.NotNull(ask);
 			Assert.Equal("0:01:00", ask.GetComponent<Menu_LoadAutoSaveData>()._label_time.text);
+			// with the cover picture taken at the save
+			StepUntil(() => ask.GetComponent<Menu_LoadAutoSaveData>()._texture_screen_shot.mainTexture != null, 30);
+			Assert.StartsWith("file://", ask.GetComponent<Menu_LoadAutoSaveData>()._texture_screen_shot.mainTexture.name);
 
 			Do("click Menu_LoadAutoSaveData OnClick_BtnConfirm");
 			StepUntil(() => CurrentState() == GameFlowState.LobbyState && MsgboxText() == Text(2304), 30 * 20);

@@ -96,6 +96,8 @@ namespace Game.Tests
 			BootToLobby(1);
 			User.achieve_component_record.total_goal_count = 15;	// unlocks 1260 (1000 coins)
 			User.AddCoin(700);
+			Open("click Menu_Lobby OnClick_BtnTeamDoctorManagement", MenuType.Menu_TeamDoctorManagement);
+			Run("back");
 			Open("click Menu_Lobby OnClick_BtnPlayerManagement", MenuType.Menu_PlayerManagement);
 			Run("click Menu_PlayerManagement OnSelect_ThisCharacter 1260");
 			Open("click Menu_PlayerManagement OnClickBtnBuyThisPlayer", MenuType.Menu_BuyTeamMember);
@@ -105,6 +107,10 @@ namespace Game.Tests
 			Assert.True(UISupportAgent.IsThisPlayerPossessed(1260));
 			Assert.Equal(200, User.account_data.coin);
 			Assert.Equal(1, User.player_list.Count(p => (int)p.char_table_id == 1260));
+
+			// "Put in team" closes the panel; it is no doctor, so the doctors screen opened before ignores it.
+			Run("click Menu_BuyTeamMember OnClick_BtnEnterTeam", "run 0.5");
+			Assert.Null(ActiveMenu(MenuType.Menu_BuyTeamMember));
 		}
 
 		// J11: a shop opened earlier stays pooled with its purchase listener; the price is taken once.
@@ -172,6 +178,8 @@ namespace Game.Tests
 			Open("click trainer_comp OnClick_BtnLevelUp", MenuType.Menu_TrainerLevelUp);
 			Run("click Menu_TrainerLevelUp OnClick_BtnConfirmLevelUp");
 			Assert.Equal(1, trainer.level);
+			User.LoadTrainerList();
+			Assert.Equal(1, UISupportAgent.GetTrainerData(1425).level);
 		}
 
 		// J12 checks: level up does not open for a trainer missing from the list or at level 5, and
