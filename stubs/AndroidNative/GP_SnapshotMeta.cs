@@ -2,8 +2,6 @@
 // in milliseconds; LastModifiedTimestamp counts from 1970-01-01 UTC.
 public class GP_SnapshotMeta
 {
-	public string Title;
-	public string Description;
 	public string CoverImageUrl;
 	public long LastModifiedTimestamp;
 	public long TotalPlayedTime;

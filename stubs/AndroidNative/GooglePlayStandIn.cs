@@ -32,15 +32,10 @@ public static class GooglePlayStandIn
 		get { return _is_signed_in ? "local_player" : null; }
 	}
 
-	public static string PlayerName
-	{
-		get { return _is_signed_in ? "Local Player" : null; }
-	}
-
 	public static void SignIn(Action<bool> on_done)
 	{
 		_is_signed_in = true;
-		Console.WriteLine("[GooglePlay] signed in as {0}", PlayerName);
+		Console.WriteLine("[GooglePlay] signed in as Local Player");
 		if (on_done != null)
 			on_done(true);
 	}
@@ -64,7 +59,7 @@ public static class GooglePlayStandIn
 			saved = new SavedGame();
 			_saved_games[name] = saved;
 		}
-		saved.stored = MakeSnapshot(name, data, description, played_time_ms);
+		saved.stored = MakeSnapshot(data, played_time_ms);
 		saved.stored.meta.CoverImageUrl = KeepCover(name, cover);
 		Console.WriteLine("[GooglePlay] saved {0} ({1} chars, played {2} ms, cover {3})", name, data.Length, played_time_ms, saved.stored.meta.CoverImageUrl);
 		on_done(true, saved.stored);
@@ -107,7 +102,7 @@ public static class GooglePlayStandIn
 			saved = new SavedGame();
 			_saved_games[name] = saved;
 		}
-		GP_Snapshot other = MakeSnapshot(name, data, "saved on another device", played_time_ms);
+		GP_Snapshot other = MakeSnapshot(data, played_time_ms);
 		if (saved.stored == null)
 			saved.stored = other;
 		else
@@ -127,13 +122,11 @@ public static class GooglePlayStandIn
 		return new Uri(path).AbsoluteUri;
 	}
 
-	static GP_Snapshot MakeSnapshot(string name, string data, string description, long played_time_ms)
+	static GP_Snapshot MakeSnapshot(string data, long played_time_ms)
 	{
 		GP_Snapshot snapshot = new GP_Snapshot();
 		snapshot.stringData = data;
 		snapshot.meta = new GP_SnapshotMeta();
-		snapshot.meta.Title = name;
-		snapshot.meta.Description = description;
 		snapshot.meta.CoverImageUrl = string.Empty;
 		snapshot.meta.LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 		snapshot.meta.TotalPlayedTime = played_time_ms;
@@ -143,15 +136,6 @@ public static class GooglePlayStandIn
 	#endregion
 
 	#region achievements
-
-	// Registers an achievement the way the game's setup on the Play Console would: locked, no steps.
-	public static void DefineAchievement(string id, int total_steps)
-	{
-		GPAchievement achievement = new GPAchievement();
-		achievement.id = id;
-		achievement.totalSteps = total_steps;
-		_achievements[id] = achievement;
-	}
 
 	public static Dictionary<string, GPAchievement> GetAchievements()
 	{
@@ -186,11 +170,6 @@ public static class GooglePlayStandIn
 
 		GPAchievement achievement = FindOrAddAchievement(id);
 		achievement.currentSteps += steps;
-		if (achievement.totalSteps > 0 && achievement.currentSteps >= achievement.totalSteps)
-		{
-			achievement.currentSteps = achievement.totalSteps;
-			achievement.unlocked = true;
-		}
 		Console.WriteLine("[GooglePlay] achievement {0} at {1} steps", id, achievement.currentSteps);
 		on_done(new GP_GamesResult(true, id));
 	}
@@ -199,7 +178,7 @@ public static class GooglePlayStandIn
 	{
 		Console.WriteLine("[GooglePlay] achievements:");
 		foreach (GPAchievement achievement in _achievements.Values)
-			Console.WriteLine("[GooglePlay]   {0} steps {1}/{2}{3}", achievement.id, achievement.currentSteps, achievement.totalSteps, achievement.unlocked ? " unlocked" : "");
+			Console.WriteLine("[GooglePlay]   {0} steps {1}{2}", achievement.id, achievement.currentSteps, achievement.unlocked ? " unlocked" : "");
 	}
 
 	static GPAchievement FindOrAddAchievement(string id)
@@ -207,8 +186,9 @@ public static class GooglePlayStandIn
 		GPAchievement achievement;
 		if (!_achievements.TryGetValue(id, out achievement))
 		{
-			DefineAchievement(id, 0);
-			achievement = _achievements[id];
+			achievement = new GPAchievement();
+			achievement.id = id;
+			_achievements[id] = achievement;
 		}
 		return achievement;
 	}

@@ -103,9 +103,6 @@ public static class GameServer
 	/// <summary>Version that checkupdate reports (default "1.0.0").</summary>
 	public static string UpdatedVersion { get; set; }
 
-	/// <summary>is_need_force_update that checkupdate reports (default false).</summary>
-	public static bool IsNeedForceUpdate { get; set; }
-
 	/// <summary>
 	/// Sets a switch that checkinappswitch reports. The reply carries five switches; by default
 	/// "player_half_sale" (off) and four unnamed ones (off).
@@ -195,7 +192,6 @@ public static class GameServer
 			for (int i = 1; i < 5; i++)
 				_switches.Add(new KeyValuePair<string, bool>(string.Empty, false));
 			UpdatedVersion = "1.0.0";
-			IsNeedForceUpdate = false;
 		}
 	}
 
@@ -315,7 +311,7 @@ public static class GameServer
 				return new Dictionary<string, object> {
 					{ "error_code", ErrorNone },
 					{ "updated_version", UpdatedVersion },
-					{ "is_need_force_update", IsNeedForceUpdate },
+					{ "is_need_force_update", false },
 				};
 
 			case "checkinappswitch":

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UITweener, the base of the tweens: while enabled it moves its factor from 0 to 1
-// (forward) or from 1 to 0 (reverse) over duration seconds, after waiting delay seconds when it starts,
-// applies the factor to its target each frame (Sample), and switches itself off at the end. It runs on
-// real time, so tweens still play while the game is paused with a tiny time scale.
+// (forward) or from 1 to 0 (reverse) over duration seconds, applies the factor to its target each frame
+// (Sample), and switches itself off at the end. It runs on real time, so tweens still play while the game
+// is paused with a tiny time scale.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -11,25 +11,12 @@ public abstract class UITweener : MonoBehaviour
 
 	float _factor = 0f;
 	float _direction = 1f;
-	bool _started = false;
-	float _waited = 0f;
 
 	protected void Update()
 	{
 		float delta = Time.unscaledDeltaTime;
 
-		if (!_started)
-		{
-			_started = true;
-			_waited = 0f;
-		}
-		if (_waited < delay)
-		{
-			_waited += delta;
-			return;
-		}
-
-		_factor += duration > 0f ? _direction * delta / duration : _direction;
+		_factor += _direction * delta / duration;
 		bool is_finished = _direction > 0f ? _factor >= 1f : _factor <= 0f;
 		_factor = Mathf.Clamp(_factor, 0f, 1f);
 
@@ -38,10 +25,9 @@ public abstract class UITweener : MonoBehaviour
 			enabled = false;
 	}
 
-	// Back to the start of the current direction; the delay applies again.
+	// Back to the start of the current direction.
 	public void ResetToBeginning()
 	{
-		_started = false;
 		_factor = _direction > 0f ? 0f : 1f;
 		Sample(_factor, false);
 	}

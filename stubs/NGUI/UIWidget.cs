@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIWidget, the base of labels, sprites and textures: it keeps its colour (and the
-// alpha within it); the Pivot enum names the nine anchor points of a rectangle.
+// alpha within it); the Pivot enum names the top-left and top-right anchor points of a rectangle.
 using UnityEngine;
 
 public class UIWidget : UIRect
@@ -7,14 +7,7 @@ public class UIWidget : UIRect
 	public enum Pivot
 	{
 		TopLeft,
-		Top,
 		TopRight,
-		Left,
-		Center,
-		Right,
-		BottomLeft,
-		Bottom,
-		BottomRight,
 	}
 
 	[SerializeField] Color _color = Color.white;

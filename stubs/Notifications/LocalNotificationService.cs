@@ -9,12 +9,7 @@ public static class LocalNotificationService
 	public class ScheduledNotification
 	{
 		public int id;
-		public string title;
-		public string message;
 		public int seconds;
-		public string icon;
-		public string sound;
-		public DateTime fire_time;
 	}
 
 	private static List<ScheduledNotification> _scheduled = new List<ScheduledNotification>();
@@ -41,12 +36,7 @@ public static class LocalNotificationService
 		Cancel(id);
 		_scheduled.Add(new ScheduledNotification {
 			id = id,
-			title = title,
-			message = message,
 			seconds = seconds,
-			icon = icon,
-			sound = sound,
-			fire_time = DateTime.Now.AddSeconds(seconds),
 		});
 		Console.WriteLine(string.Format("[LocalNotification] schedule #{0} in {1}s: {2} / {3}", id, seconds, title, message));
 	}

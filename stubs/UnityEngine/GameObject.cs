@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's GameObject: name, tag, layer, active state, its components, Find/FindWithTag,
+// Stand-in for the Unity engine's GameObject: name, tag, active state, its components, Find/FindWithTag,
 // SendMessage by name. A GameObject is a scene object unless it belongs to a prefab asset (Resources.RegisterPrefab).
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		readonly Transform transform_ref;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object")
 		{

@@ -175,7 +175,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, true);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.active_self = src.active_self;
 			map[src] = go;
 			map[src.transform] = go.transform;

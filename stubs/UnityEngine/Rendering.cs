@@ -43,8 +43,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
-
 		public Color color = Color.white;
 		public Texture mainTexture;
 
@@ -54,7 +52,6 @@ namespace UnityEngine
 
 		public void SetTexture(int nameID, Texture value)
 		{
-			textures[nameID] = value;
 		}
 	}
 
@@ -129,7 +126,6 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		public string name;
 		public float length = 1f;
 		public float speed = 1f;
 		public float time;
@@ -137,14 +133,13 @@ namespace UnityEngine
 
 		public float normalizedTime
 		{
-			get { return length > 0f ? time / length : 0f; }
+			get { return time / length; }
 			set { time = value * length; }
 		}
 	}
 
 	public enum WrapMode
 	{
-		Default = 0,
 		Loop = 2,
 	}
 
@@ -158,7 +153,7 @@ namespace UnityEngine
 			get
 			{
 				if (!states.TryGetValue(name, out AnimationState s))
-					states[name] = s = new AnimationState { name = name };
+					states[name] = s = new AnimationState();
 				return s;
 			}
 		}
@@ -213,11 +208,9 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
 
-		public int value;
-
 		public static implicit operator LayerMask(int value)
 		{
-			return new LayerMask { value = value };
+			return new LayerMask();
 		}
 
 		// User layers are numbered from 8 in the order their names are first asked for.

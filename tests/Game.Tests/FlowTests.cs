@@ -12,7 +12,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// Boot, update check, lobby entry, back key, lobby to match and back, language, local notifications and
-	/// analytics (J01-J05, J22, J49, J51), through the host's start and commands.
+	/// analytics through the host's start and commands.
 	/// </summary>
 	[Collection("EngineLoop")]
 	public class FlowTests : TestGame
@@ -60,7 +60,7 @@ namespace Game.Tests
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
 		}
 
-		// ------------------------------------------------------------------ J01
+		// ------------------------------------------------------------------ first start
 
 		[Fact]
 		public void SecondStartLoadsTheSavedUser()
@@ -78,7 +78,7 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_Lobby));
 		}
 
-		// ------------------------------------------------------------------ J02
+		// ------------------------------------------------------------------ update check
 
 		[Fact]
 		public void NewerServerVersionAsksToUpdateAndOkOpensTheStore()
@@ -112,7 +112,7 @@ namespace Game.Tests
 			Assert.Equal(reachable, GameServer.Requests.Contains("checkupdate"));
 		}
 
-		// ------------------------------------------------------------------ J03
+		// ------------------------------------------------------------------ lobby entry
 
 		[Fact]
 		public void FirstLobbyEntryDoesTheOneTimeWorkAndAReturnFromAMatchDoesNot()
@@ -130,7 +130,7 @@ namespace Game.Tests
 			Assert.Single(UserDataManager.instance.message_list);
 		}
 
-		// ------------------------------------------------------------------ J04
+		// ------------------------------------------------------------------ navigation and back key
 
 		[Fact]
 		public void BackReturnsMenuByMenuClosesPopupsFirstAndAsksBeforeQuitting()
@@ -180,7 +180,7 @@ namespace Game.Tests
 			Assert.Null(ActiveMenu(MenuType.Menu_MsgBox));
 		}
 
-		// ------------------------------------------------------------------ J05
+		// ------------------------------------------------------------------ lobby and match
 
 		[Fact]
 		public void StartingAStageLoadsTheLeagueSceneAndLeavingRemovesIt()
@@ -203,7 +203,7 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_HudOutGame));
 		}
 
-		// ------------------------------------------------------------------ J22
+		// ------------------------------------------------------------------ localization
 
 		[Fact]
 		public void KoreanDeviceShowsTheKoreanColumn()
@@ -233,7 +233,7 @@ namespace Game.Tests
 			Assert.Equal("Settings", agent.GetTextForUIText(903));
 		}
 
-		// ------------------------------------------------------------------ J49
+		// ------------------------------------------------------------------ notifications
 
 		[Fact]
 		public void PauseSchedulesRemindersMatchSchedulesEnergyFullAndLobbyCancels()
@@ -265,7 +265,7 @@ namespace Game.Tests
 			Assert.Empty(LocalNotificationService.Scheduled);
 		}
 
-		// ------------------------------------------------------------------ J51
+		// ------------------------------------------------------------------ analytics
 
 		[Fact]
 		public void MenusAndTheMatchSendViewsAndEvents()

@@ -9,7 +9,7 @@ using ZaltaRix.SoccerKingLeague.Common;
 
 namespace Game.Tests
 {
-	// Google Play sign-in, achievements and leaderboards (J48) and pushes into the mailbox (J50), through the host.
+	// Google Play sign-in, achievements and leaderboards and pushes into the mailbox through the host.
 	[Collection("EngineLoop")]
 	public class GooglePlayTests : TestGame
 	{
@@ -25,7 +25,7 @@ namespace Game.Tests
 			return AchieveAgent.ConvertAchieveIdToGoogleAchieveStringId((int)achieve);
 		}
 
-		// J48: the lobby signs in by itself; once connected billing logs in to the server, the leaderboard and
+		// The lobby signs in by itself; once connected billing logs in to the server, the leaderboard and
 		// achievement buttons show (and open the Google UIs) and the sign-in button hides.
 		[Fact]
 		public void LobbySignsInAndShowsLeaderboardAndAchievementButtons()
@@ -39,7 +39,7 @@ namespace Game.Tests
 			Run("click Menu_Lobby OnClick_Leaderboard", "click Menu_Lobby OnClick_Achievement");
 		}
 
-		// J48: after a cancelled sign-in the lobby stays signed out with only the sign-in button; the button signs in.
+		// After a cancelled sign-in the lobby stays signed out with only the sign-in button; the button signs in.
 		[Fact]
 		public void AfterCancelledSignInTheButtonSignsIn()
 		{
@@ -54,7 +54,7 @@ namespace Game.Tests
 			AssertGoogleButtons(lobby, true);
 		}
 
-		// J48: a won match (stage 1194, two shots into the keeper block's bars) reaches the result screen, which
+		// A won match (stage 1194, two shots into the keeper block's bars) reaches the result screen, which
 		// unlocks the completed achievements, sends the positive increments and reports the league total. Google's
 		// confirmations clear the pending increments and move unlocked ones to "reward waiting". Without a
 		// connection nothing reaches Google Play, the result screen still finishes and everything stays pending.
@@ -70,8 +70,8 @@ namespace Game.Tests
 
 			UserDataManager.instance.ChangeStageDataContext(new StageData() { stage_id = (KeyEnum_TableStage)1194 });
 			GlobalUIAgent.instance.SetPlayableMaxStageId(1194);
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1", "click league_comp OnClick_EnterThisLeague", "run 1",
-				"click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 1", "click Menu_GameReady OnClick_BtnGameStart");
+			GoToLockerRoom();
+			Run("click Menu_GameReady OnClick_BtnGameStart");
 			WaitUntil(() => InGameMain.Inst != null && InGameMain.Inst.IsReady, 15);
 			for (int goal = 1; goal <= 2; goal++)
 			{
@@ -106,7 +106,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J50: a push with a known key becomes an unread mailbox message; claiming it in the mailbox pays it out.
+		// A push with a known key becomes an unread mailbox message; claiming it in the mailbox pays it out.
 		[Fact]
 		public void PushWithCoinsBecomesMailboxMessageThePlayerClaims()
 		{
@@ -128,7 +128,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(message, user.message_list);
 		}
 
-		// J50: only the first known key of a push counts (item keys before coin, ap and ticket); a push without a
+		// Only the first known key of a push counts (item keys before coin, ap and ticket); a push without a
 		// known key, or without extra data, adds nothing.
 		[Fact]
 		public void PushTakesFirstKnownKeyAndIgnoresUnknownKeys()

@@ -9,20 +9,10 @@ using ZaltaRix.SoccerKingLeague.Common;
 
 namespace Game.Tests
 {
-	// Lobby hub, league and stage select, locker room and energy (J06-J09), driven through the host's commands.
+	// Lobby hub, league and stage select, locker room and energy, driven through the host's commands.
 	[Collection("EngineLoop")]
 	public class LobbyTests : TestGame
 	{
-		// Lobby -> league list -> first league's stage map -> "Go" -> locker room.
-		private static void GoToLockerRoom()
-		{
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1",
-				"click league_comp#1 OnClick_EnterThisLeague", "run 1",
-				"click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 1");
-			Assert.NotNull(ActiveMenu(MenuType.Menu_GameReady));
-		}
-
-		// J06
 		[Fact]
 		public void LobbyShowsTeamAndEachButtonOpensItsScreen()
 		{
@@ -64,7 +54,7 @@ namespace Game.Tests
 			}
 		}
 
-		// J06: a hire older than three hours ends when the lobby shows it; a fresh one counts down.
+		// A hire older than three hours ends when the lobby shows it; a fresh one counts down.
 		[Fact]
 		public void ExpiredStaffLeavesTeamAndHiredStaffShowsTimer()
 		{
@@ -92,7 +82,6 @@ namespace Game.Tests
 			Assert.StartsWith("2:59:", lobby._label_doctor_timer.text);
 		}
 
-		// J07
 		[Fact]
 		public void LeagueListLocksUnopenedLeaguesAndGoOpensLockerRoom()
 		{
@@ -121,7 +110,7 @@ namespace Game.Tests
 			Assert.Equal("Segonda 1-1", Menu<Menu_GameReady>(MenuType.Menu_GameReady)._label_stage_name.text);
 		}
 
-		// J07: the map opens at the last stage the user has reached; "Go" with no stage does nothing.
+		// The map opens at the last stage the user has reached; "Go" with no stage does nothing.
 		[Fact]
 		public void StageMapOpensAtHighestReachedStageAndGoNeedsAStage()
 		{
@@ -144,7 +133,7 @@ namespace Game.Tests
 			Assert.Null(ActiveMenu(MenuType.Menu_GameReady));
 		}
 
-		// J08 (and issue 9's locker-room purchase): an item toggles on and off; "Start" charges the selected items that
+		// An item toggles on and off; "Start" charges the selected items that
 		// are not in stock, uses the stocked one, takes one energy and starts the match.
 		[Fact]
 		public void StartChargesSelectedItemsUsesStockAndStartsMatch()
@@ -172,7 +161,7 @@ namespace Game.Tests
 			Assert.Equal(GameFlowState.ModNormalStage, CurrentState());
 		}
 
-		// J08 (and issue 9): too few coins for the selected items shows 2442/2443 and takes nothing.
+		// Too few coins for the selected items shows 2442/2443 and takes nothing.
 		[Fact]
 		public void StartWithTooFewCoinsShowsMessageAndTakesNothing()
 		{
@@ -189,7 +178,7 @@ namespace Game.Tests
 			Assert.Equal(GameFlowState.LobbyState, CurrentState());
 		}
 
-		// J08: on the tutorial stage 1193 the two tutorial items are selected, free, and can't be deselected.
+		// On the tutorial stage 1193 the two tutorial items are selected, free, and can't be deselected.
 		[Fact]
 		public void TutorialStageForcesItsItemsFree()
 		{
@@ -211,7 +200,7 @@ namespace Game.Tests
 			Assert.Equal(7, User.account_data.energy);
 		}
 
-		// J09: each full 600 s since the last change credits a point, up to 8, and the HUD counts down to the next.
+		// Each full 600 s since the last change credits a point, up to 8, and the HUD counts down to the next.
 		[Fact]
 		public void EnergyRegeneratesOnePointPerTenMinutesUpToEight()
 		{
@@ -231,7 +220,7 @@ namespace Game.Tests
 			Assert.Equal("8", hud._label_energy.text);
 		}
 
-		// J09: "buy energy" refills for 100 coins a missing point after the confirm; when full it shows 2266.
+		// "Buy energy" refills for 100 coins a missing point after the confirm; when full it shows 2266.
 		[Fact]
 		public void BuyEnergyRefillsForCoinsAfterConfirmAndRefusesWhenFull()
 		{

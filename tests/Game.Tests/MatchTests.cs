@@ -9,7 +9,7 @@ using ZaltaRix.SoccerKingLeague.Common;
 
 namespace Game.Tests
 {
-	// The match (J23-J33): lobby -> league -> stage -> locker room -> start, then the InGameUI buttons, through the
+	// The match: lobby -> league -> stage -> locker room -> start, then the InGameUI buttons, through the
 	// host's commands and the league scene it registers.
 	[Collection("EngineLoop")]
 	public class MatchTests : TestGame
@@ -44,8 +44,7 @@ namespace Game.Tests
 			}
 			if (before_start != null)
 				before_start();
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 1", "click league_comp OnClick_EnterThisLeague", "run 1",
-				"click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 1");
+			GoToLockerRoom();
 			foreach (KeyEnum_TableItem item in items)
 				Run("click Menu_GameReady OnSelectConsumableItem " + (int)item);
 			Run("click Menu_GameReady OnClick_BtnGameStart");
@@ -99,7 +98,7 @@ namespace Game.Tests
 			Run("touch " + target.name);
 		}
 
-		// J23: the locker room's stage, team and items reach the match; the keeper, both players and the pools are
+		// The locker room's stage, team and items reach the match; the keeper, both players and the pools are
 		// loaded, and the match starts with the intro, then runs.
 		[Fact]
 		public void MatchLoadsStageTeamAndItemsAndStartsWithIntro()
@@ -125,7 +124,7 @@ namespace Game.Tests
 			WaitUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation), 5);
 		}
 
-		// J24: lane changes are ignored until the player runs, then move two units a tap within x -4..4;
+		// Lane changes are ignored until the player runs, then move two units a tap within x -4..4;
 		// passing the keeper line without a shot starts the turn again.
 		[Fact]
 		public void LanesStayWithinFiveAndPassingKeeperLineRestartsTurn()
@@ -147,7 +146,7 @@ namespace Game.Tests
 			Assert.Equal(0, InGameCalc.ShootCount);
 		}
 
-		// J26: a shot needs a full gauge in RUN; with the indicator in a keeper-block bar it scores and the turn
+		// A shot needs a full gauge in RUN; with the indicator in a keeper-block bar it scores and the turn
 		// restarts; the stage's second goal ends the match in the result state, which opens the result screen.
 		[Fact]
 		public void ShotInBarScoresAndSecondGoalEndsMatch()
@@ -173,7 +172,7 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_GameResult));
 		}
 
-		// J26: a shot between the bars is caught; the turn starts again without a goal.
+		// A shot between the bars is caught; the turn starts again without a goal.
 		[Fact]
 		public void ShotOutsideBarsIsCaughtAndTurnRestarts()
 		{
@@ -187,7 +186,7 @@ namespace Game.Tests
 			Assert.Equal(-21f, Main.CurPC.TransformRef.position.z, 0);
 		}
 
-		// J25: an attack takes a charge and tumbles the opponents within 20 units (counted, and +2 + 2 to the ultra
+		// An attack takes a charge and tumbles the opponents within 20 units (counted, and +2 + 2 to the ultra
 		// gauge each); it is refused outside RUN, during the 1.5 s cooldown and without charges.
 		[Fact]
 		public void AttackUsesChargeAndIsRefusedOutsideRunDuringCooldownAndWithoutCharges()
@@ -212,7 +211,7 @@ namespace Game.Tests
 			Assert.Equal("0", InGameUI.Inst.AttackBtn.label_count.text);
 		}
 
-		// J27: the half-gauge item starts the ultra gauge at 50; in RUN the special shot then always scores (+5000)
+		// The half-gauge item starts the ultra gauge at 50; in RUN the special shot then always scores (+5000)
 		// and the turn starts again with an empty gauge, which refuses the next one.
 		[Fact]
 		public void UltraShotAlwaysScoresAndNeedsGauge()
@@ -277,7 +276,7 @@ namespace Game.Tests
 			Assert.Equal("+5(1)", result._label_coin_from_play_in_lose.text);
 		}
 
-		// J28: the start-rush item gives the first run of the turn 1.5x speed, a magnet and invincibility.
+		// The start-rush item gives the first run of the turn 1.5x speed, a magnet and invincibility.
 		[Fact]
 		public void StartRushItemBoostsTheFirstRun()
 		{
@@ -338,7 +337,7 @@ namespace Game.Tests
 			Assert.Equal(1, InGameCalc.PassCount);
 		}
 
-		// J29: at 0 HP the second player comes on once, invincible for 3 s; when it falls too the match is lost.
+		// At 0 HP the second player comes on once, invincible for 3 s; when it falls too the match is lost.
 		[Fact]
 		public void SecondPlayerTakesOverOnceThenMatchIsLost()
 		{
@@ -358,7 +357,7 @@ namespace Game.Tests
 			Assert.Equal(6, InGameCalc.DamagedCount);
 		}
 
-		// J29: the resurrect doctor revives the player once with half its HP; without a second player the next
+		// The resurrect doctor revives the player once with half its HP; without a second player the next
 		// fall ends the match.
 		[Fact]
 		public void DoctorRevivesOnceWithoutSecondPlayer()
@@ -380,7 +379,7 @@ namespace Game.Tests
 			WaitUntil(() => State == GAME_STATE_TYPE.RESULT, 5);
 		}
 
-		// J30: the pattern blocks' coins and stars spawn as the player nears them, and item_spawn_min..max field
+		// The pattern blocks' coins and stars spawn as the player nears them, and item_spawn_min..max field
 		// items are placed on the seed points.
 		[Fact]
 		public void PatternBlockItemsSpawnAlongTheField()
@@ -392,13 +391,21 @@ namespace Game.Tests
 				+ agent.list_item_seed_spawn_attack.Count + agent.list_item_seed_spawn_magnet.Count;
 			Assert.InRange(seeded, 2, 4);
 
+			// Block 1_1's first coin (lane 2, distance 10) comes on alone once the player is 21 short of it; its star on
+			// lane 0 at distance 20 follows, and the first opponent (lane 1, at 30) after it.
 			WaitUntil(() => ItemManager.Inst.listCoin.Any(item => item.IsOperation), 5);
+			Assert.Equal(new[] { new Vector3(0f, 0.5f, 10f) }, ItemManager.Inst.listCoin.Where(item => item.IsOperation).Select(item => item.TransformRef.position));
+			Assert.DoesNotContain(NpcManager.Inst.listNpc, npc => npc.IsOperation);
+			WaitUntil(() => ItemManager.Inst.listStar1.Any(item => item.IsOperation), 5);
+			Assert.Equal(new Vector3(-4f, 0.5f, 20f), ItemManager.Inst.listStar1.First(item => item.IsOperation).TransformRef.position);
+			WaitUntil(() => NpcManager.Inst.listNpc.Any(npc => npc.IsOperation), 5);
+			Assert.Equal(new Vector3(-2f, 0f, 30f), NpcManager.Inst.listNpc.First(npc => npc.IsOperation).TransformRef.position);
 			WaitUntil(() => agent.list_item_seed_spawn_pass.Concat(agent.list_item_seed_spawn_heart)
 				.Concat(agent.list_item_seed_spawn_attack).Concat(agent.list_item_seed_spawn_magnet).All(data => data.isSpawned), 25);
 			Assert.Contains(ItemManager.Inst.listAll, item => item.IsOperation && item.itemType >= ITEM_TYPE.ATTACK);
 		}
 
-		// A daily mission (J17's menu) with a ticket: the set's component, then a difficulty tab unless Easy.
+		// A daily mission with a ticket: the set's component, then a difficulty tab unless Easy.
 		private static void StartMission(int set, string difficulty)
 		{
 			BootToLobby(2);
@@ -411,7 +418,7 @@ namespace Game.Tests
 			Assert.True(Main.CustomMission.IsCustomMissionMode);
 		}
 
-		// J31: mission 5 (tackle 2 defenders): progress shows as "cur : target" and reaching the target ends the
+		// Mission 5 (tackle 2 defenders): progress shows as "cur : target" and reaching the target ends the
 		// match as a mission win, on the daily mission result.
 		[Fact]
 		public void CustomMissionCountsTacklesAndEndsMatchOnTarget()
@@ -433,7 +440,7 @@ namespace Game.Tests
 			Assert.NotNull(ActiveMenu(MenuType.Menu_GameResultDailyMission));
 		}
 
-		// J31: in a survival mission (mission 4: 30 s) the target is the match time, and lasting it wins.
+		// In a survival mission (mission 4: 30 s) the target is the match time, and lasting it wins.
 		[Fact]
 		public void SurvivalMissionTimerIsTheTarget()
 		{
@@ -455,7 +462,7 @@ namespace Game.Tests
 			Assert.False(Main.CustomMission.IsComplete);
 		}
 
-		// J31: the no_2nd_player rule (mission 2, hard) plays without the substitute.
+		// The no_2nd_player rule (mission 2, hard) plays without the substitute.
 		[Fact]
 		public void NoSecondPlayerMissionDropsSubstitute()
 		{
@@ -466,7 +473,7 @@ namespace Game.Tests
 			Assert.False(InGameCalc.Is_Player_Change);
 		}
 
-		// J32: tutorial 1 pauses on a three-page command panel that taps move on (pause refused meanwhile), then
+		// Tutorial 1 pauses on a three-page command panel that taps move on (pause refused meanwhile), then
 		// pauses again on the shoot panel when the gauge first fills, until Shoot is pressed.
 		[Fact]
 		public void CommandAndShootTutorialsWaitForTapsAndShot()
@@ -495,7 +502,7 @@ namespace Game.Tests
 			Assert.Equal(1f, Time.timeScale);
 		}
 
-		// J32: tutorial 2 shows the two-page item panel before the first turn.
+		// Tutorial 2 shows the two-page item panel before the first turn.
 		[Fact]
 		public void ItemTutorialShowsTwoPages()
 		{
@@ -507,7 +514,7 @@ namespace Game.Tests
 			Assert.Equal(GAME_STATE_TYPE.RUN, State);
 		}
 
-		// J33: pause is ignored before the match is ready; it stops time and opens the pause panel, continue
+		// Pause is ignored before the match is ready; it stops time and opens the pause panel, continue
 		// resumes, the back key opens it again, and quitting returns to the locker room without a result.
 		[Fact]
 		public void PauseStopsTimeContinueResumesAndQuitReturnsToLockerRoom()
@@ -539,7 +546,7 @@ namespace Game.Tests
 			Assert.False(User.consumable_item_dic[KeyEnum_TableItem.HEALTH_DRINK]);
 		}
 
-		// J24, J33: before the match is ready (its objects still loading) the buttons do nothing.
+		// Before the match is ready (its objects still loading) the buttons do nothing.
 		[Fact]
 		public void InputBeforeReadyIsIgnored()
 		{

@@ -59,7 +59,7 @@ namespace Game.Tests
 		public void WinningTheStagesOfALeagueOpensTheNextStagesAndTheNextLeague()
 		{
 			BootToLobby(1);
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
+			GoToStageMap();
 			PlayFromStageMap();
 
 			int coin_before = UserDataManager.instance.account_data.coin;
@@ -110,7 +110,7 @@ namespace Game.Tests
 		public void LostLeagueMatchSavesThePlayButOpensNothingAndRetryGoesToTheLockerRoom()
 		{
 			BootToLobby(1);
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
+			GoToStageMap();
 			PlayFromStageMap();
 
 			int coin_before = UserDataManager.instance.account_data.coin;
@@ -138,7 +138,7 @@ namespace Game.Tests
 		public void LocalAchievementIsStoredShownAndRewardedOnce()
 		{
 			BootToLobby(1);
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
+			GoToStageMap();
 			PlayFromStageMap();
 			int mail_before = UserDataManager.instance.message_list.Count;
 
@@ -156,7 +156,8 @@ namespace Game.Tests
 			Assert.False(LocalAchieveManager.Inst.IsCompleted());
 
 			// Five more goals: the stored achievement is not completed or paid again.
-			Run("run 5", "click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
+			Run("run 5");
+			GoToStageMap();
 			PlayFromStageMap();
 			ScoreGoals(5);
 			EndMatch<Menu_GameResult>(MenuType.Menu_GameResult);

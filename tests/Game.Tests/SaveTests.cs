@@ -11,7 +11,7 @@ using ZaltaRix.SoccerKingLeague.Common;
 
 namespace Game.Tests
 {
-	// Settings (J21), local save with version migration (J34), cloud save (J35) and reset (J36).
+	// Settings, local save with version migration, cloud save and reset.
 	[Collection("EngineLoop")]
 	public class SaveTests : TestGame
 	{
@@ -47,7 +47,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("no receiver", output);
 		}
 
-		//------------------------------------------------------------------ J21
+		//------------------------------------------------------------------ settings
 
 		[Fact]
 		public void SettingTogglesPersistAcrossRestart()
@@ -75,7 +75,7 @@ namespace Game.Tests
 			Assert.False(setting._transform_bgm_overlay.gameObject.activeSelf);
 		}
 
-		//------------------------------------------------------------------ J34
+		//------------------------------------------------------------------ local save
 
 		[Fact]
 		public void OlderSavedRecordsAreMigratedOnLobbyEntry()
@@ -138,7 +138,7 @@ namespace Game.Tests
 			Assert.True(File.Exists(GuUtil.GetPersistentFilePath("account_data.xml")));
 		}
 
-		//------------------------------------------------------------------ J35
+		//------------------------------------------------------------------ cloud save
 
 		[Fact]
 		public void CloudSaveLoadsOnAnotherDeviceThroughSelectionAndConfirm()
@@ -239,7 +239,7 @@ namespace Game.Tests
 			Assert.Null(ActiveMenu(MenuType.Menu_LoadAutoSaveData));
 		}
 
-		//------------------------------------------------------------------ J36
+		//------------------------------------------------------------------ reset
 
 		[Fact]
 		public void ResetDeletesSavedDataOnlyWhenConfirmed()

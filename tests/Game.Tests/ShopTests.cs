@@ -10,7 +10,7 @@ using ZaltaRix;
 
 namespace Game.Tests
 {
-	// Billing, real-money purchases, the free lease, ads and the sale popups (J37-J44).
+	// Billing, real-money purchases, the free lease, ads and the sale popups.
 	[Collection("EngineLoop")]
 	public class ShopTests : TestGame
 	{
@@ -52,14 +52,6 @@ namespace Game.Tests
 				"click Menu_BuyTeamMember OnClick_BtnClose", "run 1");
 		}
 
-		// Lobby -> first league -> stage map -> locker room.
-		private static void GoToLockerRoom()
-		{
-			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3",
-				"click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 2");
-			Assert.NotNull(ActiveMenu(MenuType.Menu_GameReady));
-		}
-
 		// Kick-off from the locker room to the league result (the call the match makes when it ends).
 		private static void PlayToResult()
 		{
@@ -78,7 +70,7 @@ namespace Game.Tests
 			return go.GetComponent<ShowAdmobAd>();
 		}
 
-		//------------------------------------------------------------------ J37 billing set-up
+		//------------------------------------------------------------------ billing set-up
 
 		[Fact]
 		public void BillingSetUpLogsInToTheServerAndRestoresOwnedProductsAtStart()
@@ -120,7 +112,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("buygoogleinapp", GameServer.Requests);
 		}
 
-		//------------------------------------------------------------------ J38 coins
+		//------------------------------------------------------------------ coins
 
 		[Fact]
 		public void CoinPackIsGrantedOnlyWhenTheStoreReportsItBought()
@@ -162,7 +154,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("buygoogleinapp", GameServer.Requests);
 		}
 
-		//------------------------------------------------------------------ J39 packages
+		//------------------------------------------------------------------ packages
 
 		[Fact]
 		public void PackageHoldingAnOwnedPlayerIsRefusedWith2685()
@@ -209,7 +201,7 @@ namespace Game.Tests
 			Assert.Equal(1, OwnedCount(1266));
 		}
 
-		//------------------------------------------------------------------ J40 premium player
+		//------------------------------------------------------------------ premium player
 
 		[Fact]
 		public void PremiumPlayerIsAddedOnlyWhenBoughtAndThenTheSaveToGoogleIsAsked()
@@ -233,7 +225,7 @@ namespace Game.Tests
 			Assert.Equal(Text(2292), Menu<Menu_AskPanel>(MenuType.Menu_AskPanel)._label_sub_title.text);
 		}
 
-		//------------------------------------------------------------------ J41 free lease
+		//------------------------------------------------------------------ free lease
 
 		[Fact]
 		public void FreeLeaseEndsAfterFiveGamesAndOffersThePlayerForSale()
@@ -271,7 +263,7 @@ namespace Game.Tests
 			Assert.False(lobby._transform_banner_free_lease.gameObject.activeSelf);
 		}
 
-		//------------------------------------------------------------------ J42 rewarded ad
+		//------------------------------------------------------------------ rewarded ad
 
 		[Fact]
 		public void FreeCoinBannerShowsAfterFiveMinutesAndAFinishedAdGrantsCoins()
@@ -319,7 +311,7 @@ namespace Game.Tests
 			Assert.Equal("02_system/03_ads/prefab_ads_alternative", AdsAgent.instance.GetPrefab(AdsPlace.OnFreeCoin));
 		}
 
-		//------------------------------------------------------------------ J43 interstitial
+		//------------------------------------------------------------------ interstitial
 
 		[Fact]
 		public void ResultInterstitialShowsOnEverySecondGameOfUnpaidUsersOnly()
@@ -349,7 +341,7 @@ namespace Game.Tests
 			Assert.False(ad == null);
 		}
 
-		//------------------------------------------------------------------ J44 sale popups
+		//------------------------------------------------------------------ sale popups
 
 		[Fact]
 		public void HalfSaleSwitchOpensTheFirstSalePopupLeadingToPlayerManagement()

@@ -13,7 +13,7 @@ using ZaltaRix.SoccerKingLeague.Common;
 
 namespace Game.Tests
 {
-	// J10-J14: line-up, buying players, trainers, doctors and the doctor guide, driven through the
+	// Line-up, buying players, trainers, doctors and the doctor guide, driven through the
 	// host's typed commands on the first commit's menus.
 	[Collection("EngineLoop")]
 	public class TeamTests : TestGame
@@ -36,7 +36,7 @@ namespace Game.Tests
 			((IDictionary)field.GetValue(AdsAgent.instance)).Remove(AdsPlace.OnLeaseTeamDoctor);
 		}
 
-		// J10: choosing a player as first swaps the pair, saves the team and the lobby shows it.
+		// Choosing a player as first swaps the pair, saves the team and the lobby shows it.
 		[Fact]
 		public void LineUpChoiceSetsTeamAndLobbyShowsIt()
 		{
@@ -63,7 +63,7 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, menu._label_second_player_name.text);
 		}
 
-		// J10 rules: a daily mission without substitutes refuses a second player with 2286; making
+		// A daily mission without substitutes refuses a second player with 2286; making
 		// the first player second with no second player does nothing, before any mission rule.
 		[Fact]
 		public void LineUpRulesOfDailyMissionWithoutSubstitute()
@@ -89,7 +89,7 @@ namespace Game.Tests
 			Assert.Equal((KeyEnum_TablePlayer)0, User.current_team.player_2_id);
 		}
 
-		// J11: an unlocked coin player joins the owned players and the coins drop by the price.
+		// An unlocked coin player joins the owned players and the coins drop by the price.
 		[Fact]
 		public void BuyingUnlockedPlayerWithCoins()
 		{
@@ -113,7 +113,7 @@ namespace Game.Tests
 			Assert.Null(ActiveMenu(MenuType.Menu_BuyTeamMember));
 		}
 
-		// J11: a shop opened earlier stays pooled with its purchase listener; the price is taken once.
+		// A shop opened earlier stays pooled with its purchase listener; the price is taken once.
 		[Fact]
 		public void BuyingPlayerAfterTheShopWasOpenedChargesOnce()
 		{
@@ -131,7 +131,7 @@ namespace Game.Tests
 			Assert.Equal(2000, User.account_data.coin);
 		}
 
-		// J11 refusals: a locked player shows 2222; too few coins shows 2223; nothing changes.
+		// A locked player shows 2222; too few coins shows 2223; nothing changes.
 		[Fact]
 		public void BuyingPlayerRefusedWhenLockedOrShortOfCoins()
 		{
@@ -156,7 +156,7 @@ namespace Game.Tests
 			Assert.False(UISupportAgent.IsThisPlayerPossessed(1261));
 		}
 
-		// J12: hiring by the lease ad reaches the trainer list (the joined DoProcessGettingTeamMember),
+		// Hiring by the lease ad reaches the trainer list (the joined DoProcessGettingTeamMember),
 		// "select" sets the team's trainer and "level up" raises the level.
 		[Fact]
 		public void TrainerHireSelectAndLevelUp()
@@ -182,7 +182,7 @@ namespace Game.Tests
 			Assert.Equal(1, UISupportAgent.GetTrainerData(1425).level);
 		}
 
-		// J12 checks: level up does not open for a trainer missing from the list or at level 5, and
+		// Level up does not open for a trainer missing from the list or at level 5, and
 		// the level never passes 6.
 		[Fact]
 		public void TrainerLevelUpRefusedWhenNotOwnedOrAtTop()
@@ -207,7 +207,7 @@ namespace Game.Tests
 			Assert.Equal(6, trainer.level);
 		}
 
-		// J13: a finished lease ad employs the doctor for 3 hours, "enter team" sets the team's
+		// A finished lease ad employs the doctor for 3 hours, "enter team" sets the team's
 		// doctor, and once the 3 hours have passed the doctor leaves the team.
 		[Fact]
 		public void DoctorLeasedByAdEntersTeamAndLeavesOnExpiry()
@@ -236,7 +236,7 @@ namespace Game.Tests
 			Assert.False(UISupportAgent.IsThisDoctorOnEmploying(doctor));
 		}
 
-		// J13 coin path: with no ad loaded the lease costs 500 coins; with fewer it shows 2223.
+		// The doctor lease for coins: with no ad loaded the lease costs 500 coins; with fewer it shows 2223.
 		[Fact]
 		public void DoctorLeaseForCoinsWhenNoAdIsLoaded()
 		{
@@ -260,7 +260,7 @@ namespace Game.Tests
 			Assert.True(UISupportAgent.IsThisDoctorOnEmploying(UISupportAgent.GetTeamDoctorData(1430)));
 		}
 
-		// J14: on a first game the lobby opens the tap-through guide; a tap before the slide-in has
+		// On a first game the lobby opens the tap-through guide; a tap before the slide-in has
 		// finished is ignored; leaving it ends the first-game state and saves it.
 		[Fact]
 		public void FirstGameGuideIgnoresEarlyTapsAndEndsTutorial()

@@ -190,6 +190,20 @@ namespace Game.Tests
 			get { return UserDataManager.instance; }
 		}
 
+		/// <summary>From the lobby through the league list to the first league's stage map, on its highest playable stage.</summary>
+		protected static void GoToStageMap()
+		{
+			Run("click Menu_Lobby OnClick_BtnStartGame", "run 2", "click league_comp OnClick_EnterThisLeague", "run 3");
+		}
+
+		/// <summary>On from the stage map's "Go" to the locker room.</summary>
+		protected static void GoToLockerRoom()
+		{
+			GoToStageMap();
+			Run("click Menu_SelectStage OnClick_BtnGoToPlayReady", "run 2");
+			Assert.NotNull(ActiveMenu(MenuType.Menu_GameReady));
+		}
+
 		/// <summary>A result button that leaves the match: back in the menus with the match's root gone.</summary>
 		protected static void LeaveMatch(string command, MenuType menu_type)
 		{
