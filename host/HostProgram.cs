@@ -221,7 +221,7 @@ namespace Host
 			input.value = text;
 			for (Transform t = target.transform; t != null; t = t.parent)
 			{
-				if (t.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), method, 0) != null))
+				if (Receives(t.gameObject, method, 0))
 				{
 					UIInput.current = input;
 					t.gameObject.SendMessage(method);
@@ -254,8 +254,14 @@ namespace Host
 
 		static void ReportContact(Collider self, Collider other)
 		{
-			if (self.gameObject.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), "OnTriggerEnter", 1) != null))
+			if (Receives(self.gameObject, "OnTriggerEnter", 1))
 				self.gameObject.SendMessage("OnTriggerEnter", other);
+		}
+
+		// Whether a script on the object has that method with that many parameters.
+		static bool Receives(GameObject go, string method, int parameters)
+		{
+			return go.GetComponents<MonoBehaviour>().Any(mb => FindMethod(mb.GetType(), method, parameters) != null);
 		}
 
 		// push TEXT KEY=N ...: a push message arriving with its additional data.

@@ -83,18 +83,15 @@ public class PCCollide : CollideBase {
 			break;
 		case ITEM_TYPE.STAR1:
 			InGameCalc.Star_1_Count++;
-			ZaltaRix.GoogleAnalytics.InGameAction_GetStarPoint(StarType.StarPoint_1);
-			GetStar(itemType);
+			GetStar(itemType, StarType.StarPoint_1);
 			break;
 		case ITEM_TYPE.STAR2:
 			InGameCalc.Star_2_Count++;
-			ZaltaRix.GoogleAnalytics.InGameAction_GetStarPoint(StarType.StarPoint_2);
-			GetStar(itemType);
+			GetStar(itemType, StarType.StarPoint_2);
 			break;
 		case ITEM_TYPE.STAR3:
 			InGameCalc.Star_3_Count++;
-			ZaltaRix.GoogleAnalytics.InGameAction_GetStarPoint(StarType.StarPoint_3);
-			GetStar(itemType);
+			GetStar(itemType, StarType.StarPoint_3);
 			break;
 		case ITEM_TYPE.HEART:
 			// The heart doctor makes each heart restore one HP more.
@@ -133,10 +130,12 @@ public class PCCollide : CollideBase {
 	}
 
 	/// <summary>
-	/// A star fills the shoot and rush gauges, then adds its points, which may end a mission.
+	/// A star is reported, fills the shoot and rush gauges, then adds its points, which may end a
+	/// mission.
 	/// </summary>
-	void GetStar(ITEM_TYPE itemType)
+	void GetStar(ITEM_TYPE itemType, StarType starType)
 	{
+		ZaltaRix.GoogleAnalytics.InGameAction_GetStarPoint(starType);
 		pc.GetData().AddShootingGauge(itemType);
 		InGameCalc.AddRushGaugeByStar(itemType);
 		InGameCalc.AddWinningPointByStar(itemType);

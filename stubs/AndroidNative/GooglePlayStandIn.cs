@@ -1,7 +1,7 @@
 // Stand-in for the Google Play Games services that the Android native plug-in wraps (sign-in, saved games,
 // achievements, leaderboards), for the project's GooglePlayAgent to call. One local player signs in; the
-// snapshots, achievement steps and best scores live in memory, a snapshot's cover picture in a file. Every call answers at once: its callback
-// runs before the call returns. Each call prints one line.
+// snapshots, achievement steps and best scores live in memory, a snapshot's cover picture in a file. Every
+// call answers at once: its callback runs before the call returns. Each call prints one line.
 using System;
 using System.Collections.Generic;
 using System.IO;

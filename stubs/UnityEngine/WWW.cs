@@ -48,7 +48,7 @@ namespace UnityEngine
 				task = Task.Run(() => ReadFile(address.LocalPath));
 				return;
 			}
-			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Target(url));
+			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Target(address));
 			if (postData != null)
 			{
 				request.Content = new ByteArrayContent(postData);
@@ -72,13 +72,12 @@ namespace UnityEngine
 				pending.Add(this);
 		}
 
-		static string Target(string url)
+		static string Target(Uri address)
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 			if (string.IsNullOrEmpty(server))
-				return url;
-			Uri u = new Uri(url);
-			return server.TrimEnd('/') + u.PathAndQuery;
+				return address.OriginalString;
+			return server.TrimEnd('/') + address.PathAndQuery;
 		}
 
 		async Task Send(HttpRequestMessage request)

@@ -38,7 +38,7 @@ namespace Game.Tests
 		}
 
 		// The code typed into the menu's first input.
-		private static void EnterCode(Menu_CouponEvent coupon_menu, string code)
+		private static void EnterCode(string code)
 		{
 			Run("type _first_input_comp OnChangeFirstCode " + code);
 		}
@@ -50,7 +50,7 @@ namespace Game.Tests
 			Menu_CouponEvent coupon_menu = OpenCouponMenu();
 			int message_count = UserDataManager.instance.message_list.Count;
 
-			EnterCode(coupon_menu, "ABCDEFGHIJK");
+			EnterCode("ABCDEFGHIJK");
 			coupon_menu.OnClick_BtnSendCouponCode();
 			StepUntil(() => false, 60);
 
@@ -68,7 +68,7 @@ namespace Game.Tests
 			int message_count = UserDataManager.instance.message_list.Count;
 
 			// Twelve characters with the dashes; the server gets the code without them.
-			EnterCode(coupon_menu, "abcd-efgh-ij");
+			EnterCode("abcd-efgh-ij");
 			coupon_menu.OnClick_BtnSendCouponCode();
 			StepUntil(() => UserDataManager.instance.message_list.Count > message_count, 30 * 10);
 
