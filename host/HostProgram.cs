@@ -116,6 +116,10 @@ namespace Host
 					if (words.Length < 2)
 						return "usage: touch OBJECT\n";
 					return Touch(words[1]);
+				case "dodge":
+					if (words.Length < 2)
+						return "usage: dodge OBJECT\n";
+					return Dodge(words[1]);
 				case "push":
 					return Push(words);
 				case "show":
@@ -237,19 +241,45 @@ namespace Host
 		// side's scripts, with the other side's collider. A collider that is off takes part in no contact.
 		static string Touch(string name)
 		{
-			GameObject target = FindActive(name);
-			if (target == null)
-				return "no active object " + name + "\n";
-			if (InGameMain.Inst == null || InGameMain.Inst.CurPC == null)
-				return "no match\n";
+			string missing = FindInMatch(name, out GameObject target);
+			if (missing != null)
+				return missing;
 			Collider player = InGameMain.Inst.CurPC.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
-			Collider other = target.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+			Collider other = target.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled && c.GetComponent<CheckCloseEvade>() == null);
 			if (player == null || other == null)
 				return "no contact: a collider is off\n";
 			ReportContact(player, other);
 			ReportContact(other, player);
 			EngineLoop.Step();
 			return string.Empty;
+		}
+
+		// What the physics engine reports when the current player runs close past that opponent: its close-dodge
+		// sensor's contact begins and ends, with one contact point between the two. A sensor that is off takes part
+		// in no contact.
+		static string Dodge(string name)
+		{
+			string missing = FindInMatch(name, out GameObject target);
+			if (missing != null)
+				return missing;
+			CheckCloseEvade sensor = target.GetComponentsInChildren<CheckCloseEvade>().FirstOrDefault(s => s.GetComponent<Collider>().enabled);
+			if (sensor == null)
+				return "no contact: no close-dodge sensor is on\n";
+			Vector3 between = (InGameMain.Inst.CurPC.TransformRef.position + target.transform.position) * 0.5f;
+			Collision collision = new Collision { contacts = new[] { new ContactPoint { point = between } } };
+			sensor.gameObject.SendMessage("OnCollisionEnter", collision);
+			sensor.gameObject.SendMessage("OnCollisionExit", collision);
+			EngineLoop.Step();
+			return string.Empty;
+		}
+
+		// The active object of that name in a match, or why there is none.
+		static string FindInMatch(string name, out GameObject target)
+		{
+			target = FindActive(name);
+			if (target == null)
+				return "no active object " + name + "\n";
+			return InGameMain.Inst == null || InGameMain.Inst.CurPC == null ? "no match\n" : null;
 		}
 
 		static void ReportContact(Collider self, Collider other)
@@ -317,11 +347,12 @@ namespace Host
 					if (label.enabled && t == null)
 						sb.Append("  ").Append(label.name).Append(": ").Append(label.text).Append('\n');
 				}
-				// The current player's hearts, and what is in play on the field by the names touch takes.
+				// The current player's hearts, the ultra gauge, and what is in play on the field by the names touch takes.
 				if (InGameMain.Inst != null && InGameMain.Inst.IsReady)
 				{
 					SoccerPlayer pc = InGameMain.Inst.CurPC;
 					sb.Append("  hearts: ").Append(pc.HP).Append(" of ").Append(pc.GetData().max_hp).Append('\n');
+					sb.Append("  ultra gauge: ").Append(InGameCalc.Cur_Pilsal_Gauge.ToString(CultureInfo.InvariantCulture)).Append('\n');
 					IEnumerable<string> field = ItemManager.Inst.listAll.Where(item => item.IsOperation).Select(item => item.name)
 						.Concat(NpcManager.Inst.listNpc.Where(npc => npc.IsOperation).Select(npc => npc.name));
 					sb.Append("  field: ").Append(string.Join(" ", field)).Append('\n');

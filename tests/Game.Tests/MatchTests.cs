@@ -337,6 +337,26 @@ namespace Game.Tests
 			Assert.Equal(1, InGameCalc.PassCount);
 		}
 
+		// Running close past an opponent adds 3 and a tenth of the player's ultra-shoot stat to the ultra gauge 0.1 s
+		// later; while invincible, right after a hit, a dodge adds nothing.
+		[Fact]
+		public void CloseDodgeFillsTheUltraGaugeUnlessInvincible()
+		{
+			StartMatch(1194);
+			RunToRunState();
+			float gauge = InGameCalc.Cur_Pilsal_Gauge;
+			Run("dodge " + OpponentInPlay().name);
+			Assert.Equal(gauge, InGameCalc.Cur_Pilsal_Gauge);
+			Run("run 0.2");
+			Assert.Equal(gauge + 3f + Main.CurPC.GetData().ultrashoot_gauge * 0.1f, InGameCalc.Cur_Pilsal_Gauge, 3);
+
+			Touch(OpponentInPlay());
+			gauge = InGameCalc.Cur_Pilsal_Gauge;
+			Run("dodge " + OpponentInPlay().name);
+			Run("run 0.2");
+			Assert.Equal(gauge, InGameCalc.Cur_Pilsal_Gauge);
+		}
+
 		// At 0 HP the second player comes on once, invincible for 3 s; when it falls too the match is lost.
 		[Fact]
 		public void SecondPlayerTakesOverOnceThenMatchIsLost()
