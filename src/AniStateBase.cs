@@ -116,6 +116,8 @@ public class AniStateBase
 	{
 		if( keyDataList.Count > 0 )
 		{
+			cur_event_name = string.Empty;
+
 			for( int i = 0; i < keyDataList.Count; i++ )
 			{
 				ProcessAni( i );
@@ -135,8 +137,6 @@ public class AniStateBase
 	/// </summary>
 	void ProcessAni( int i )
 	{
-		cur_event_name = string.Empty;
-		
 		if( keyDataList[ i ].isCalled == false )
 		{
 			if( ( int )( timeAniEndAccum * 30 ) >= keyDataList[ i ].frame )
@@ -146,8 +146,8 @@ public class AniStateBase
 					if( eventCall != null )
 					{
 						eventCall( keyDataList[ i ].eventName );
-						// cur_event_name stays set only for the frame the event fires, since every
-						// ProcessAni call clears it first.
+						// cur_event_name stays set only for the frame the event fires, since each
+						// frame's key pass clears it first.
 						cur_event_name = keyDataList[ i ].eventName;
 					}
 				}
@@ -162,7 +162,8 @@ public class AniStateBase
 						{
 							if( aed.fxResName.Equals( list_loop_particle[ j ].fxResName ) == true )
 							{
-								continue;
+								keyDataList[ i ].isCalled = true;
+								return;
 							}
 						}
 					}
