@@ -36,9 +36,10 @@ public class AttackButton : SerialUIBase
 			label_count.text = string.Empty;
 		}
 
-		// Refresh re-enables the button whenever attacks remain, which can undo the NO_ATTACK
-		// disable set in DoTurnStart.
-		if(pInfo.attack_count - pInfo.CUR_USED_ATTACK_COUNT == 0)
+		// Refresh re-enables the button whenever attacks remain, unless the mission applies
+		// the NO_ATTACK restriction set in DoTurnStart.
+		if(pInfo.attack_count - pInfo.CUR_USED_ATTACK_COUNT == 0
+			|| (InGameMain.Inst != null && InGameMain.Inst.CustomMission.IsRestricted(CUSTOM_MISSION_RESTRICT_TYPE.NO_ATTACK)))
 		{
 			attackBtn.isEnabled = false;
 		}
