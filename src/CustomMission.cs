@@ -32,6 +32,10 @@ public class CustomMission : Syrorex.Common.BaseBehaviourManual
         Succ_Count = 0f;
         Cur_Succ_Count = 0f;
 		IsComplete = false;
+		curFailType = CUSTOM_MISSION_FAIL_TYPE.NONE;
+		fail_count = 0;
+		cur_fail_count = 0;
+		restrict_type = CUSTOM_MISSION_RESTRICT_TYPE.NONE;
 	}
 
 	protected override void DoStart()
