@@ -168,6 +168,8 @@ public class FlyingBall : BaseBehaviourManual
     private void Delayed_Normal_End(DelayParam obj)
     {
         this.BallType = BALL_TYPE.PHYSIC;
+        rigidbodyRef.isKinematic = false;
+        rigidbodyRef.velocity = curDir / Time.deltaTime;
         if(particleElement != null)
         {
             particleElement.Stop();

@@ -181,6 +181,7 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public bool isKinematic;
+		public Vector3 velocity;
 	}
 
 	public struct ContactPoint
