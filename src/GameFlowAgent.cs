@@ -284,9 +284,8 @@ public class GameFlowAgent : MonoBehaviour
 	IEnumerator LoadGame(GP_Snapshot snapshot)
 	{
 		bool is_over_transit_title = false;
-		// If the current state is already Title, Transit ignores the request, the callback never
-		// fires and this loop waits forever.
-		Transit( GameFlowState.TitleState, (int ret) => { is_over_transit_title = true; });
+		// Queued directly so the request is kept even while the current state is still Title.
+		this._flow_state_transit_list.Add(new FlowStateTransitInfo { game_flow_state = GameFlowState.TitleState, finish_callback = (int ret) => { is_over_transit_title = true; } });
 		while( false == is_over_transit_title )
 		{
 			yield return new WaitForEndOfFrame();
