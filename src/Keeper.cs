@@ -226,6 +226,7 @@ public class Keeper : BaseBehaviour
 		// Runs before the state-change check, so the HP bonus can still apply after the game has
 		// moved on.
 		if(InGameCalc.Doctor_Type == DOCTOR_TYPE.GOAL_HP_ADDED && 
+			InGameMain.Inst != null &&
 			InGameMain.Inst.CurPC.GetData().CUR_HP == 1 && 
 			isGoal)
 		{
