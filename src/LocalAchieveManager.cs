@@ -266,8 +266,8 @@ public class LocalAchieveManager : MonoBehaviour
     {
         if (GuUtil.IsFileExistInAssets(play_record_path))
         {
-            // If decrypting fails the error is only logged and the field stays null, so later use
-            // of it will throw.
+            // If decrypting fails the error is logged and a fresh record with five league slots
+            // is started instead.
             try
             {
                 totalPlayRecord = GuUtil.DecryptObject<TotalPlayRecord>(play_record_path);
@@ -275,6 +275,11 @@ public class LocalAchieveManager : MonoBehaviour
             catch (System.Exception e)
             {
                 Debug.LogError("e : " + e);
+                totalPlayRecord = new TotalPlayRecord();
+                for (int i = 0; i < 5; i++)
+                {
+                    totalPlayRecord.league_play_record_list.Add(new LeaguePlayRecord());
+                }
             }
         }
         else
@@ -301,6 +306,7 @@ public class LocalAchieveManager : MonoBehaviour
             catch (System.Exception e)
             {
                 Debug.LogError("e : " + e);
+                completedLocalAchieve = new CompletedLocalAchieve();
             }
         }
         else
