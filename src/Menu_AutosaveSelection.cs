@@ -93,7 +93,7 @@ public class Menu_AutosaveSelection : MonoBehaviour
 		// shows just the hours within a day. For example, 90000 seconds shows as "1day(s)
 		// 01:00:00".
 		if (time_span_01.Days > 0)
-			string_builder_01.AppendFormat("Total play time: {0:%d}day(s) {1:hh\\:mm\\:ss}", time_span_01.Days, time_span_01);
+			string_builder_01.AppendFormat("Total play time: {0}day(s) {1:hh\\:mm\\:ss}", time_span_01.Days, time_span_01);
 		else
 			string_builder_01.AppendFormat("Total play time: {0:hh\\:mm\\:ss}", time_span_01);
 
@@ -102,7 +102,7 @@ public class Menu_AutosaveSelection : MonoBehaviour
 		string_builder_02.AppendLine();
 
 		if (time_span_02.Days > 0)
-			string_builder_02.AppendFormat("Total play time: {0:%d}day(s) {1:hh\\:mm\\:ss}", time_span_02.Days, time_span_02);
+			string_builder_02.AppendFormat("Total play time: {0}day(s) {1:hh\\:mm\\:ss}", time_span_02.Days, time_span_02);
 		else
 			string_builder_02.AppendFormat("Total play time: {0:hh\\:mm\\:ss}", time_span_02);
 
