@@ -93,6 +93,8 @@ public class Menu_CouponEvent : MonoBehaviour
     {
         StringBuilder sbr = new StringBuilder();        
         sbr.Append(_first_user_input);
+        sbr.Append(_second_user_input);
+        sbr.Append(_third_user_input);
 
         // Codes are compared in upper case, so user case does not matter.
         return sbr.ToString().ToUpper();

@@ -80,5 +80,20 @@ namespace Game.Tests
 			Assert.All(new_messages, msg => Assert.False(msg.is_read));
 			Assert.True(UISupportAgent.IsNewMail());
 		}
+
+		[Fact]
+		public void CodeTypedAcrossTheThreeInputsIsSentWhole()
+		{
+			GameServer.AddCoupon("ABCDEFGHIJKL", ("@GOLD", 100));
+			Menu_CouponEvent coupon_menu = OpenCouponMenu();
+			int message_count = UserDataManager.instance.message_list.Count;
+
+			Run("type _first_input_comp OnChangeFirstCode abcd", "type _second_input_comp OnChangeSecondCode efgh",
+				"type _third_input_comp OnChangeThirdCode ijkl");
+			coupon_menu.OnClick_BtnSendCouponCode();
+			StepUntil(() => UserDataManager.instance.message_list.Count > message_count, 30 * 10);
+
+			Assert.Equal(100, UserDataManager.instance.message_list.Last().coin_reward);
+		}
 	}
 }
