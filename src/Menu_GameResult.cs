@@ -259,11 +259,11 @@ public class Menu_GameResult : MonoBehaviour
     }
 
     /// <summary>
-    /// This uses the same button set as the win panel, so both toggles act on _transform_btn_set.
+    /// This uses the lose panel's own button set, _transform_btn_set_in_lose.
     /// </summary>
     void ToggleLosePanelBtnSet(bool is_active)
     {
-        _transform_btn_set.gameObject.SetActive(is_active);
+        _transform_btn_set_in_lose.gameObject.SetActive(is_active);
     }
 
     /// <summary>
@@ -593,8 +593,8 @@ public class Menu_GameResult : MonoBehaviour
         // sound
         UISupportAgent.PlayNextButtonSound();
 
-        // On the win and lose screens, Retry and Continue go through _transform_btn_set, so this
-        // screen must close before the lobby menu is chosen.
+        // On the win and lose screens, Retry and Continue go through each panel's button set, so
+        // this screen must close before the lobby menu is chosen.
         GlobalUIAgent.instance.OnShowGameTipForInGameToOutGame();
 
         if (GlobalUIAgent.instance.on_mission_mode)

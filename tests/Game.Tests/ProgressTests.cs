@@ -116,7 +116,14 @@ namespace Game.Tests
 			int coin_before = UserDataManager.instance.account_data.coin;
 			int ticket_before = UserDataManager.instance.account_data.energy_custom_mission;
 			InGameCalc.CoinCount = 4;
-			Menu_GameResult result = EndMatch<Menu_GameResult>(MenuType.Menu_GameResult);
+			Run("click InGameRoot ChangeState RESULT");
+			StepUntil(() => ActiveMenu(MenuType.Menu_GameResult) != null, 30 * 5);
+			Menu_GameResult result = Menu<Menu_GameResult>(MenuType.Menu_GameResult);
+			StepUntil(() => result._transform_lose_panel.gameObject.activeSelf, 30);
+			// No button leaves the screen before the play is saved.
+			Assert.False(result._transform_btn_set_in_lose.gameObject.activeSelf);
+			Run("run 5");
+			Assert.True(result._transform_btn_set_in_lose.gameObject.activeSelf);
 
 			Assert.True(result._transform_lose_panel.gameObject.activeSelf);
 			Assert.False(result._transform_win_panel.gameObject.activeSelf);
