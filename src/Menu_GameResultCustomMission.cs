@@ -444,7 +444,7 @@ public class Menu_GameResultCustomMission : MonoBehaviour
 
     void ToggleLosePanelBtnSet(bool is_active)
     {
-        _transform_btn_set.gameObject.SetActive(is_active);
+        _transform_btn_set_in_lose.gameObject.SetActive(is_active);
     }
 
     void UpdateLosePanel(TableStage table_stage, GameRecord game_record)
