@@ -215,9 +215,9 @@ public class Menu_GameResultCustomMission : MonoBehaviour
 
     public void OnCloseMenu()
     {
-        // An ad is tried only for users who have paid in cash, and only when one is ready for this
-        // place.
-        if (UISupportAgent.HavePaidInCash())
+        // An ad is tried only for users who have not paid in cash, and only when one is ready for
+        // this place.
+        if (!UISupportAgent.HavePaidInCash())
         {
             if (AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage))
             {

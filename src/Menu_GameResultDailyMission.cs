@@ -175,9 +175,9 @@ public class Menu_GameResultDailyMission : MonoBehaviour
 	
 	public void OnCloseMenu()
 	{
-		// An ad may be shown on close, but only for players for whom HavePaidInCash is true and
+		// An ad may be shown on close, but only for players for whom HavePaidInCash is false and
 		// only when one is ready.
-		if(UISupportAgent.HavePaidInCash())
+		if(!UISupportAgent.HavePaidInCash())
 		{
 			if(AdsAgent.instance.IsAdsReady(AdsPlace.OnNextStage).Equals(true))
 			{
