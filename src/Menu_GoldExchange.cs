@@ -63,9 +63,10 @@ public class Menu_GoldExchange : MonoBehaviour
 
 	void SetProgressBarToExchangeCash()
 	{
-		// The slider shows the chosen share of all cash held. With zero cash this is a division by
+		// The slider shows the chosen share of all cash held. With zero cash the slider rests at
 		// zero.
-		_exchange_bar.value = (float)_cash_to_exchange / UserDataManager.instance.account_data.cash;
+		int cash_held = UserDataManager.instance.account_data.cash;
+		_exchange_bar.value = (cash_held > 0) ? (float)_cash_to_exchange / cash_held : 0f;
 	}
 	
 	void UpdateSuccessExchangePanel()
