@@ -174,10 +174,12 @@ public class Menu_SelectStage : MonoBehaviour
 						// selected stage itself at the end, so the mark is not toggled above.
 						StartCoroutine (DoActionForOpenNewStage ());
 				} else {
-						// Can be -1 when no stage is selected (id 0), which would index out of
-						// range in GetVectorForSelectedStageComponent.
-						int stage_index = GetStageIndexFromStageList (current_stage_id);
-						MoveScrollViewToTargetFocusing (GetVectorForSelectedStageComponent (stage_index), stage_index);
+						// Skipped when no stage is selected (id 0), which would give -1 or an
+						// unused zero slot in GetVectorForSelectedStageComponent.
+						if (!IsStageEmpty (current_stage_id)) {
+								int stage_index = GetStageIndexFromStageList (current_stage_id);
+								MoveScrollViewToTargetFocusing (GetVectorForSelectedStageComponent (stage_index), stage_index);
+						}
 				}
 
 				// 상세 정보 업데이트
