@@ -293,6 +293,9 @@ public class Npc : NpcBase, IBoneTm
 		if( InGameMain.Inst == null )
 			return;
 
+		if( IsOperation == false )
+			return;
+
 		// component, renderer, collider.
 		animationRef.enabled = true;
 
