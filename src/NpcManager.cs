@@ -78,7 +78,7 @@ public class NpcManager : MonoBehaviour
         for (int i = 0; i < 50; ++i)
         {
             Npc npc = InstanceNpc(request_normal.asset, "normal", i);
-            npc.render_uniform.material.SetTexture(0, texture);
+            npc.render_uniform.material.mainTexture = texture;
         }
 
         string first_block_name = string.Empty;

@@ -49,10 +49,6 @@ namespace UnityEngine
 		public Material(Shader shader)
 		{
 		}
-
-		public void SetTexture(int nameID, Texture value)
-		{
-		}
 	}
 
 	public sealed class Font : Object
