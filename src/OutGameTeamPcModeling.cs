@@ -50,7 +50,7 @@ public class OutGameTeamPcModeling : MonoBehaviour
         }
 
         if(string.IsNullOrEmpty(model_name) == false){
-            CallPcModeling("model_pc_ronalda", ref _go_pc_1_called, _t_pc_1_root, ref _player_1_script);
+            CallPcModeling(model_name, ref _go_pc_1_called, _t_pc_1_root, ref _player_1_script);
         }
     }
 
@@ -63,7 +63,7 @@ public class OutGameTeamPcModeling : MonoBehaviour
         }
 
         if(string.IsNullOrEmpty(model_name) == false){
-            CallPcModeling("model_pc_ronalda", ref _go_pc_2_called, _t_pc_2_root, ref _player_2_script);
+            CallPcModeling(model_name, ref _go_pc_2_called, _t_pc_2_root, ref _player_2_script);
         }
     }
 
