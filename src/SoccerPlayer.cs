@@ -104,8 +104,8 @@ public class SoccerPlayer : BaseBehaviour, IBoneTm, IObjectData<PlayerInfo>
 
 	public void RemoveBuff(BUFF_STATE buff)
 	{
-		// XOR toggles the flag, so removing a buff that is not active turns it on.
-		buff_state ^= buff;
+		// Clears the flag; removing a buff that is not active leaves it off.
+		buff_state &= ~buff;
 		debug_buff_state = (int)buff_state;
 	}
 

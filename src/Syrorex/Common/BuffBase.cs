@@ -43,11 +43,7 @@ namespace Syrorex.Common
 				return;
 
 			is_active = false;
-
-			// RemoveBuff toggles the flag, so it is only called while the flag is still set
-			// (ResetBuff may have cleared it already).
-			if (owner.IsBuff(BUFF_STATE))
-				owner.RemoveBuff(BUFF_STATE);
+			owner.RemoveBuff(BUFF_STATE);
 		}
 	}
 }
