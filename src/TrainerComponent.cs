@@ -11,6 +11,7 @@ public class TrainerComponent : MonoBehaviour
 {	
 	GameObject _root_obj;
 	TableTrainer _table_trainer;
+	Coroutine _timer_coroutine;
 
 	public UILabel _label_trainer_name;
 	public UITexture _texture_trainer;
@@ -68,9 +69,10 @@ public class TrainerComponent : MonoBehaviour
 	{
 		UpdateTrainerExplanation(table_trainer, trainer_data.level);
 		UpdateBtnSet(UISupportAgent.IsThisTrainerTeamEmploying(table_trainer.trainer_id));
-		// Each call starts a new timer coroutine without stopping an earlier one, so a level-up or
-		// repeat activation can leave two timers writing the label.
-		StartCoroutine(ShowTimer());
+		// Each call stops an earlier timer coroutine before starting a new one, so only one timer
+		// writes the label.
+		if(_timer_coroutine != null) StopCoroutine(_timer_coroutine);
+		_timer_coroutine = StartCoroutine(ShowTimer());
 	}
 	
 	void UpdateTrainerExplanation(TableTrainer table_trainer, int level = 1)

@@ -101,6 +101,12 @@ namespace UnityEngine
 			coroutines.Clear();
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine.Stop();
+			coroutines.Remove(routine);
+		}
+
 		// Only coroutines started by name stop by name, and StartCoroutine(string) is not offered here.
 		public void StopCoroutine(string methodName)
 		{
