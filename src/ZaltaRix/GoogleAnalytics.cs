@@ -22,6 +22,8 @@ namespace ZaltaRix
 		private static GoogleAnalytics singleton_instance { get; set; }
 
 		private GameView current_view { get; set; }
+
+		private float view_start_time { get; set; }
 		
 		//============================================================
 		// public, protected, private methods
@@ -81,9 +83,10 @@ namespace ZaltaRix
 			{
 				// The first real view sends no timing, because the previous view is still Invalid.
 				if( prevView != GameView.Invalid )
-					AndroidGoogleAnalytics.instance.SendTiming( "Stayingview", (long)(Time.time * 1000.0f), prevView.ToString() );
+					AndroidGoogleAnalytics.instance.SendTiming( "Stayingview", (long)((Time.time - singleton_instance.view_start_time) * 1000.0f), prevView.ToString() );
 				
 				singleton_instance.current_view = game_view;
+				singleton_instance.view_start_time = Time.time;
 			}
 		}
 
