@@ -50,6 +50,8 @@ namespace ZaltaRix {
                             callback(System.Convert.FromBase64String(response_base64_data));
                         }
                     }
+                } else {
+                    callback(null);
                 }
                 GameObject.Destroy(gameObject);
             });
