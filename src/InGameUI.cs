@@ -850,7 +850,7 @@ public class TimerUI : SerialUIBase
 
         TimeAccum += deltaTime;
         // The clamp keeps the remaining time from going negative. For example, with StageTime 90
-        // and TimeAccum 75.4, 14 seconds remain and the label reads "0 : 14".
+        // and TimeAccum 75.4, 15 seconds remain and the label reads "0 : 15".
         TimeAccum = Mathf.Min(TimeAccum, InGameCalc.StageTime);
 
         sb.Length = 0;

@@ -111,7 +111,7 @@ public class ItemShopComponent : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.07f);
 
-		// Sets every slot to full scale 0.07 s after the last tween starts.
+		// Sets every slot to full scale time_interval + 0.07 s after the last tween starts.
 		for (int i = 0, icount = _tween_alpha.Length; i < icount; i++) {
 			_tween_scale[i].transform.localScale = Vector3.one;
 		}

@@ -59,7 +59,7 @@ public class Menu_GameReady : MonoBehaviour {
 	#region interface for open and close this UI
 
 	/// <summary>
-	/// Looked up once and cached. None means not yet resolved.
+	/// Looked up once and cached. Invalid means not yet resolved.
 	/// </summary>
 	private MenuType GetCurrentMenuType()
 	{

@@ -63,8 +63,8 @@ public class NpcActionBunsin : NpcActionBase
 		dir = (data_normal.GetIngameCollisionPos() - data_normal.GetIngameSpawnPos()).normalized;
 		npcBase.Forward(dir);
 		
-		// OnRunEnter sets curPos to the spawn position; it is overwritten just below with the same
-		// spawn position.
+		// OnRunEnter sets curPos to the spawn position; DoActionStart overwrites it with the same
+		// spawn position once ChangeAniState returns.
 		curPos = data_normal.GetIngameSpawnPos();
 	}
 

@@ -63,7 +63,7 @@ public class NpcActionNormal : NpcActionBase
 
 	protected override void DoActionStart()
 	{
-		// Every callback returns early when InGameMain.Inst is null, which appears to allow use
+		// Every callback but OnAttackEnd returns early when InGameMain.Inst is null, which appears to allow use
 		// without an in-game scene.
 		if(InGameMain.Inst == null)
 		{

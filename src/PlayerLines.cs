@@ -32,7 +32,7 @@ public class PlayerLines : BaseBehaviourManual
         list_warning_blink.Add(warning.GetComponent<Blink>());
 
         // List index 0 is the original warning at -4, and indexes 1 to 4 are the copies at -2, 0,
-        // 2 and 4, so -4 appears twice.
+        // 2 and 4.
         for(int i = 0; i < 4; i++)
         {
             Transform tempWarning = GameObject.Instantiate(warning, Vector3.zero, warning.localRotation) as Transform;

@@ -327,7 +327,7 @@ public class SpawnObjectAgent : BaseBehaviourManual
 
     /// <summary>
     /// 특정 아이템에 대해서 해당 아이템들을 스폰시킵니다.
-    /// CheckSoFarDistanceForward 완료된 아이템을 스폰시킵니다.
+    /// 플레이어가 트리거 위치를 지난 아이템을 스폰시킵니다.
     /// </summary>
     void Process_Ingame_Item(IList<DataSpawnItem> iList, ITEM_TYPE forceItemType = ITEM_TYPE.NONE)
     {
