@@ -874,16 +874,16 @@ public class AchieveAgent : MonoBehaviour{
   
   
   // Achievement Increment
-  static void ProcessAchieveIncrement( KeyEnum_TableAchieve achieve_key, int total_count ){
-    UpdateAchieveIncrementDic( achieve_key, total_count );
+  static void ProcessAchieveIncrement( KeyEnum_TableAchieve achieve_key, int increment ){
+    UpdateAchieveIncrementDic( achieve_key, increment );
     Dictionary<KeyEnum_TableAchieve, int> inc_dic = UserDataManager.instance.achieve_increment_dic;
     // The key is always present here because UpdateAchieveIncrementDic has just written it, so the
     // indexer cannot throw.
     SendIncrementAchievementToGooglePlayIndivisually( ConvertAchieveIdToGoogleAchieveStringId( (int)achieve_key ), inc_dic[ achieve_key ] );
   }
-  static void UpdateAchieveIncrementDic( KeyEnum_TableAchieve achieve_key, int total_count ){
+  static void UpdateAchieveIncrementDic( KeyEnum_TableAchieve achieve_key, int increment ){
     Dictionary<KeyEnum_TableAchieve, int> inc_dic = UserDataManager.instance.achieve_increment_dic;
-    inc_dic[ achieve_key ] = total_count;
+    inc_dic[ achieve_key ] = increment;
   }
   
   

@@ -225,7 +225,7 @@ public class BoardOnConnecting : MonoBehaviour {
 
 		int dot_count = _transform_loading_dot.Length;
 
-		int index = 0;
+		int lit_dot_count = 0;
 
 		int count = 0;
 		int max_count = 1000;
@@ -234,15 +234,15 @@ public class BoardOnConnecting : MonoBehaviour {
 
 			for (int i = 0; i < dot_count; i++) {
 
-				_transform_loading_dot[i].gameObject.SetActive(i < index);
+				_transform_loading_dot[i].gameObject.SetActive(i < lit_dot_count);
 
 			}
 
 			count++;
-			index++;
+			lit_dot_count++;
 			yield return new WaitForSeconds(0.2f);
-			if(index > dot_count){
-				index = 0;
+			if(lit_dot_count > dot_count){
+				lit_dot_count = 0;
 			}
 
 		}

@@ -27,8 +27,7 @@ public class GameStatePass : GameStateBase
     {
         isShootAniEventCalled = false;
 
-        SoccerPlayer player_first = InGameMain.Inst.CurPC;
-        player_passing = player_first;
+        player_passing = InGameMain.Inst.CurPC;
 
         if (InGameMain.Inst.CurPC == InGameMain.Inst.PC1)
         {
@@ -39,7 +38,7 @@ public class GameStatePass : GameStateBase
             player_receiving = InGameMain.Inst.PC1;
         }        
 
-        player_first.ChangeAniState("shoot_for_pass", false);
+        player_passing.ChangeAniState("shoot_for_pass", false);
 
         InGameCamera camera = InGameMain.Inst.IngameCamera;
         camera.CameraType = InGameCamera.CAMERA_TYPE.SCRIPTABLE;

@@ -46,20 +46,20 @@ public class IngameTutItem : MonoBehaviour
 
 	public void Change()
 	{
-		string temp = string.Empty;
+		string icon_path = string.Empty;
 		if( tutorial_index == 0 )
 		{
-			temp = "01_ui/04_consumable_item_icon/icon_item_ultrashoot";
+			icon_path = "01_ui/04_consumable_item_icon/icon_item_ultrashoot";
 			l_touch_to_next.text = LocalizeAgent.Inst.GetTextForTutorial ((KeyTableEnum)UITableKeySet.KEY_IN_TUTORIAL_5);
 			// Table text holds a literal backslash-n, which is turned into a real line break here.
 			l_description.text = LocalizeAgent.Inst.GetTextForTutorial ((KeyTableEnum)UITableKeySet.KEY_IN_TUTORIAL_18).Replace("\\n", "\n");
 		}
 		else
 		{
-			temp = "01_ui/04_consumable_item_icon/icon_item_startrush";
+			icon_path = "01_ui/04_consumable_item_icon/icon_item_startrush";
 			l_description.text = LocalizeAgent.Inst.GetTextForTutorial ((KeyTableEnum)UITableKeySet.KEY_IN_TUTORIAL_19).Replace("\\n", "\n");
 		}
-		t_item.mainTexture = Resources.Load(temp) as Texture;
+		t_item.mainTexture = Resources.Load(icon_path) as Texture;
 		tutorial_index ++;
 	}
 

@@ -33,16 +33,16 @@ public class IngameTutShoot : MonoBehaviour
 		{
 			return;
 		}
-		ShootIndicator idr = InGameMain.Inst.ShootIndicator;
+		ShootIndicator indicator = InGameMain.Inst.ShootIndicator;
 
 		// Arrows are cleared every frame and only the one on the indicator's side of the origin is
 		// shown while it is over the bar.
-		bool is_on_barrier = InGameMain.Inst.KeeperBlock.IsBarInclude (idr.TransformRef.position.x);
+		bool is_on_barrier = InGameMain.Inst.KeeperBlock.IsBarInclude (indicator.TransformRef.position.x);
 		s_arrow_left.enabled = false;
 		s_arrow_right.enabled = false;
 		if (is_on_barrier) 
 		{
-			if (idr.TransformRef.position.x > 0.0f) 
+			if (indicator.TransformRef.position.x > 0.0f) 
 				s_arrow_right.enabled = true;
 			else 
 				s_arrow_left.enabled = true;

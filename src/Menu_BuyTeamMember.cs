@@ -172,12 +172,12 @@ public class Menu_BuyTeamMember : MonoBehaviour
                 }
                 else
                 {
+                    bool buy_coin;
                     bool buy_cash;
-                    bool player_dc_cond;
                     int price;
-                    UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_cash, out player_dc_cond, out price);
+                    UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_coin, out buy_cash, out price);
 
-                    _label_player_buying_context.text = GetBuyingPlayerConditionText(buy_cash, price, _table_player.name_id);
+                    _label_player_buying_context.text = GetBuyingPlayerConditionText(buy_coin, price, _table_player.name_id);
                 }
                 
                 break;
@@ -219,8 +219,8 @@ public class Menu_BuyTeamMember : MonoBehaviour
 
     private void UpdateBtnCondition(TeamMemeberType team_member_type)
     {
+        bool buy_coin = false;
         bool buy_cash = false;
-        bool player_dc_cond = false;
         int price = 0;
 
         switch (team_member_type)
@@ -236,11 +236,11 @@ public class Menu_BuyTeamMember : MonoBehaviour
                 }
                 else
                 {
-                    UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_cash, out player_dc_cond, out price);
+                    UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_coin, out buy_cash, out price);
 
-                    // The discount applies only when the player's table flags it and the global
-                    // discount condition also holds.
-                    bool on_assign_dc_price = player_dc_cond && UISupportAgent.IsBuyingPlayerDCCondition();
+                    // The discount applies only to cash purchases (players with no coin price) and
+                    // only when the global discount condition also holds.
+                    bool on_assign_dc_price = buy_cash && UISupportAgent.IsBuyingPlayerDCCondition();
                     int dc_price = 0;
                     if (on_assign_dc_price)
                     {
@@ -248,11 +248,11 @@ public class Menu_BuyTeamMember : MonoBehaviour
                         dc_price = price / 2;
                     }
 
-                    _sprite_buying_means.spriteName = UISupportAgent.GetSpriteNameForBuyingMeans(buy_cash, player_dc_cond);
-                    _sprite_buying_means.transform.gameObject.SetActive(buy_cash);
-                    // player_dc_cond is passed as the "buy_cash" argument, so a discount-eligible
-                    // player is priced in currency and not in coins.
-                    _label_price.text = GetTextForPriceButton(price, player_dc_cond, on_assign_dc_price);
+                    _sprite_buying_means.spriteName = UISupportAgent.GetSpriteNameForBuyingMeans(buy_coin, buy_cash);
+                    _sprite_buying_means.transform.gameObject.SetActive(buy_coin);
+                    // A cash purchase is priced in currency, a coin purchase as a plain coin
+                    // count.
+                    _label_price.text = GetTextForPriceButton(price, buy_cash, on_assign_dc_price);
                     _label_price_dc.text = on_assign_dc_price ? LocalizeAgent.instance.GetCurrencyForGlobalization(LocalizeAgent.instance._current_language_type == SystemLanguage.Korean ? dc_price : (float)dc_price * 0.01f) : string.Empty;
                     _transform_first_buying_sale.gameObject.SetActive(on_assign_dc_price);
                 }
@@ -462,14 +462,14 @@ public class Menu_BuyTeamMember : MonoBehaviour
 
     private bool IsAbleToBuyPlayer()
     {
+        bool buy_coin;
         bool buy_cash;
-        bool player_dc_cond;
         int price;
-        UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_cash, out player_dc_cond, out price);
+        UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_coin, out buy_cash, out price);
 
         // Each real-money failure reason gets its own message box and stops here. The coin path
         // returns false without a message.
-        if (player_dc_cond)
+        if (buy_cash)
         {
             if (!GooglePlayAgent.IsInternetConnected())
             {
@@ -526,14 +526,14 @@ public class Menu_BuyTeamMember : MonoBehaviour
                 }
 
 
+                bool buy_coin;
                 bool buy_cash;
-                bool player_dc_cond;
                 int price;
-                UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_cash, out player_dc_cond, out price);
+                UISupportAgent.GetFieldPlayerBuyingCondition(_table_player, out buy_coin, out buy_cash, out price);
 
                 // The real-money path only starts the purchase. Success comes back asynchronously
                 // through OnAndroidInAppBillingUnlock, not from here.
-                if (player_dc_cond)
+                if (buy_cash)
                 {
                     InAppProduct inapp_product = UISupportAgent.GetInAppProductEnumForBuyingPlayer(_table_player.player_id);
                     GooglePlayAgent.BuyProduct(inapp_product);

@@ -165,12 +165,12 @@ public class Menu_EndLeasePlayerFree : MonoBehaviour
         string str_price;
         if(buy_cash == true)
         {
-            bool buy_korean = LocalizeAgent.instance._current_language_type == SystemLanguage.Korean;
+            bool is_korean = LocalizeAgent.instance._current_language_type == SystemLanguage.Korean;
 
             if(is_dc_condition == true)
-                str_price = string.Format("[s]{0}[/s]", LocalizeAgent.instance.GetCurrencyForGlobalization(buy_korean ? price : price * 0.01f));
+                str_price = string.Format("[s]{0}[/s]", LocalizeAgent.instance.GetCurrencyForGlobalization(is_korean ? price : price * 0.01f));
             else
-                str_price = LocalizeAgent.instance.GetCurrencyForGlobalization(buy_korean ? price : price * 0.01f);
+                str_price = LocalizeAgent.instance.GetCurrencyForGlobalization(is_korean ? price : price * 0.01f);
         }            
         else
             str_price = price.ToString("n0");

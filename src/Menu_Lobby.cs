@@ -184,19 +184,19 @@ public class Menu_Lobby : MonoBehaviour
     void UpdateLeagueClearResult()
     {
         // sort_index of the highest playable league is used as the count of clear marks to light.
-        var league_data_count = UISupportAgent.GetTableLeague(GlobalUIAgent.instance.playable_max_league_id).sort_index;
+        var lit_mark_count = UISupportAgent.GetTableLeague(GlobalUIAgent.instance.playable_max_league_id).sort_index;
 
         var last_play_data = UISupportAgent.GetLeagueData(UISupportAgent.GetTableLeague(GlobalUIAgent.instance.playable_max_league_id).league_id);
         // If that league has no data or is not yet cleared, one fewer mark is lit; e.g. sort_index
         // 3, not cleared, lights marks 0 and 1.
         if (last_play_data == null || last_play_data.is_cleared == false)
         {
-            --league_data_count;
+            --lit_mark_count;
         }
 
-        for (int league_clear_count = 0, count = _transform_league_clear.Length; league_clear_count < count; ++league_clear_count)
+        for (int i = 0, count = _transform_league_clear.Length; i < count; ++i)
         {
-            _transform_league_clear[league_clear_count].gameObject.SetActive(league_clear_count < league_data_count);
+            _transform_league_clear[i].gameObject.SetActive(i < lit_mark_count);
         }
     }
 

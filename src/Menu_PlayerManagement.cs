@@ -154,7 +154,7 @@ public class Menu_PlayerManagement : MonoBehaviour
 
 
 	/// <summary>
-	/// The menu type is looked up once from the hierarchy and then cached. None means it has not
+	/// The menu type is looked up once from the hierarchy and then cached. Invalid means it has not
 	/// been resolved yet.
 	/// </summary>
 	private MenuType GetCurrentMenuType()
@@ -513,11 +513,11 @@ public class Menu_PlayerManagement : MonoBehaviour
 	/// </summary>
 	private void UpdateAbleToBuySection(TablePlayer table_player)
 	{
-		bool buy_score;
+		bool buy_coin;
 		bool buy_cash;
 		int price;
 
-		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_score, out buy_cash, out price);
+		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_coin, out buy_cash, out price);
 
 		bool is_dc_condition = buy_cash && UISupportAgent.IsBuyingPlayerDCCondition ();
 
@@ -529,7 +529,7 @@ public class Menu_PlayerManagement : MonoBehaviour
 
 
 
-		_sprite_buying_means_able_to_buy.spriteName = UISupportAgent.GetSpriteNameForBuyingMeans (buy_score, buy_cash);
+		_sprite_buying_means_able_to_buy.spriteName = UISupportAgent.GetSpriteNameForBuyingMeans (buy_coin, buy_cash);
 		_label_price_able_to_buy.text = GetTextForPriceButton (price, buy_cash, is_dc_condition);
 		_label_price_dc_able_to_buy.text = is_dc_condition ? LocalizeAgent.instance.GetCurrencyForGlobalization (LocalizeAgent.instance._current_language_type == SystemLanguage.Korean ? price_dc : price_dc * 0.01f) : string.Empty;
 		_tr_sale_mark.gameObject.SetActive (is_dc_condition);
@@ -984,11 +984,11 @@ public class Menu_PlayerManagement : MonoBehaviour
 		UISupportAgent.PlayNormalButtonSound ();
 
 
-		bool buy_score;
+		bool buy_coin;
 		bool buy_cash;
 		int price;
 
-		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_score, out buy_cash, out price);
+		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_coin, out buy_cash, out price);
 
 		GlobalUIAgent.instance.SetTeamMemberTypeToBuy (TeamMemeberType.Player);
 		GlobalUIAgent.instance.SetTeamMemberIdToBuy (table_player.player_id);
@@ -1011,13 +1011,13 @@ public class Menu_PlayerManagement : MonoBehaviour
 
 
 
-		bool buy_score;
+		bool buy_coin;
 		bool buy_cash;
 		int price = 0;
 
-		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_score, out buy_cash, out price);
+		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_coin, out buy_cash, out price);
 
-		if (buy_score) {
+		if (buy_coin) {
 			if (UISupportAgent.IsCoinEnough (price)) {
 				return true;
 			}
@@ -1087,14 +1087,14 @@ public class Menu_PlayerManagement : MonoBehaviour
 
 	private void PayCharacterPrice(TablePlayer table_player)
 	{
-		bool buy_score;
+		bool buy_coin;
 		bool buy_cash;
 		int price = 0;
 
-		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_score, out buy_cash, out price);
+		UISupportAgent.GetFieldPlayerBuyingCondition (table_player, out buy_coin, out buy_cash, out price);
 
 		// Only coin prices are deducted here. Cash purchases are not charged in this method.
-		if (buy_score) {
+		if (buy_coin) {
 			UserDataManager.instance.RemoveCoin (price);
 
 			Messenger.Broadcast ("update_coin");

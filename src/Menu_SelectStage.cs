@@ -321,8 +321,8 @@ public class Menu_SelectStage : MonoBehaviour
 				// stars.
 				_label_clear_stage.transform.localPosition = new Vector3 (-21f, 0, 0);
 				if (is_cleared) {
-						float font_size_list = 4;
-						_label_clear_stage.transform.localPosition += new Vector3 (44 * stage_data.clear_rank + font_size_list, 0, 0);
+						float label_gap_x = 4;
+						_label_clear_stage.transform.localPosition += new Vector3 (44 * stage_data.clear_rank + label_gap_x, 0, 0);
 				}
 		}
 
@@ -385,15 +385,15 @@ public class Menu_SelectStage : MonoBehaviour
 
 		void GetStageLimitTimeWithTimerClockStyle (int limit_time, out int min, out int sec)
 		{
-				int mak_minites = 0;
-				int min_seconds = 0;
+				int minutes = 0;
+				int seconds = 0;
 				// Splits seconds into minutes and the remainder. For example, 150 gives 2 min 30
 				// sec.
-				mak_minites = ((int)Mathf.FloorToInt (limit_time / 60f));
-				min_seconds = limit_time - mak_minites * 60;
+				minutes = ((int)Mathf.FloorToInt (limit_time / 60f));
+				seconds = limit_time - minutes * 60;
 
-				min = mak_minites;
-				sec = min_seconds;
+				min = minutes;
+				sec = seconds;
 		}
 
 		// Sort_index를 기준으로 에피소드, 스테이지 분류
@@ -511,7 +511,7 @@ public class Menu_SelectStage : MonoBehaviour
 				}
 		}
 
-		// Called by UIGameObject Click Event at StageData.cs from Resources/Prefab/Stage_Component
+		// Called by SendMessage from StageComponent.OnClick_ThisStage on Resources/Prefab/Stage_Component
 		public void OnSelectStageComponent (int stage_id)
 		{
 				// 이전에 하이라이팅 되었던 스테이지 하이라이팅 해제
@@ -567,7 +567,7 @@ public class Menu_SelectStage : MonoBehaviour
 				}
 		}
 	
-		// Called by OnSelectStageComponent
+		// Called by UpdateSelectStagePanelAsDefault
 		public void MoveScrollViewToTargetFocusing (Vector3 posGameObject, int stage_index)
 		{
 				// 스프링 패널의 리소스 셋업 정보
@@ -576,7 +576,7 @@ public class Menu_SelectStage : MonoBehaviour
 				// 스프링 패널이 위치해야하는 기준점(화면 기준)
 				Vector3 posCenteringTarget = panel.InverseTransformPoint (GetTargetPosition (stage_index));
 		
-				//클릭한 오브젝트의 각도
+				// The selected stage's position in the panel's local space
 				Vector3 posSrcTarget = panel.InverseTransformPoint (posGameObject);
 		
 				// Only the x offset is kept, so the spring scrolls horizontally.

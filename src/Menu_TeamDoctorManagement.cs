@@ -113,9 +113,9 @@ public class Menu_TeamDoctorManagement : MonoBehaviour {
         list_id.Add(table_doctor.doctor_id);
     }
 
-    private int GetIndexFromListTeamDoctorId(int char_id) {
+    private int GetIndexFromListTeamDoctorId(int doctor_id) {
         for(int i = 0, max = _list_doctor_id.Count; i < max; i++) {
-            if(_list_doctor_id[i] == char_id) {
+            if(_list_doctor_id[i] == doctor_id) {
                 return i;
             }
         }
@@ -198,8 +198,8 @@ public class Menu_TeamDoctorManagement : MonoBehaviour {
 		UserDataManager.instance.ExpiredTeamDoctorInTeam();
 	}
 
-    private void OnActivatedDoctorComponent(int char_id) {
-        int index = GetIndexFromListTeamDoctorId(char_id);
+    private void OnActivatedDoctorComponent(int doctor_id) {
+        int index = GetIndexFromListTeamDoctorId(doctor_id);
         _list_doctor_script[index].OnActivatedThisDoctor();
     }
 
@@ -228,7 +228,7 @@ public class Menu_TeamDoctorManagement : MonoBehaviour {
         UserDataManager.instance.SetTeamDoctorInTeam(table_doctor.doctor_id);
     }
 
-    private void OnEmployedTeamDoctorComponent(int char_id) {
+    private void OnEmployedTeamDoctorComponent(int doctor_id) {
         int previous_doctor_id = (int)UserDataManager.instance.current_team.doctor_id;
 
         if(previous_doctor_id != 0) {
@@ -236,7 +236,7 @@ public class Menu_TeamDoctorManagement : MonoBehaviour {
             _list_doctor_script[prev_index].OnDismissedThisDoctor();
         }
 
-        int index = GetIndexFromListTeamDoctorId(char_id);
+        int index = GetIndexFromListTeamDoctorId(doctor_id);
         _list_doctor_script[index].OnEmployedThisDoctor();
     }
     #endregion

@@ -306,9 +306,9 @@ public class ShopComponent : MonoBehaviour {
 
 		UISupportAgent.PlayNormalButtonSound();
 
-		bool is_only_shopitem, is_only_coin;
-		int coin_count = 0;
-		UISupportAgent.GetFieldPlayerBuyingCondition( table_player, out is_only_shopitem, out is_only_coin, out coin_count );
+		bool buy_coin, buy_cash;
+		int price = 0;
+		UISupportAgent.GetFieldPlayerBuyingCondition( table_player, out buy_coin, out buy_cash, out price );
 
 		GlobalUIAgent.instance.SetTeamMemberTypeToBuy( TeamMemeberType.Player );
 		GlobalUIAgent.instance.SetTeamMemberIdToBuy( table_player.player_id );
@@ -328,11 +328,11 @@ public class ShopComponent : MonoBehaviour {
 			return false;
 		}
 
-		bool is_only_shopitem, is_only_coin;
-		int coin_count = 0;
-		UISupportAgent.GetFieldPlayerBuyingCondition( table_player, out is_only_coin, out is_only_shopitem, out coin_count );
-		if( is_only_coin == true ) {
-			if( UISupportAgent.IsCoinEnough( coin_count ) == true ) {
+		bool buy_cash, buy_coin;
+		int price = 0;
+		UISupportAgent.GetFieldPlayerBuyingCondition( table_player, out buy_coin, out buy_cash, out price );
+		if( buy_coin == true ) {
+			if( UISupportAgent.IsCoinEnough( price ) == true ) {
 				return true;
 
 			} else {
@@ -342,7 +342,7 @@ public class ShopComponent : MonoBehaviour {
 				return false;
 			}
 
-		} else if( is_only_shopitem == true ) {
+		} else if( buy_cash == true ) {
 			return true;
 		}
 

@@ -40,9 +40,9 @@ public class ShopPackageComponent : MonoBehaviour {
 		_label_description_comp.text = LocalizeAgent.instance.GetTextForShop( table_shop_package.tooltip_id );
 	}
 
-	void UpdatePlayerInfoInPackage( int player_0_id, int player_1_id ) {
-		UpdatePlayerInfo( _texture_player_0, _label_player_0_name, player_1_id );
-		UpdatePlayerInfo( _texture_player_1, _label_player_1_name, player_0_id );
+	void UpdatePlayerInfoInPackage( int character01_id, int character02_id ) {
+		UpdatePlayerInfo( _texture_player_0, _label_player_0_name, character02_id );
+		UpdatePlayerInfo( _texture_player_1, _label_player_1_name, character01_id );
 	}
 
 	void UpdatePlayerInfo( UITexture _texture_player, UILabel _label_name, int player_id ) {

@@ -26,7 +26,7 @@ public class Menu_TrainerManagement : MonoBehaviour
 	
 	#region Controls
 	/// <summary>
-	/// Resolves the menu type from the hierarchy once and caches it. None means not yet looked up.
+	/// Resolves the menu type from the hierarchy once and caches it. Invalid means not yet looked up.
 	/// </summary>
 	private MenuType GetCurrentMenuType()
 	{
@@ -114,11 +114,11 @@ public class Menu_TrainerManagement : MonoBehaviour
 	/// Returns -1 when the id is not listed. Callers below index the script list directly with the
 	/// result.
 	/// </summary>
-	private int GetIndexFromListTrainerId(int char_id)
+	private int GetIndexFromListTrainerId(int trainer_id)
 	{
 		for(int i = 0, count = this._list_trainer_id.Count; i < count; i++)
 		{
-			if(this._list_trainer_id[i] == char_id)
+			if(this._list_trainer_id[i] == trainer_id)
 				return i;
 		}
 		
@@ -246,9 +246,9 @@ public class Menu_TrainerManagement : MonoBehaviour
 	/// This assumes the bought trainer has a row. An id that is not listed gives index -1 and
 	/// throws.
 	/// </summary>
-	private void OnActivatedTrainerComponent(int char_id)
+	private void OnActivatedTrainerComponent(int trainer_id)
 	{
-		int index = GetIndexFromListTrainerId(char_id);
+		int index = GetIndexFromListTrainerId(trainer_id);
 		
 		this._list_trainer_script[index].OnActivatedThisTrainer();
 	}
@@ -289,7 +289,7 @@ public class Menu_TrainerManagement : MonoBehaviour
 		UserDataManager.instance.SetTrainerInTeam(table_trainer.trainer_id);
 	}
 	
-	private void OnEmployedTrainerComponent(int char_id)
+	private void OnEmployedTrainerComponent(int trainer_id)
 	{
 		int n_previous_trainer_id = (int)UserDataManager.instance.current_team.trainer_id;
 		
@@ -301,7 +301,7 @@ public class Menu_TrainerManagement : MonoBehaviour
 			this._list_trainer_script[index].OnDismissedThisTrainer();
 		}
 		
-		int index_current = GetIndexFromListTrainerId(char_id);
+		int index_current = GetIndexFromListTrainerId(trainer_id);
 		
 		this._list_trainer_script[index_current].OnEmployedThisTrainer();
 	}

@@ -119,9 +119,9 @@ public class OutGameEffectObj : MonoBehaviour
 	{
 		// The screen point is projected through the effect camera and z is flattened to 0, so the
 		// effect sits on the plane the effect camera renders.
-		Vector3 local_pos = _effect_camera.ScreenToWorldPoint(screen_pos);
-		local_pos.z = 0;
-		this._transform_effect_beat_stage.position = local_pos;
+		Vector3 world_pos = _effect_camera.ScreenToWorldPoint(screen_pos);
+		world_pos.z = 0;
+		this._transform_effect_beat_stage.position = world_pos;
 	}
 	
 	private IEnumerator ShowBeatStageEffect(float showing_time)

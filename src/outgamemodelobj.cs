@@ -407,10 +407,10 @@ public class OutGameModelObj : MonoBehaviour
 	/// </summary>
 	public void OnSwapTeamPcModeling()
 	{
-		GameObject temp_2 = this._go_pc_1_team;
+		GameObject old_first_model = this._go_pc_1_team;
 		
 		LocateModelToFirstPcPosAndIntialize(_go_pc_2_team, this._pc_1_team_modeling_root);
-		LocateModelToSecondPcPosAndIntialize(temp_2, this._pc_2_team_modeling_root);
+		LocateModelToSecondPcPosAndIntialize(old_first_model, this._pc_2_team_modeling_root);
 	}
 	
 	public void OnChangeFirstPlayerInLobby(int char_id)

@@ -99,7 +99,7 @@ namespace ZaltaRix {
         }
 
         public void LoginToInAppServer() {
-            PacketIssueAccessToken.ResponseCallback callback0 = (is_success, dic) => {
+            PacketIssueAccessToken.ResponseCallback on_access_token_issued = (is_success, dic) => {
                 if (is_success == true) {
                     _is_init_local_check_bill = true;
                 } else {
@@ -107,45 +107,45 @@ namespace ZaltaRix {
                 }
             };
 
-            PacketNewAccount.ResponseCallback callback1 = (is_success, dic) => {
+            PacketNewAccount.ResponseCallback on_new_account_created = (is_success, dic) => {
                 if (is_success == true) {
                     GameObject go = new GameObject();
                     PacketIssueAccessToken pm = go.AddComponent<PacketIssueAccessToken>();
-                    pm.Send(callback0);
+                    pm.Send(on_access_token_issued);
                 }
             };
 
-            PacketRecoveryAccount.ResponseCallback callback2 = (is_success, dic) => {
+            PacketRecoveryAccount.ResponseCallback on_account_recovered = (is_success, dic) => {
                 if (is_success == true) {
                     GameObject go = new GameObject();
                     PacketIssueAccessToken pm = go.AddComponent<PacketIssueAccessToken>();
-                    pm.Send(callback0);
+                    pm.Send(on_access_token_issued);
                 } else {
                     GameObject go = new GameObject();
                     PacketNewAccount pm = go.AddComponent<PacketNewAccount>();
-                    pm.Send(_google_play_id, callback1);
+                    pm.Send(_google_play_id, on_new_account_created);
                 }
             };
 
             if (HasValidAuthJson()) {
-                PacketIssueAccessToken.ResponseCallback callback00 = (is_success, dic) => {
+                PacketIssueAccessToken.ResponseCallback on_saved_auth_checked = (is_success, dic) => {
                     if (is_success == true) {
                         _is_init_local_check_bill = true;
                     } else {
                         GameObject go = new GameObject();
                         PacketRecoveryAccount pm = go.AddComponent<PacketRecoveryAccount>();
-                        pm.Send(_google_play_id, callback2);
+                        pm.Send(_google_play_id, on_account_recovered);
                     }
                 };
 
                 // client id, secret 가 유효한가?
                 GameObject go = new GameObject();
                 PacketIssueAccessToken pm = go.AddComponent<PacketIssueAccessToken>();
-                pm.Send(callback00);
+                pm.Send(on_saved_auth_checked);
             } else {
                 GameObject go = new GameObject();
                 PacketRecoveryAccount pm = go.AddComponent<PacketRecoveryAccount>();
-                pm.Send(_google_play_id, callback2);
+                pm.Send(_google_play_id, on_account_recovered);
             }
         }
 

@@ -768,16 +768,16 @@ namespace ZaltaRix
 				return;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage second_stage = GetTableStage( cleared_mission.mission_id_001 );
-			if( second_stage.next_stage_id == table_stage.stage_id )
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage first_stage = GetTableStage( cleared_mission.mission_id_001 );
+			if( first_stage.next_stage_id == table_stage.stage_id )
 			{
 				reward_item_id = cleared_mission.reward_item_001;
 				reward_item_count = 5;
 				return;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage third_stage = GetTableStage( second_stage.next_stage_id );
-			if( third_stage.next_stage_id == table_stage.stage_id )
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage second_stage = GetTableStage( first_stage.next_stage_id );
+			if( second_stage.next_stage_id == table_stage.stage_id )
 			{
 				reward_item_id = cleared_mission.reward_item_001;
 				reward_item_count = 10;
@@ -832,15 +832,15 @@ namespace ZaltaRix
 				return true;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage second_stage = GetTableStage( mission_stage_id_in_table );
-			if( second_stage.next_stage_id == stage_id )
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage first_stage = GetTableStage( mission_stage_id_in_table );
+			if( first_stage.next_stage_id == stage_id )
 			{
 				reward_item_count = 5;
 				return true;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage third_stage = GetTableStage( second_stage.next_stage_id );
-			if( third_stage.next_stage_id == stage_id )
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage second_stage = GetTableStage( first_stage.next_stage_id );
+			if( second_stage.next_stage_id == stage_id )
 			{
 				reward_item_count = 10;
 				return true;
@@ -4912,10 +4912,10 @@ namespace ZaltaRix
 		
 		public static void VersionUpMissionListDataToVersion_1( int saved_version )
 		{
-			List<MissionData> list_msg = UserDataManager.instance.mission_list;
-			for( int i = 0, count = list_msg.Count ; i < count ; ++i )
+			List<MissionData> list_mission = UserDataManager.instance.mission_list;
+			for( int i = 0, count = list_mission.Count ; i < count ; ++i )
 			{
-				list_msg[i].version = 1;
+				list_mission[i].version = 1;
 			}
 		}
 		
@@ -4931,10 +4931,10 @@ namespace ZaltaRix
 			
 			if( need_to_update_version_to == 1 )
 			{
-				List<MissionData> list_msg = UserDataManager.instance.mission_list;
-				for( int i = 0, count = list_msg.Count ; i < count ; ++i )
+				List<MissionData> list_mission = UserDataManager.instance.mission_list;
+				for( int i = 0, count = list_mission.Count ; i < count ; ++i )
 				{
-					list_msg[i].version = 2;
+					list_mission[i].version = 2;
 				}
 			}
 		}
