@@ -232,7 +232,7 @@ public class AchieveAgent : MonoBehaviour{
       
       // The difference is stage_time minus clear_time. With a stage time of 90 and a clear time of
       // 85 the difference is 5, which is below 10, so the clear counts as short.
-      if ( table_stage.stage_time - game_record.clear_time < 10 ) {
+      if ( table_stage.stage_time - game_record.clear_time < GameDefine.TIME_LIMIT_FOR_SHORTTIME_CLEAR ) {
         rec.clear_short_time_count++;
       }
       
@@ -375,7 +375,7 @@ public class AchieveAgent : MonoBehaviour{
       
       // The stage counts as a short-time clear when the stage time minus the clear time is under
       // 10. For example, a stage time of 60 and a clear time of 55 gives 5, which counts.
-      if ( table_stage.stage_time - game_record.clear_time < 10 ) {
+      if ( table_stage.stage_time - game_record.clear_time < GameDefine.TIME_LIMIT_FOR_SHORTTIME_CLEAR ) {
         rec.clear_short_time_count++;
         inc_dic[KeyEnum_TableAchieve.ACHIEVE_ID_CLEAR_SHORT_TIME_COUNT_1] = 1;
       } else {

@@ -13,7 +13,7 @@ public class AniStateJump : AniStateBase
 	protected override void DoEnter()
 	{
 		// Speed scales with run speed; 7 gives normal speed, e.g. 10.5 gives 1.5x.
-		animationState.speed = InGameCalc.PlayerRunSpeed / 7;
+		animationState.speed = InGameCalc.PlayerRunSpeed / Constant_Normal.DEFAULT_RUN_SPEED;
 		animationRef.Play( ani_clip_name );
 	}
 	

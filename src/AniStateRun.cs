@@ -14,7 +14,7 @@ public class AniStateRun : AniStateBase
 	{
 		// Random start phase, so runners do not step in sync.
 		SetAniNormalizedTime( UnityEngine.Random.Range( 0f, 1f ) );
-		float aniSpeed = InGameCalc.PlayerRunSpeed / 7;
+		float aniSpeed = InGameCalc.PlayerRunSpeed / Constant_Normal.DEFAULT_RUN_SPEED;
 		// Half the change of the jump rule: run speed 10.5 gives 1.5, then 1 + 0.5*0.5 = 1.25.
 		animationState.speed = 1f + ( aniSpeed - 1f ) * 0.5f;
 

@@ -57,8 +57,8 @@ public class AttackButton : SerialUIBase
 		gauge_time += Time.deltaTime;
 
 		// Clamping makes gauge_time exactly 1.5, so the equality check in IsAttackPossible works.
-		gauge_time = Mathf.Min(gauge_time, 1.5f);
-		sprite.fillAmount = gauge_time / 1.5f;
+		gauge_time = Mathf.Min(gauge_time, Constant_Design.BUTTON_ATTACK_COOLTIME);
+		sprite.fillAmount = gauge_time / Constant_Design.BUTTON_ATTACK_COOLTIME;
 	}
 
 	public bool IsAttackPossible()
@@ -67,7 +67,7 @@ public class AttackButton : SerialUIBase
 		if(pInfo.CUR_USED_ATTACK_COUNT < pInfo.attack_count)
 		{
 			// A successful check also uses up the gauge by restarting the cooldown.
-			if(gauge_time == 1.5f)
+			if(gauge_time == Constant_Design.BUTTON_ATTACK_COOLTIME)
 				gauge_time = 0f;
 			else
 				return false;

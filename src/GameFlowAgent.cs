@@ -349,9 +349,9 @@ public class GameFlowAgent : MonoBehaviour
 		string title = LocalizeAgent.instance.GetTextForUIText(2143);
 		string message = string.Format("{0} {1}", LocalizeAgent.instance.GetTextForUIText(2144), LocalizeAgent.instance.GetTextForUIText(2230));
 
-		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_24, title, message, 86400, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
-		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_48, title, message, 86400 * 2, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
-		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_96, title, message, 86400 * 4, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
+		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_24, title, message, GameDefine.TIME_TO_NOTIFY_TRY_GAME_FIRST_TIME, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
+		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_48, title, message, GameDefine.TIME_TO_NOTIFY_TRY_GAME_SECOND_TIME, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
+		LocalNotificationAgent.RegistNotification( LocalNotiType.LETS_TRY_96, title, message, GameDefine.TIME_TO_NOTIFY_TRY_GAME_THIRD_TIME, "icon_notification1", "sound_notification", UISupportAgent.IsAlarmOn() );
 	}
 
 	public void CancelAllReservedNotification()

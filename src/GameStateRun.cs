@@ -43,7 +43,7 @@ public class GameStateRun : GameStateBase
                 InGameMain.Inst.CurPC.AddBuff(BUFF_STATE.INVINCIBILITY, 10f);
                 InGameMain.Inst.IngameCamera.CameraType = InGameCamera.CAMERA_TYPE.FAST_RUN;
                 wind.Play();
-                InGameHelper.SetTimeScale(1.5f);
+                InGameHelper.SetTimeScale(Constant_Design.FAST_PLAY_SPEED_RUSH_RUN_ITEM);
                 // The rush lasts 400 / 60, about 6.67 s, on scaled time, running at 1.5x speed.
                 DelayFunCallScale.Inst.CallBack(Delayed_BackToNormalPlaySpeed, 400.0f / 60);
 

@@ -44,7 +44,7 @@ public class PlayerInfo
 			float delta = f_shoot_gauge_up * 150 * 0.0001f;
 			InGameCalc.Cur_Shoot_Gauge += delta;
 			if(InGameCalc.Trainer_Type == TRAINER_TYPE.SHOOTING_GAUGE_UP){
-				InGameCalc.Cur_Shoot_Gauge += delta * 0.5f;
+				InGameCalc.Cur_Shoot_Gauge += delta * Constant_Design.TRAINER_SHOOTING_GAUGE_UP;
 			}
 		} else if(itemType == ITEM_TYPE.STAR2){
 			InGameCalc.Cur_Shoot_Gauge += f_shoot_gauge_up * 150 * 0.0001f * 2;
@@ -283,7 +283,7 @@ public static class InGameCalc
 	public static void SetInfoFromStageTable()
 	{
 		if(UserInfoObj.Inst == null){
-			PlayerRunSpeed = 7;
+			PlayerRunSpeed = Constant_Normal.DEFAULT_RUN_SPEED;
 		} else {
 			TableStage table_stage = ExcelAgent.GetTableStage(GetCurrentStageID());
 			PlayerRunSpeed = table_stage.f_player_forward_speed * 0.1f;
@@ -329,7 +329,7 @@ public static class InGameCalc
 		table_player = ExcelAgent.GetTablePlayer(playerID);
 		player.SetData(new PlayerInfo(){ player_id = table_player.player_id,
 										max_hp = Is_CosmIm_Drink ? table_player.max_hp + 1 : table_player.max_hp,
-											shoot_power = Is_CosmIm_ShootPower ? table_player.shoot_power + 15 : table_player.shoot_power,
+											shoot_power = Is_CosmIm_ShootPower ? table_player.shoot_power + Constant_Design.COSMIM_SHOOT_POWER : table_player.shoot_power,
 																				f_shoot_gauge_up = table_player.f_shoot_gauge_up * 0.1f,
 																				f_side_speed = table_player.f_side_speed * 0.1f,
 																				ultrashoot_gauge = table_player.ultrashoot_gauge,
@@ -394,9 +394,9 @@ public static class InGameCalc
 	public static void AddWinningPointByStar(ITEM_TYPE itemType)
 	{
 		switch(itemType){
-			case ITEM_TYPE.STAR1: AddWinningPoint(100); break;
-			case ITEM_TYPE.STAR2: AddWinningPoint(200); break;
-			case ITEM_TYPE.STAR3: AddWinningPoint(300); break;
+			case ITEM_TYPE.STAR1: AddWinningPoint(Constant_Design.WINNING_POINT_STAR1); break;
+			case ITEM_TYPE.STAR2: AddWinningPoint(Constant_Design.WINNING_POINT_STAR2); break;
+			case ITEM_TYPE.STAR3: AddWinningPoint(Constant_Design.WINNING_POINT_STAR3); break;
 			// Unknown item types are logged and add no points, but the GET_STAR mission count
 			// below still runs.
 			default: Debug.LogError("Invalid"); break;
@@ -426,12 +426,12 @@ public static class InGameCalc
 		// The distance is truncated to whole units before the multiply. A start at z = 100 gives
 		// (int)48.5 = 48, then 48 × 30 = 1440, for a total of 5440. A start beyond z = 148.5 gives
 		// a negative bonus.
-		return 4000 + (int)(148.5f - startPos.z) * 30;
+		return Constant_Design.WINNING_POINT_GOAL + (int)(148.5f - startPos.z) * Constant_Design.WINNING_POINT_GOAL_DISTANCE;
 	}
 
 	public static int GetGoalDistBonusPoint(Vector3 startPos)
 	{
-		int pnt = (int)(148.5f - startPos.z) * 30;
+		int pnt = (int)(148.5f - startPos.z) * Constant_Design.WINNING_POINT_GOAL_DISTANCE;
 		InGameMain.Inst.CustomMission.CheckSucc(CUSTOM_MISSION_SUCC_TYPE.GET_GOAL_POINT, pnt, false);
 		return pnt;
 	}
@@ -454,7 +454,7 @@ public static class InGameCalc
 	//슈팅연출에 의한 점수추가
 	public static void AddWinningPointByPilsalShoot()
 	{
-		AddWinningPoint(5000);
+		AddWinningPoint(Constant_Design.WINNING_POINT_ULTRASHOOT);
 		// This check runs after the 5000 points are added, so the special shot that reaches the
 		// clear condition is the one recorded.
 		if(IsStageClear()){
@@ -551,7 +551,7 @@ public static class InGameCalc
 				case KeyTableEnum.CIM_ATTCHARGE: Is_CosmIm_Attack = true; break;
 				// This sets the gauge directly. If NO_ULTRASHOOT is restricted, the
 				// Cur_Pilsal_Gauge setter drops the value.
-				case KeyTableEnum.CIM_ULTSHOOTGAGE: Is_CosmIm_Pilsal = true; Cur_Pilsal_Gauge = 50; break;
+				case KeyTableEnum.CIM_ULTSHOOTGAGE: Is_CosmIm_Pilsal = true; Cur_Pilsal_Gauge = Constant_Design.COSMIM_PISAL_GAUGE_INIT; break;
 				default: Debug.LogError("Invalid"); break;
 			}
 		}
@@ -666,17 +666,17 @@ public static class InGameCalc
 	{
 		float p = Pilsal_Weight;
 		float c = InGameMain.Inst.CurPC.GetData().ultrashoot_gauge * 0.1f;
-		Cur_Pilsal_Gauge += 10 * p + c;
+		Cur_Pilsal_Gauge += Constant_Design.ULTRASHOOT_GAUGE_RUSH_ATTACK * p + c;
 	}
 	public static void AddPilsalGaugeByAttack()
 	{
 		float c = InGameMain.Inst.CurPC.GetData().ultrashoot_gauge * 0.1f;
-		Cur_Pilsal_Gauge += 2 + c;
+		Cur_Pilsal_Gauge += Constant_Design.ULTRASHOOT_GAUGE_ATTACK + c;
 	}
 	public static void AddPilsalGaugeByDodge()
 	{
 		float c = InGameMain.Inst.CurPC.GetData().ultrashoot_gauge * 0.1f;
-		Cur_Pilsal_Gauge += 3 + c;
+		Cur_Pilsal_Gauge += Constant_Design.ULTRASHOOT_GAUGE_DODGE + c;
 	}
 	public static void ResetPilsalGauge()
 	{
@@ -723,11 +723,11 @@ public static class InGameCalc
 		
 		// Each STAR1 adds 3.2, so 32 of them reach 102.4. CheckRushAvailable clamps that to 100.
 		if(itemType == ITEM_TYPE.STAR1){
-			Cur_Rush_Gauge += 3.2f;
+			Cur_Rush_Gauge += Constant_Design.RUSH_GAUGE_STAR1;
 		} else if(itemType == ITEM_TYPE.STAR2){
-			Cur_Rush_Gauge += 3.2f * 2;	
+			Cur_Rush_Gauge += Constant_Design.RUSH_GAUGE_STAR2;	
 		} else if(itemType == ITEM_TYPE.STAR3){
-			Cur_Rush_Gauge += 3.2f * 3;
+			Cur_Rush_Gauge += Constant_Design.RUSH_GAUGE_STAR3;
 		} else {
 			Debug.LogError("Invalid");
 		}

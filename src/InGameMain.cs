@@ -262,14 +262,14 @@ public class InGameMain : MonoBehaviour
 		}
 		
 		// player1
-		GameObject pc_go = GuUtil.InstantiateFromResource(string.Format("04_pc/{0}", pc_asset), "player1", new Vector3(0.0f, 0.0f, -21.0f), Quaternion.identity, playerTm);
+		GameObject pc_go = GuUtil.InstantiateFromResource(string.Format("04_pc/{0}", pc_asset), "player1", Constant_Normal.PLAYER_START_POS, Quaternion.identity, playerTm);
 		SetPlayer1(pc_go);
 		// The match always starts controlling player 1.
 		CurPC  = PC1;
 		// 2nd	player
 		if (string.IsNullOrEmpty(pc2_asset) == false)
 		{
-			GameObject pc_go2 = GuUtil.InstantiateFromResource(string.Format("04_pc/{0}", pc2_asset), "player2", new Vector3(0.0f, 0.0f, -21.0f), Quaternion.identity, playerTm);
+			GameObject pc_go2 = GuUtil.InstantiateFromResource(string.Format("04_pc/{0}", pc2_asset), "player2", Constant_Normal.PLAYER_START_POS, Quaternion.identity, playerTm);
 			SetPlayer2(pc_go2);
 			// Marks that a swap between two players is possible this run.
 			InGameCalc.Is_Player_Change = true;

@@ -300,13 +300,13 @@ public class GameBack : SerialUIBase
                 // Each recognised trainer id formats its own number into the localized tooltip.
                 // Any other id logs an error, and the tween then plays with an empty label.
                 if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1425)
-                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), 2f);
+                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_MUJEOK_MAGNET_TIME_ADDED);
                 else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1426)
-                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), 2f);
+                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_TUMBLE_MUSEOK_TIME_ADDED);
                 else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1427)
-                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), 50f);
+                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_SHOOTING_GAUGE_UP_FOR_UI);
                 else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1428)
-                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), 20f);
+                    label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_SIDE_MOVE_UP_FOR_UI);
                 else
                     Debug.LogError("Invalid");
 
@@ -609,7 +609,7 @@ public class ShootingButton : SerialUIBase
 
         // Fill rate scales with run speed. At speed 15 and 60 fps, each frame adds 15 × (1/60) /
         // 150 ≈ 0.00167, so the gauge fills in 10 seconds. It is capped at 1.
-        InGameCalc.Cur_Shoot_Gauge += InGameCalc.PlayerRunSpeed * Time.deltaTime / 150;
+        InGameCalc.Cur_Shoot_Gauge += InGameCalc.PlayerRunSpeed * Time.deltaTime / Constant_Normal.GAUGE_FULL_METER;
         InGameCalc.Cur_Shoot_Gauge = Mathf.Min(InGameCalc.Cur_Shoot_Gauge, 1.0f);
         sprite_shoot.fillAmount = InGameCalc.Cur_Shoot_Gauge;
 
@@ -775,7 +775,7 @@ public class GoalUI : SerialUIBase
     {
         string first = LocalizeAgent.Inst.GetTextForStringUi(KeyTableEnum.STRING_UI_GOAL_BONUS);
         string second = string.Format(LocalizeAgent.Inst.GetTextForStringUi(KeyTableEnum.STRING_UI_GOAL_DIST),dist);
-        label_center.text = string.Format("{0} : {1}\n{2} : {3}", first, 4000, second, goal_bonus_point);
+        label_center.text = string.Format("{0} : {1}\n{2} : {3}", first, Constant_Design.WINNING_POINT_GOAL, second, goal_bonus_point);
         label_center.enabled = true;
         InGameHelper.PlayBoneAni(sm_goal, string.Empty);
     }

@@ -276,7 +276,7 @@ public class LocalAchieveManager : MonoBehaviour
             {
                 Debug.LogError("e : " + e);
                 totalPlayRecord = new TotalPlayRecord();
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < GameDefine.MAX_LEAGUE_COUNT; i++)
                 {
                     totalPlayRecord.league_play_record_list.Add(new LeaguePlayRecord());
                 }
@@ -288,7 +288,7 @@ public class LocalAchieveManager : MonoBehaviour
 
             // A fresh record gets exactly five league slots, and GetLeaguePlayRecord indexes into
             // these.
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < GameDefine.MAX_LEAGUE_COUNT; i++)
             {
                 totalPlayRecord.league_play_record_list.Add(new LeaguePlayRecord());
             }

@@ -369,9 +369,9 @@ public class Menu_DailyMission : MonoBehaviour
     {
         switch(index_focused_stage)
         {
-        case 0: return 2;       // easy
-        case 1: return 5;       // normal
-        case 2: return 10;      // hard
+        case 0: return Constant_Design.REWARD_ITEM_COUNT_FOR_EASY_MISSION_CLEAR;       // easy
+        case 1: return Constant_Design.REWARD_ITEM_COUNT_FOR_NORMAL_MISSION_CLEAR;       // normal
+        case 2: return Constant_Design.REWARD_ITEM_COUNT_FOR_HARD_MISSION_CLEAR;      // hard
         }
 
         return 0;

@@ -576,7 +576,7 @@ public class Menu_GameReady : MonoBehaviour {
 		// press start again.
 		int need_energy = GetEnergyNeededToFullCharge ();
 		// Each missing energy point costs 100 coins, so 3 missing points ask for 300 coins.
-		int need_coin = need_energy * 100;
+		int need_coin = need_energy * GameDefine.ENERGY_GOLD_EXCHAGE_RATE;
 		if(UISupportAgent.IsCoinEnough(need_coin))
 		{
 			AskPanelBuyEnergy data = new AskPanelBuyEnergy(LocalizeAgent.instance.GetTextForUIText(2130), string.Format("{0} {1}", LocalizeAgent.instance.GetTextForUIText(2272),string.Format(LocalizeAgent.instance.GetTextForUIText(2136), need_coin, need_energy)), need_energy, need_coin, OnBuyEnergy);		
@@ -599,12 +599,12 @@ public class Menu_GameReady : MonoBehaviour {
 		System.TimeSpan timespan = System.DateTime.Now - UserDataManager.instance.account_data.energy_modified_time;
 		// One energy point is regenerated per full 600 seconds since energy_modified_time. For
 		// example, 25 minutes (1500 s) gives 1500 / 600 = 2.5, floored to 2.
-		int generation_time = Mathf.FloorToInt((float)timespan.TotalSeconds / 600f);
+		int generation_time = Mathf.FloorToInt((float)timespan.TotalSeconds / GameDefine.ENERGY_RECHARGE_SECONDS);
 
 		int current_energy = UserDataManager.instance.account_data.energy + generation_time;
 		// Full charge is taken as 8. With stored energy 3 and 2 regenerated, the need is 8 - 5 =
 		// 3. The result is not clamped, so regeneration beyond the cap makes it zero or negative.
-		int need_energy = 8 - current_energy;
+		int need_energy = GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE - current_energy;
 
 		return need_energy;
 	}
@@ -613,7 +613,7 @@ public class Menu_GameReady : MonoBehaviour {
 	{
 		// Sets energy to the full-charge amount of 8 regardless of how many points were missing.
 		// Only the quoted price, which scales with the missing amount, is charged.
-		UserDataManager.instance.ChangeEnergy(8);
+		UserDataManager.instance.ChangeEnergy(GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE);
 		UISupportAgent.PlayPurchaseButtonSound();
 		UserDataManager.instance.RemoveCoin(price);
 		Messenger.Broadcast("update_energy");

@@ -372,9 +372,9 @@ public class Menu_GameResult : MonoBehaviour
     string GetTextAboutScoreFromStar(GameRecord game_record) {
         int all_star_count = game_record.get_star_1_count + game_record.get_star_2_count + game_record.get_star_3_count;
 
-        int star_count_1_point = game_record.get_star_1_count * 100;
-        int star_count_2_point = game_record.get_star_2_count * 200;
-        int star_count_3_point = game_record.get_star_3_count * 300;
+        int star_count_1_point = game_record.get_star_1_count * Constant_Design.WINNING_POINT_STAR1;
+        int star_count_2_point = game_record.get_star_2_count * Constant_Design.WINNING_POINT_STAR2;
+        int star_count_3_point = game_record.get_star_3_count * Constant_Design.WINNING_POINT_STAR3;
 
         int total_star_point = star_count_1_point + star_count_2_point + star_count_3_point;
 
@@ -386,7 +386,7 @@ public class Menu_GameResult : MonoBehaviour
     }
 
     string GetTextAboutScoreFromPass(GameRecord game_record) {
-        return string.Format("+{0:n0} ({1})", game_record.pass_count * 1000, game_record.pass_count);
+        return string.Format("+{0:n0} ({1})", game_record.pass_count * Constant_Design.WINNING_POINT_PASS, game_record.pass_count);
     }
 
     string GetTextAboutScoreFromAttack(GameRecord game_record) {
@@ -398,7 +398,7 @@ public class Menu_GameResult : MonoBehaviour
     }
 
     string GetTextAboutScoreFromPilsalShoot(GameRecord game_record) {
-        return string.Format("+{0:n0} ({1})", game_record.pilsal_shoot_count * 5000, game_record.pilsal_shoot_count);
+        return string.Format("+{0:n0} ({1})", game_record.pilsal_shoot_count * Constant_Design.WINNING_POINT_ULTRASHOOT, game_record.pilsal_shoot_count);
     }
 
     string GetTextAboutWinningPoint(GameRecord game_record) {
@@ -415,13 +415,13 @@ public class Menu_GameResult : MonoBehaviour
 
     string GetTextAboutNoMissBonus(GameRecord game_record) {
         // A no-miss clear shows a flat 5,000 bonus. Otherwise a dash is shown.
-        return UISupportAgent.IsNoMissClear(game_record) ? string.Format("+{0:n0}", 5000)
+        return UISupportAgent.IsNoMissClear(game_record) ? string.Format("+{0:n0}", Constant_Design.BONUS_SCORE_NOMISS)
                                                          : "-";
     }
 
     string GetTextAboutPerfectShootBonus(GameRecord game_record) {
         // A perfect shoot shows a flat 2,000 bonus. Otherwise a dash is shown.
-        return UISupportAgent.IsShootPerfect(game_record) ? string.Format("+{0:n0}", 2000)
+        return UISupportAgent.IsShootPerfect(game_record) ? string.Format("+{0:n0}", Constant_Design.BONUS_SCORE_PERFECTSHOOT)
                                                          : "-";
     }
 

@@ -343,9 +343,9 @@ public class Menu_GameResultCustomMission : MonoBehaviour
         // 500 points over 3 stars, shown as "+500 (3)".
         int count = game_record.get_star_1_count + game_record.get_star_2_count + game_record.get_star_3_count;
 
-        int score = game_record.get_star_1_count * 100;
-        score += game_record.get_star_2_count * 200;
-        score += game_record.get_star_3_count * 300;
+        int score = game_record.get_star_1_count * Constant_Design.WINNING_POINT_STAR1;
+        score += game_record.get_star_2_count * Constant_Design.WINNING_POINT_STAR2;
+        score += game_record.get_star_3_count * Constant_Design.WINNING_POINT_STAR3;
 
         // {0:n0} adds group separators, for example 12000 becomes "12,000" in the current culture.
         return string.Format("+{0:n0} ({1})", score, count);
@@ -358,7 +358,7 @@ public class Menu_GameResultCustomMission : MonoBehaviour
 
     string GetTextAboutScoreFromPass(GameRecord game_record)
     {
-        return string.Format("+{0:n0} ({1})", (game_record.pass_count * 1000), game_record.pass_count);
+        return string.Format("+{0:n0} ({1})", (game_record.pass_count * Constant_Design.WINNING_POINT_PASS), game_record.pass_count);
     }
 
     string GetTextAboutScoreFromAttack(GameRecord game_record)
@@ -373,7 +373,7 @@ public class Menu_GameResultCustomMission : MonoBehaviour
 
     string GetTextAboutScoreFromPilsalShoot(GameRecord game_record)
     {
-        return string.Format("+{0:n0} ({1})", (game_record.pilsal_shoot_count * 5000), game_record.pilsal_shoot_count);
+        return string.Format("+{0:n0} ({1})", (game_record.pilsal_shoot_count * Constant_Design.WINNING_POINT_ULTRASHOOT), game_record.pilsal_shoot_count);
     }
 
     string GetTextAboutWinningPoint(GameRecord game_record)
@@ -394,12 +394,12 @@ public class Menu_GameResultCustomMission : MonoBehaviour
     string GetTextAboutNoMissBonus(GameRecord game_record)
     {
         // An empty string leaves the label blank when the bonus was not earned.
-        return UISupportAgent.IsNoMissClear(game_record) ? string.Format("+{0:n0}", 5000) : string.Empty;
+        return UISupportAgent.IsNoMissClear(game_record) ? string.Format("+{0:n0}", Constant_Design.BONUS_SCORE_NOMISS) : string.Empty;
     }
 
     string GetTextAboutPerfectShootBonus(GameRecord game_record)
     {
-        return UISupportAgent.IsShootPerfect(game_record) ? string.Format("+{0:n0}", 2000) : string.Empty;
+        return UISupportAgent.IsShootPerfect(game_record) ? string.Format("+{0:n0}", Constant_Design.BONUS_SCORE_PERFECTSHOOT) : string.Empty;
     }
 
     void UpdateWinGamePoint(TableStage table_stage, GameRecord game_record)
@@ -410,7 +410,7 @@ public class Menu_GameResultCustomMission : MonoBehaviour
 
         _label_condition_mission.text = string.Format(LocalizeAgent.instance.GetTextForMission(custom_mission.ui_condition_name), custom_mission.succecss_condition_num.ToString("n0"));
 
-        _label_mission_success_bonus.text = string.Format("+{0:n0}", 10000);
+        _label_mission_success_bonus.text = string.Format("+{0:n0}", GameDefine.CLEARBONUS_CUSTOMMISSIONSTAGE);
     }
 
     void UpdateWinGameResult(TableStage table_stage, GameRecord game_record, bool first_win = true)

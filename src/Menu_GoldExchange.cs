@@ -58,7 +58,7 @@ public class Menu_GoldExchange : MonoBehaviour
 	{
 		// Exchange rate: e.g. 35 cash gives 350 coins. UpdateSuccessExchangePanel uses the same
 		// rate.
-		return (_cash_to_exchange * 10);
+		return (_cash_to_exchange * GameDefine.EXCHANGE_RATE_CASH_TO_GOLD);
 	}
 
 	void SetProgressBarToExchangeCash()
@@ -71,7 +71,7 @@ public class Menu_GoldExchange : MonoBehaviour
 	
 	void UpdateSuccessExchangePanel()
 	{
-		_label_exchange_result.text = string.Format(LocalizeAgent.instance.GetTextForUIText(2140), (_cash_to_exchange * 10));
+		_label_exchange_result.text = string.Format(LocalizeAgent.instance.GetTextForUIText(2140), (_cash_to_exchange * GameDefine.EXCHANGE_RATE_CASH_TO_GOLD));
 	}
 
 	// Use this for initialization
@@ -137,7 +137,7 @@ public class Menu_GoldExchange : MonoBehaviour
 			return;
 		}
 
-		_cash_to_exchange += 10;
+		_cash_to_exchange += GameDefine.CASH_INCREASE_AMOUNT_AT_ONE_TIME;
 		
 		if(max_cash_possible <= _cash_to_exchange)
 		{
@@ -167,7 +167,7 @@ public class Menu_GoldExchange : MonoBehaviour
 			return;
 		}
 		
-		_cash_to_exchange -= 10;
+		_cash_to_exchange -= GameDefine.CASH_INCREASE_AMOUNT_AT_ONE_TIME;
 		
 		if(0 >= _cash_to_exchange)
 		{

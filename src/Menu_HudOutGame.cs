@@ -91,7 +91,7 @@ public class Menu_HudOutGame : MonoBehaviour
 		
 		// At 8 or more energy the label shows the amount; below that a per-second countdown to the
 		// next point takes its place.
-		if(energy >= 8)
+		if(energy >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE)
 		{
 			ShowEnergyAmount(energy);
 		}
@@ -123,23 +123,23 @@ public class Menu_HudOutGame : MonoBehaviour
 		// Each pass credits any whole 600-second periods since the last change, clamped to 8, and
 		// shows the time left to the next point. ChangeEnergy is expected to reset
 		// energy_modified_time, or the same periods would be counted again.
-		while(UserDataManager.instance.account_data.energy < 8)
+		while(UserDataManager.instance.account_data.energy < GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE)
 		{
 			TimeSpan elapsed_time = DateTime.Now - UserDataManager.instance.account_data.energy_modified_time;
 			// E.g. 1,350 seconds elapsed gives 2 points.
-			int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / 600f);
+			int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / GameDefine.ENERGY_RECHARGE_SECONDS);
 
 			if(energy_increased > 0)
 			{
-				UserDataManager.instance.ChangeEnergy(Mathf.Clamp(UserDataManager.instance.account_data.energy + energy_increased, 0, 8));
+				UserDataManager.instance.ChangeEnergy(Mathf.Clamp(UserDataManager.instance.account_data.energy + energy_increased, 0, GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE));
 				
-				if(UserDataManager.instance.account_data.energy >= 8)
+				if(UserDataManager.instance.account_data.energy >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE)
 				{
 					ShowEnergyAmount(UserDataManager.instance.account_data.energy);
 				}
 				else
 				{
-					TimeSpan timer_clock = UserDataManager.instance.account_data.energy_modified_time.AddSeconds(600.0) - DateTime.Now;
+					TimeSpan timer_clock = UserDataManager.instance.account_data.energy_modified_time.AddSeconds(GameDefine.ENERGY_RECHARGE_SECONDS) - DateTime.Now;
 					RefreshTimer(timer_clock);
 				}
 
@@ -147,7 +147,7 @@ public class Menu_HudOutGame : MonoBehaviour
 			}
 			else
 			{
-				TimeSpan timer_clock = UserDataManager.instance.account_data.energy_modified_time.AddSeconds(600.0) - DateTime.Now;
+				TimeSpan timer_clock = UserDataManager.instance.account_data.energy_modified_time.AddSeconds(GameDefine.ENERGY_RECHARGE_SECONDS) - DateTime.Now;
 				RefreshTimer(timer_clock);
 			}
 
@@ -238,7 +238,7 @@ public class Menu_HudOutGame : MonoBehaviour
 
 		int energy_to_charge = GetEnergyNeededToFullCharge();
 		// Filling costs 100 coins per missing point, e.g. 3 missing points cost 300 coins.
-		int coin_required = energy_to_charge * 100;
+		int coin_required = energy_to_charge * GameDefine.ENERGY_GOLD_EXCHAGE_RATE;
 
 		if (UISupportAgent.IsCoinEnough(coin_required).Equals(false))
 		{
@@ -262,16 +262,16 @@ public class Menu_HudOutGame : MonoBehaviour
 
 	bool IsEnergyFull()
 	{
-		if(UserDataManager.instance.account_data.energy >= 8)
+		if(UserDataManager.instance.account_data.energy >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE)
 		{
 			return true;
 		}
 		
 		TimeSpan elapsed_time = DateTime.Now - UserDataManager.instance.account_data.energy_modified_time;
 		
-		int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / 600f);
+		int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / GameDefine.ENERGY_RECHARGE_SECONDS);
 
-		return (UserDataManager.instance.account_data.energy + energy_increased >= 8);
+		return (UserDataManager.instance.account_data.energy + energy_increased >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE);
 	}
 
 	/// <summary>
@@ -281,17 +281,17 @@ public class Menu_HudOutGame : MonoBehaviour
 	{
 		TimeSpan elapsed_time = DateTime.Now - UserDataManager.instance.account_data.energy_modified_time;
 		
-		int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / 600f);
+		int energy_increased = Mathf.FloorToInt((float)elapsed_time.TotalSeconds / GameDefine.ENERGY_RECHARGE_SECONDS);
 
 		int account_energy = UserDataManager.instance.account_data.energy + energy_increased;
 
-		return (8 - account_energy);
+		return (GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE - account_energy);
 	}
 
 	void OnBuyEnergy(int price)
 	{
 		// Energy is set straight to full, then the price is taken and the bar is refreshed.
-		UserDataManager.instance.ChangeEnergy(8);
+		UserDataManager.instance.ChangeEnergy(GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE);
 
 		UISupportAgent.PlayPurchaseButtonSound();
 

@@ -44,7 +44,7 @@ public class NoDamageBonus : State
 		
 		// Every 20 s without a Reset raises the count, and messages 1 to 6 play; past 6 only the
 		// sound plays.
-		if(timeAccum_interval_reset > 20f)
+		if(timeAccum_interval_reset > Constant_Design.NO_DAMAGE_TIME_INTERVAL)
 		{
 			timeAccum_interval_reset = 0f;
 

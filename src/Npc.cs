@@ -68,7 +68,7 @@ public class Npc : NpcBase, IBoneTm
 			{
 				// Squared distance avoids a square root; 400 means the NPC tumbles only within 20
 				// units of the player.
-				if( (TransformRef.position - InGameMain.Inst.CurPC.TransformRef.position).sqrMagnitude < 400f )
+				if( (TransformRef.position - InGameMain.Inst.CurPC.TransformRef.position).sqrMagnitude < Constant_Design.ATTACK_RANGE )
 				{
 					// Colliders are switched off before tumbling so a falling NPC can no longer
 					// hit the player.

@@ -99,7 +99,7 @@ public class NpcActionNormal : NpcActionBase
 			return;
 		}
 		
-		curPos += dir * (data_normal.runSpeed / 7.0f) * 7.0f * Time.deltaTime * InGameCalc.PlayerRunSpeed / 7.0f;
+		curPos += dir * (data_normal.runSpeed / Constant_Normal.DEFAULT_RUN_SPEED) * Constant_Normal.DEFAULT_RUN_SPEED * Time.deltaTime * InGameCalc.PlayerRunSpeed / Constant_Normal.DEFAULT_RUN_SPEED;
 		npcBase.Move(curPos);
 
 		if(isEverAttacked)
@@ -108,7 +108,7 @@ public class NpcActionNormal : NpcActionBase
 		}
 
 		// Compares squared distances to skip a square root: a 10-unit radius means 100.
-		if((curPos - InGameMain.Inst.CurPC.TransformRef.position).sqrMagnitude <= 10.0f * 10.0f)
+		if((curPos - InGameMain.Inst.CurPC.TransformRef.position).sqrMagnitude <= Constant_Normal.NPC_ATTACK_DIST * Constant_Normal.NPC_ATTACK_DIST)
 		{
 			if(data_normal.attackType == NPC_ATTACK_TYPE.TACKLE_FOOT)
 			{
@@ -143,7 +143,7 @@ public class NpcActionNormal : NpcActionBase
 
 		// Attack and post-attack movement leave out the PlayerRunSpeed / 7 factor, so their speed
 		// does not follow the player's speed.
-		curPos += dir * (data_normal.runSpeed / 7.0f) * 7.0f * Time.deltaTime;
+		curPos += dir * (data_normal.runSpeed / Constant_Normal.DEFAULT_RUN_SPEED) * Constant_Normal.DEFAULT_RUN_SPEED * Time.deltaTime;
 		npcBase.Move(curPos);
 	}
 	
@@ -159,7 +159,7 @@ public class NpcActionNormal : NpcActionBase
 			return;
 		}
 
-		curPos += dir * (data_normal.runSpeed / 7.0f) * 7.0f * Time.deltaTime;
+		curPos += dir * (data_normal.runSpeed / Constant_Normal.DEFAULT_RUN_SPEED) * Constant_Normal.DEFAULT_RUN_SPEED * Time.deltaTime;
 		npcBase.Move(curPos);
 	}
 

@@ -101,7 +101,7 @@ public class NpcActionRush : NpcActionBase
 			return;
 		}
 
-		curPos += -Vector3.forward * (30.0f / 7.0f) * 7.0f * Time.deltaTime * InGameCalc.PlayerRunSpeed / 7.0f;
+		curPos += -Vector3.forward * (Constant_Design.NPC_RUSH_RUN_SPEED / Constant_Normal.DEFAULT_RUN_SPEED) * 7.0f * Time.deltaTime * InGameCalc.PlayerRunSpeed / 7.0f;
 		npcBase.Move(curPos);
 	}
 

@@ -316,11 +316,11 @@ public class PCActionIngame : BaseActionFlow
 		if( InGameCalc.Trainer_Type == TRAINER_TYPE.MUJEOK_MAGNET_TIME_ADDED )
 		{
 			// With this trainer type, item 3 starts after 4 seconds instead of 2.
-			DelayFunCallScale.Inst.CallBack( Delayed_Attack_Item3, 4f );
+			DelayFunCallScale.Inst.CallBack( Delayed_Attack_Item3, Constant_Design.ITEM_ATTACK_TIME + Constant_Design.TRAINER_MUJEOK_MAGNET_TIME_ADDED );
 		}
 		else
 		{
-			DelayFunCallScale.Inst.CallBack( Delayed_Attack_Item3, 2f );
+			DelayFunCallScale.Inst.CallBack( Delayed_Attack_Item3, Constant_Design.ITEM_ATTACK_TIME );
 		}
 	}
 

@@ -206,11 +206,11 @@ public class SoccerPlayer : BaseBehaviour, IBoneTm, IObjectData<PlayerInfo>
 
 		// 좌우 이동속도 강화(포켓프로볼)
 		if(InGameCalc.Trainer_Type == TRAINER_TYPE.SIDE_MOVE_UP)
-			sideAccum += Time.deltaTime * GetData().f_side_speed * 0.2f;
+			sideAccum += Time.deltaTime * GetData().f_side_speed * Constant_Design.TRAINER_SIDE_MOVE_UP;
 
 		// 좌우 이동속도 강화(화악션)
 		if(InGameCalc.Is_CosmIm_SideMoveUp)
-			sideAccum += Time.deltaTime * GetData().f_side_speed * 0.2f;
+			sideAccum += Time.deltaTime * GetData().f_side_speed * Constant_Design.COSMIN_SIDE_MOVE_UP;
 
 		// Capped at 1 so the ease settles on targetSide.
 		sideAccum = Mathf.Min(sideAccum, 1f);
@@ -257,7 +257,7 @@ public class SoccerPlayer : BaseBehaviour, IBoneTm, IObjectData<PlayerInfo>
 	{
 		// Lanes are 2 units apart and clamped to -4..4, giving five lanes. A new press eases from
 		// the current x toward the new target.
-		targetSide -= 2;
+		targetSide -= Constant_Normal.LINE_SPACE;
 		targetSide = Mathf.Max(targetSide, -4f);	// position.x = -4f or 4f 갈때까지 계속
 		startSide = curSide;
 		sideAccum = 0f;
@@ -267,7 +267,7 @@ public class SoccerPlayer : BaseBehaviour, IBoneTm, IObjectData<PlayerInfo>
 
 	public void MoveRight()
 	{
-		targetSide += 2;	
+		targetSide += Constant_Normal.LINE_SPACE;	
 		targetSide = Mathf.Min(targetSide, 4f);	// position.x = -4f or 4f 갈때까지 계속
 		startSide = curSide;
 		sideAccum = 0f;
@@ -301,9 +301,9 @@ public class SoccerPlayer : BaseBehaviour, IBoneTm, IObjectData<PlayerInfo>
 			// 기존 2초
 			// 정밀진단 - 뮤지오크의 사명감:TIME_ADD 장비(+2초, 기존 2초 -> 4초)
 			if(InGameCalc.Trainer_Type == TRAINER_TYPE.TUMBLE_MUSEOK_TIME_ADDED)
-				AddBuff(BUFF_STATE.INVINCIBILITY, 4f);
+				AddBuff(BUFF_STATE.INVINCIBILITY, Constant_Design.INVICIBILITY_TIME_BY_TUMBLE + Constant_Design.TRAINER_TUMBLE_MUSEOK_TIME_ADDED);
 			else
-				AddBuff(BUFF_STATE.INVINCIBILITY, 2f);
+				AddBuff(BUFF_STATE.INVINCIBILITY, Constant_Design.INVICIBILITY_TIME_BY_TUMBLE);
 		}
 		else
 		{

@@ -131,7 +131,7 @@ public class TrainerComponent : MonoBehaviour
 		System.DateTime time_employing_started = UISupportAgent.GetTrainerData(_table_trainer.trainer_id).employ_start_time;
 		// Hiring lasts 10800 seconds, three hours. A start at 12:00:00 expires at 15:00:00 and
 		// shows 2:59:59 one second in.
-		System.DateTime time_expired = time_employing_started.AddSeconds(10800);
+		System.DateTime time_expired = time_employing_started.AddSeconds(GameDefine.STAFF_EMPLOYING_TIME_ON_SECONDS);
 		System.TimeSpan timer_time = time_expired - System.DateTime.Now;
 
 		// The label refreshes once a second and, once the remaining time goes negative, the

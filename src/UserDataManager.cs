@@ -394,8 +394,8 @@ public class UserDataManager : MonoBehaviour
 		_account_data.energy = energy_final;
 
 		// 최대 8개
-		if (_account_data.energy > 8) 
-			_account_data.energy = 8;
+		if (_account_data.energy > GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE) 
+			_account_data.energy = GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE;
 
 		_account_data.energy_modified_time = DateTime.Now;
 
@@ -912,13 +912,13 @@ public class UserDataManager : MonoBehaviour
 		// The backup is capped at 9999, and accumulated points only grow while the new backup
 		// stays below it. For example, a backup of 9990 plus 20 gives 10010, which is stored as
 		// 9999 with accumulated unchanged.
-		if (_achieve_component_record.honor_point_client_backup < 9999)
+		if (_achieve_component_record.honor_point_client_backup < GameDefine.MAX_HONOR_POINT)
 		{
 			_achieve_component_record.honor_point_accumulated += honor_point;
 		}
 		else
 		{
-			_achieve_component_record.honor_point_client_backup = 9999;
+			_achieve_component_record.honor_point_client_backup = GameDefine.MAX_HONOR_POINT;
 		}
 	}
 	//---------------------------------------------------------------------------------------
@@ -930,7 +930,7 @@ public class UserDataManager : MonoBehaviour
 	public void UpdateTotalLeaguePoint(int new_score)
 	{
 		// Once the maximum reaches 9999999, every later score is ignored.
-		if (_achieve_component_record.total_league_point_max >= 9999999)
+		if (_achieve_component_record.total_league_point_max >= GameDefine.MAX_TOTAL_LEAGUE_POINT)
 		{
 			return;
 		}
@@ -939,9 +939,9 @@ public class UserDataManager : MonoBehaviour
 		// new_score is stored as given, even if it is lower than the current value.
 		_achieve_component_record.total_league_point_max = new_score;
 
-		if (_achieve_component_record.total_league_point_max >= 9999999)
+		if (_achieve_component_record.total_league_point_max >= GameDefine.MAX_TOTAL_LEAGUE_POINT)
 		{
-			_achieve_component_record.total_league_point_max = 9999999;
+			_achieve_component_record.total_league_point_max = GameDefine.MAX_TOTAL_LEAGUE_POINT;
 		}
 	}
 	//---------------------------------------------------------------------------------------
@@ -1372,8 +1372,8 @@ public class UserDataManager : MonoBehaviour
 		account_data.version = this.bundle_version;
 		account_data.account_uid = 0;
 		account_data.cash = 0; // 인앱캐쉬 이른바 프리미엄 캐쉬
-		account_data.coin = 500; // 일반 캐쉬
-		account_data.energy = 8;
+		account_data.coin = GameDefine.COIN_AT_GAME_START; // 일반 캐쉬
+		account_data.energy = GameDefine.ENERGY_AT_GAME_START;
 		account_data.energy_modified_time = DateTime.Now;
 		account_data.nick_name = String.Empty; // 게스트 플레이 - 빈 문자열
 		account_data.energy_custom_mission = 0;

@@ -36,7 +36,7 @@ namespace ZaltaRix {
             WWW www = new WWW(url, body != null ? System.Text.Encoding.UTF8.GetBytes(body) : null, headers);
 
             // 10초 까지 네트워크 연결을 기다린다.
-            float time_out_limit = 10;
+            float time_out_limit = GameDefine.TIMEOUT_LIMIT_OF_WAITING_WWW_RESPOSE;
             float elapsed_time = 0;
             while (!www.isDone && string.IsNullOrEmpty(www.error) && elapsed_time < time_out_limit) {
                 elapsed_time += Time.deltaTime;
@@ -56,7 +56,7 @@ namespace ZaltaRix {
             WWW www = new WWW(url, body);
 
             // 10초 까지 네트워크 연결을 기다린다.
-            float time_out_limit = 10;
+            float time_out_limit = GameDefine.TIMEOUT_LIMIT_OF_WAITING_WWW_RESPOSE;
             float elapsed_time = 0;
             while (!www.isDone && string.IsNullOrEmpty(www.error) && elapsed_time < time_out_limit) {
                 elapsed_time += Time.deltaTime;

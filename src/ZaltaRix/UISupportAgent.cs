@@ -507,13 +507,13 @@ namespace ZaltaRix
 			switch( trainer_id )
 			{
 				case 1425:
-					return 2.0f.ToString();
+					return Constant_Design.TRAINER_MUJEOK_MAGNET_TIME_ADDED.ToString();
 				case 1426:
-					return 2.0f.ToString();
+					return Constant_Design.TRAINER_TUMBLE_MUSEOK_TIME_ADDED.ToString();
 				case 1427:
-					return 50.0f.ToString();
+					return Constant_Design.TRAINER_SHOOTING_GAUGE_UP_FOR_UI.ToString();
 				case 1428:
-					return 20.0f.ToString();
+					return Constant_Design.TRAINER_SIDE_MOVE_UP_FOR_UI.ToString();
 				default:
 					return string.Empty;
 			}
@@ -764,7 +764,7 @@ namespace ZaltaRix
 			if( cleared_mission.mission_id_001 == table_stage.stage_id )
 			{
 				reward_item_id = cleared_mission.reward_item_001;
-				reward_item_count = 2;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_EASY_MISSION_CLEAR;
 				return;
 			}
 			
@@ -772,7 +772,7 @@ namespace ZaltaRix
 			if( first_stage.next_stage_id == table_stage.stage_id )
 			{
 				reward_item_id = cleared_mission.reward_item_001;
-				reward_item_count = 5;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_NORMAL_MISSION_CLEAR;
 				return;
 			}
 			
@@ -780,7 +780,7 @@ namespace ZaltaRix
 			if( second_stage.next_stage_id == table_stage.stage_id )
 			{
 				reward_item_id = cleared_mission.reward_item_001;
-				reward_item_count = 10;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_HARD_MISSION_CLEAR;
 				return;
 			}
 
@@ -828,21 +828,21 @@ namespace ZaltaRix
 		{
 			if( mission_stage_id_in_table == stage_id )
 			{
-				reward_item_count = 2;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_EASY_MISSION_CLEAR;
 				return true;
 			}
 			
 			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage first_stage = GetTableStage( mission_stage_id_in_table );
 			if( first_stage.next_stage_id == stage_id )
 			{
-				reward_item_count = 5;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_NORMAL_MISSION_CLEAR;
 				return true;
 			}
 			
 			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage second_stage = GetTableStage( first_stage.next_stage_id );
 			if( second_stage.next_stage_id == stage_id )
 			{
-				reward_item_count = 10;
+				reward_item_count = Constant_Design.REWARD_ITEM_COUNT_FOR_HARD_MISSION_CLEAR;
 				return true;
 			}
 			
@@ -1156,7 +1156,7 @@ namespace ZaltaRix
 		private static bool IsEnoughTimeToAskLoadSaveData( long played_time_in_save_data )
 		{
 			long played_time_diff = played_time_in_save_data - UserDataManager.instance.account_data.time_app_playing;
-			return ( played_time_diff > 10 * 1000 );
+			return ( played_time_diff > GameDefine.PLAYTIME_DIFFERENCE_TO_ASK_LOAD_SAVE_DATA );
 		}
 		
 		public static System.TimeSpan ConvertSecondsToDateTime( long time_in_milliseconds )
@@ -1214,7 +1214,7 @@ namespace ZaltaRix
 		
 		private static bool IsAbleToUnlockPlayerRebella()
 		{
-			return IsGoalCountOverUnlockCondition( 15 );
+			return IsGoalCountOverUnlockCondition( GameDefine.UNLOCKCONDITION_RIBELLA_GOAL_COUNT );
 		}
 		
 		private static bool IsAbleToUnlockPlayerHazal()
@@ -1224,7 +1224,7 @@ namespace ZaltaRix
 		
 		private static bool IsAbleToUnlockPlayerTure()
 		{
-			return IsGoalCountOverUnlockCondition( 50 );
+			return IsGoalCountOverUnlockCondition( GameDefine.UNLOCKCONDITION_TURE_GOAL_COUNT );
 		}
 		
 		private static bool IsAbleToUnlockPlayerSuhorez()
@@ -1285,7 +1285,7 @@ namespace ZaltaRix
 				}
 			}
 			
-			return( count_3_star_clear >= 15 );
+			return( count_3_star_clear >= GameDefine.UNLOCKCONDITION_SUHOREZ_CLEAR_3STAR_COUNT );
 		}
 		
 		public static bool IsAbleToShowAdsOnUnityAd()
@@ -2060,9 +2060,9 @@ namespace ZaltaRix
 				return total_point;
 			}
 			
-			int time_point = GetTimeRemainedFromClearTime( table_stage, (int)game_record.clear_time ) * 50;
-			int no_miss_point = ( IsNoMissClear( game_record ) ) ? 5000 : 0;
-			int shoot_perfect_point = ( IsShootPerfect( game_record ) ) ? 2000 : 0;
+			int time_point = GetTimeRemainedFromClearTime( table_stage, (int)game_record.clear_time ) * Constant_Design.BONUS_SCORE_TIME;
+			int no_miss_point = ( IsNoMissClear( game_record ) ) ? Constant_Design.BONUS_SCORE_NOMISS : 0;
+			int shoot_perfect_point = ( IsShootPerfect( game_record ) ) ? Constant_Design.BONUS_SCORE_PERFECTSHOOT : 0;
 			
 			total_point = total_point + time_point + no_miss_point + shoot_perfect_point;
 			return total_point;
@@ -2077,9 +2077,9 @@ namespace ZaltaRix
 				return total_point;
 			}
 			
-			int shoot_perfect_point = ( IsShootPerfect( game_record ) ) ? 2000 : 0;
+			int shoot_perfect_point = ( IsShootPerfect( game_record ) ) ? Constant_Design.BONUS_SCORE_PERFECTSHOOT : 0;
 			
-			total_point = total_point + shoot_perfect_point + 10000;
+			total_point = total_point + shoot_perfect_point + GameDefine.CLEARBONUS_CUSTOMMISSIONSTAGE;
 			return total_point;
 		}
 		
@@ -2088,7 +2088,7 @@ namespace ZaltaRix
 			int time_remained = GetTimeRemainedFromClearTime( table_stage, (int)game_record.clear_time );
 			int time_remained_min = time_remained / 60;
 			int time_remained_sec = time_remained - time_remained_min * 60;
-			int time_bonus_point = time_remained * 50;
+			int time_bonus_point = time_remained * Constant_Design.BONUS_SCORE_TIME;
 			return string.Format( "+{0:n0} [ffff00] ({1}:{2:d2})", time_bonus_point, time_remained_min, time_remained_sec );
 		}
 
@@ -2360,13 +2360,13 @@ namespace ZaltaRix
 			switch( sort_index_gap )
 			{
 				case 1:
-					return 0.2f;
+					return Constant_Design.COIN_DECREASE_RATE_FOR_CLEAR_LEAGUE_INTERVAL_1;
 				case 2:
-					return 0.5f;
+					return Constant_Design.COIN_DECREASE_RATE_FOR_CLEAR_LEAGUE_INTERVAL_2;
 				case 3:
-					return 0.8f;
+					return Constant_Design.COIN_DECREASE_RATE_FOR_CLEAR_LEAGUE_INTERVAL_3;
 				case 4:
-					return 0.8f;
+					return Constant_Design.COIN_DECREASE_RATE_FOR_CLEAR_LEAGUE_INTERVAL_4;
 				default:
 					return 0.0f;
 			}
@@ -2496,7 +2496,7 @@ namespace ZaltaRix
 			}
 			
 			UserDataManager.instance.AddFreeLeasePlayerCount();
-			if( UserDataManager.instance.account_data.using_free_player_count >= 5 )
+			if( UserDataManager.instance.account_data.using_free_player_count >= GameDefine.MAX_USING_COUNT_FOR_FREE_LEASE_PLAYER )
 			{
 				UserDataManager.instance.OnEndFreeLeasePlayerUsing();
 				GlobalUIAgent.instance.JustFinishedLeasePlayer();
@@ -2669,12 +2669,12 @@ namespace ZaltaRix
 		
 		public static bool IsStaffEmployingTimeExpired( TeamDoctorData team_doctor_data )
 		{
-			return ( team_doctor_data.employ_start_time.AddSeconds( 10800f ) < System.DateTime.Now );
+			return ( team_doctor_data.employ_start_time.AddSeconds( GameDefine.STAFF_EMPLOYING_TIME_ON_SECONDS ) < System.DateTime.Now );
 		}
 		
 		public static bool IsStaffEmployingTimeExpired( TrainerData trainer_data )
 		{
-			return ( trainer_data.employ_start_time.AddSeconds( 10800f ) < System.DateTime.Now );
+			return ( trainer_data.employ_start_time.AddSeconds( GameDefine.STAFF_EMPLOYING_TIME_ON_SECONDS ) < System.DateTime.Now );
 		}
 		
 		public static bool IsAnyTeamDoctorEmployedInTeam()
@@ -2766,7 +2766,7 @@ namespace ZaltaRix
 		
 		private static bool IsAbleToShowFirstSalePopupDateCondition()
 		{
-			if( UserDataManager.instance.account_data.show_first_sale_popup_count >= 3 )
+			if( UserDataManager.instance.account_data.show_first_sale_popup_count >= GameDefine.MAX_COUNT_TO_SHOW_FIRST_SALE_POPUP )
 			{
 				return false;
 			}
@@ -2845,7 +2845,7 @@ namespace ZaltaRix
 			}
 			else
 			{
-				return ( UserDataManager.instance.account_data.energy_modified_time.AddSeconds( 600f ) <= System.DateTime.Now ); // 1 energy is charged for every 10 min
+				return ( UserDataManager.instance.account_data.energy_modified_time.AddSeconds( GameDefine.ENERGY_RECHARGE_SECONDS ) <= System.DateTime.Now ); // 1 energy is charged for every 10 min
 			}
 		}
 		
@@ -2862,7 +2862,7 @@ namespace ZaltaRix
 			{
 				return true;
 			}
-			else if( time_difference.TotalSeconds > 600f )
+			else if( time_difference.TotalSeconds > GameDefine.ENERGY_RECHARGE_SECONDS )
 			{
 				return true;
 			}
@@ -2872,19 +2872,19 @@ namespace ZaltaRix
 		
 		public static bool IsEnergyFull()
 		{
-			if( UserDataManager.instance.account_data.energy >= 8 )
+			if( UserDataManager.instance.account_data.energy >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE )
 			{
 				return true;
 			}
 			
-			int temp_energy = Mathf.FloorToInt( (float)( System.DateTime.Now - UserDataManager.instance.account_data.energy_modified_time ).TotalSeconds / 600f ); // 10 min per energy
-			return ( ( UserDataManager.instance.account_data.energy + temp_energy ) >= 8 );
+			int temp_energy = Mathf.FloorToInt( (float)( System.DateTime.Now - UserDataManager.instance.account_data.energy_modified_time ).TotalSeconds / GameDefine.ENERGY_RECHARGE_SECONDS ); // 10 min per energy
+			return ( ( UserDataManager.instance.account_data.energy + temp_energy ) >= GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE );
 		}
 		
 		public static int GetTimeToEnergyFullCharged()
 		{
-			int shortage_energy = 8 - UserDataManager.instance.account_data.energy;
-			System.DateTime complete_full_charged_time = UserDataManager.instance.account_data.energy_modified_time.AddSeconds( (float)shortage_energy * 600.0f );
+			int shortage_energy = GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE - UserDataManager.instance.account_data.energy;
+			System.DateTime complete_full_charged_time = UserDataManager.instance.account_data.energy_modified_time.AddSeconds( (float)shortage_energy * GameDefine.ENERGY_RECHARGE_SECONDS );
 			int seconds = (int)( complete_full_charged_time - System.DateTime.Now ).TotalSeconds;
 			return seconds;
 		}
@@ -2892,7 +2892,7 @@ namespace ZaltaRix
 		public static string GetStringForDisplayEnergyCustomMission()
 		{			
 			int mission_energy = UserDataManager.instance.account_data.energy_custom_mission;
-			return ( mission_energy > 99 ) ? "99+" : mission_energy.ToString();
+			return ( mission_energy > GameDefine.DISPLAYED_ENERGY_CUSTOM_MISSION_IN_LOBBY ) ? "99+" : mission_energy.ToString();
 		}
 		
 		public static int GetTotalStageClearScore()
@@ -3355,7 +3355,7 @@ namespace ZaltaRix
 		public static void OnExchangeCashToCoin( int cash_to_exchange )
 		{
 			UserDataManager.instance.RemoveCash( cash_to_exchange );
-			UserDataManager.instance.AddCoin( cash_to_exchange * 10 ); // 1:10 exchange rate
+			UserDataManager.instance.AddCoin( cash_to_exchange * GameDefine.EXCHANGE_RATE_CASH_TO_GOLD ); // 1:10 exchange rate
 			
 			Messenger.Broadcast( "update_coin" );
 			Messenger.Broadcast( "update_cash" );
@@ -3406,7 +3406,7 @@ namespace ZaltaRix
 		// state
 		public static IEnumerator ShowTimer( UILabel label_timer, System.DateTime time_employing_started, System.Action call_back )
 		{
-			System.DateTime time_expired = time_employing_started.AddSeconds( 10800f );
+			System.DateTime time_expired = time_employing_started.AddSeconds( GameDefine.STAFF_EMPLOYING_TIME_ON_SECONDS );
 			System.TimeSpan timer_time = ( time_expired - System.DateTime.Now );
 			
 			while( timer_time >= System.TimeSpan.Zero )
@@ -3441,7 +3441,7 @@ namespace ZaltaRix
 			}
 			else
 			{
-				UserDataManager.instance.RemoveEnergy( 1 );
+				UserDataManager.instance.RemoveEnergy( GameDefine.ENERGY_CONSUMED_FOR_GAME );
 			}
 		}
 		
@@ -3659,7 +3659,7 @@ namespace ZaltaRix
 				return false;
 			}
 
-			return ( UserDataManager.instance.account_data.game_start_count <= 10 );
+			return ( UserDataManager.instance.account_data.game_start_count <= GameDefine.MAX_GAME_START_COUNT_FOR_FREE_LEASE );
 		}
 		
 		public static bool IsConditionToShowAdsBannerNotOverlappingLeaseFieldPlayer()
@@ -3671,7 +3671,7 @@ namespace ZaltaRix
 				return true;
 			}
 
-			return ( UserDataManager.instance.account_data.game_start_count  > 10 );
+			return ( UserDataManager.instance.account_data.game_start_count  > GameDefine.MAX_GAME_START_COUNT_FOR_FREE_LEASE );
 		}
 		
 		public static bool IsThisPlayerOnLease( int char_id )
@@ -3691,12 +3691,12 @@ namespace ZaltaRix
 				return false;
 			}
 			
-			return ( UserDataManager.instance.account_data.using_free_player_count <= 5 );
+			return ( UserDataManager.instance.account_data.using_free_player_count <= GameDefine.MAX_USING_COUNT_FOR_FREE_LEASE_PLAYER );
 		}
 
 		public static int GetPlayableGameCountForLeasePlayer()
 		{
-			return ( 5 - UserDataManager.instance.account_data.using_free_player_count );
+			return ( GameDefine.MAX_USING_COUNT_FOR_FREE_LEASE_PLAYER - UserDataManager.instance.account_data.using_free_player_count );
 		}		
 
 		// ui debounce ui_user
