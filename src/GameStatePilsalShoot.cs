@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Syrorex.Common;
+using ZaltaRix.SoccerKingLeague.Common;
 
 /// <summary>
 /// Special shot state: cycles scripted cameras and frame-speed changes, and the shot is always
@@ -62,7 +63,7 @@ public class GameStatePilsalShoot : GameStateBase
     {
         // Only these player ids get the extra effect; the object is built once and reused on later
         // shots.
-        if (InGameMain.Inst.CurPC.GetData().player_id == 1264 || InGameMain.Inst.CurPC.GetData().player_id == 1267)
+        if (InGameMain.Inst.CurPC.GetData().player_id == (int)KeyTableEnum.PLAYER_BREATH_STEALER || InGameMain.Inst.CurPC.GetData().player_id == (int)KeyTableEnum.PLAYER_OVERHEAD_MASTER)
         {
             if (ae_ultra_dragon == null)
             {
@@ -77,7 +78,7 @@ public class GameStatePilsalShoot : GameStateBase
 
         }
 
-        if (InGameMain.Inst.CurPC.GetData().player_id == 1266 || InGameMain.Inst.CurPC.GetData().player_id == 1520)
+        if (InGameMain.Inst.CurPC.GetData().player_id == (int)KeyTableEnum.PLAYER_TERROR || InGameMain.Inst.CurPC.GetData().player_id == (int)KeyTableEnum.PLAYER_GRIMBOY)
         {
             if (ae_ultra_pheonix == null)
             {

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ZaltaRix;
+using ZaltaRix.SoccerKingLeague.Common;
 using ZaltaRix.SoccerKingLeague.Common.TableObject;
 
 public class GlobalUIAgent : MonoBehaviour
@@ -447,7 +448,7 @@ public class GlobalUIAgent : MonoBehaviour
 
     bool _just_finished_lease_player;
     bool _on_asking_lease_player_buying;
-    int _free_lease_player = 1520;
+    int _free_lease_player = (int)KeyTableEnum.PLAYER_GRIMBOY;
     bool _moved_to_player_managing_panel;
 
     int _game_played_count;
@@ -758,7 +759,7 @@ public class GlobalUIAgent : MonoBehaviour
     /// </summary>
     public void SetMaxPlayableLeagueAndStageAtGameStart()
     {
-        int temp_league_id = 1289;
+        int temp_league_id = (int)KeyEnum_TableLeague.LEAGUE_001;
         // The default id must exist in the table, or .sort_index throws before the loop runs.
         int temp_sort_index = UISupportAgent.GetTableLeague(temp_league_id).sort_index;
 
@@ -783,7 +784,7 @@ public class GlobalUIAgent : MonoBehaviour
         instance.SetPlayableMaxLeagueId(temp_league_id);
 
 
-        int temp_stage_id = 1192;
+        int temp_stage_id = (int)KeyEnum_TableStage.STAGE_01;
         int temp_sort_index2 = UISupportAgent.GetTableStage(temp_stage_id).sort_index;
 
         List<StageData> stage_data_list = UserDataManager.instance.stage_data_list;

@@ -206,7 +206,7 @@ public static class InGameCalc
 	{
 		int ret = 0;
 		if(UserInfoObj.Inst == null){
-			ret = 1192;
+			ret = (int)KeyEnum_TableStage.STAGE_01;
 		} else {
 			ret = (int)UserInfoObj.Inst.userInfo.selected_stage;
 		}
@@ -593,11 +593,11 @@ public static class InGameCalc
 		is_tutorial_stage = false;
 		is_tutorial_2nd_stage = false;
 
-		if(table_stage.stage_id == 1192){
+		if(table_stage.stage_id == (int)KeyEnum_TableStage.STAGE_01){
 			is_tutorial_stage = true;
 		}
 
-		if(table_stage.stage_id == 1193){
+		if(table_stage.stage_id == (int)KeyEnum_TableStage.STAGE_02){
 			is_tutorial_2nd_stage = true;
 		}
 	}

@@ -299,13 +299,13 @@ public class GameBack : SerialUIBase
 
                 // Each recognised trainer id formats its own number into the localized tooltip.
                 // Any other id logs an error, and the tween then plays with an empty label.
-                if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1425)
+                if (UserInfoObj.Inst.userInfo.team_trainer_id == KeyTableEnum.TRAINER_MAGNET)
                     label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_MUJEOK_MAGNET_TIME_ADDED);
-                else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1426)
+                else if (UserInfoObj.Inst.userInfo.team_trainer_id == KeyTableEnum.TRAINER_TUMBLETRAP)
                     label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_TUMBLE_MUSEOK_TIME_ADDED);
-                else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1427)
+                else if (UserInfoObj.Inst.userInfo.team_trainer_id == KeyTableEnum.TRAINER_SHOOTUP)
                     label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_SHOOTING_GAUGE_UP_FOR_UI);
-                else if ((int)UserInfoObj.Inst.userInfo.team_trainer_id == 1428)
+                else if (UserInfoObj.Inst.userInfo.team_trainer_id == KeyTableEnum.TRAINER_SIDESPEED)
                     label_trainer.text = string.Format(LocalizeAgent.Inst.GetTextForTrainer(table_trainer.tooltip_id), Constant_Design.TRAINER_SIDE_MOVE_UP_FOR_UI);
                 else
                     Debug.LogError("Invalid");

@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZaltaRix;
+using ZaltaRix.SoccerKingLeague.Common;
 using ZaltaRix.SoccerKingLeague.Common.TableObject;
 
 
@@ -223,7 +224,7 @@ public class Menu_EndLeasePlayerFree : MonoBehaviour
         {
             GlobalUIAgent.instance.OnEndConnecting();
 
-            TablePlayer buying_player = UISupportAgent.GetTablePlayer(1520);
+            TablePlayer buying_player = UISupportAgent.GetTablePlayer((int)KeyTableEnum.PLAYER_GRIMBOY);
             GoogleAnalytics.BuyPlayer(LocalizeAgent.instance.GetTextForPlayer(buying_player.name_id));
 
             GlobalUIAgent.instance.OpenMsgbox(() => { return; }, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText(2309));

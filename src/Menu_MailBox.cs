@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ZaltaRix;
+using ZaltaRix.SoccerKingLeague.Common;
 using ZaltaRix.SoccerKingLeague.Common.TableObject;
 using Syrorex.Common;
 
@@ -456,7 +457,7 @@ public class Menu_MailBox : MonoBehaviour {
         if ( UISupportAgent.IsAttachmentCharacterInMessageData( msg_data ) ) {
 
             // Character id 1520 also triggers the free lease purchase before the player is added.
-            if ( msg_data.attachment_char_id == 1520 ) {
+            if ( msg_data.attachment_char_id == (int)KeyTableEnum.PLAYER_GRIMBOY ) {
 
                 UserDataManager.instance.OnBuyFreeLeasePlayer();
             }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+using ZaltaRix.SoccerKingLeague.Common;
 using ZaltaRix.SoccerKingLeague.Common.TableObject;
 using ZaltaRix.SoccerKingLeague.Common.DataObject;
 using ZaltaRix.SoccerKingLeague.Common.LogicObject;
@@ -114,7 +115,7 @@ public class Menu_SelectLeague : MonoBehaviour
         else
         {
             TableLeague tl = UISupportAgent.GetTableLeague(league_id);
-            return ( tl.sort_index >= UISupportAgent.GetTableLeague(1293).sort_index );
+            return ( tl.sort_index >= UISupportAgent.GetTableLeague((int)KeyEnum_TableLeague.LEAGUE_005).sort_index );
         }
     }
     

@@ -150,23 +150,23 @@ public class UserDataManager : MonoBehaviour
 	}
 	public void RemoveSecondPlayerInTeam()
 	{
-		_current_team.player_2_id = 0;
-		UserInfoObj.Inst.userInfo.team_player_2_id = (KeyTableEnum)0;
+		_current_team.player_2_id = KeyEnum_TablePlayer.NONE;
+		UserInfoObj.Inst.userInfo.team_player_2_id = KeyTableEnum.NONE;
 
 		SaveTeamData();
 	}
 	public void ExpiredTrainerInTeam()
 	{
-		_current_team.trainer_id = 0;
+		_current_team.trainer_id = KeyEnum_TableTrainer.NONE;
 
-		UserInfoObj.Inst.userInfo.team_trainer_id = (KeyTableEnum)0;
+		UserInfoObj.Inst.userInfo.team_trainer_id = KeyTableEnum.NONE;
 		SaveTeamData();
 	}
 	public void ExpiredTeamDoctorInTeam()
 	{
-		_current_team.doctor_id = 0;
+		_current_team.doctor_id = KeyEnum_TableDoctor.NONE;
 
-		UserInfoObj.Inst.userInfo.team_doctor_id = (KeyTableEnum)0;
+		UserInfoObj.Inst.userInfo.team_doctor_id = KeyTableEnum.NONE;
 		SaveTeamData();
 	}
 
@@ -851,7 +851,7 @@ public class UserDataManager : MonoBehaviour
 		{
 			// Achievements with objective 0, and key 1544, start as ACHIEVED. The increment
 			// dictionary excludes exactly this set.
-			if (table_achieves[i].objective_value == 0 || table_achieves[i].achieve_id == 1544)
+			if (table_achieves[i].objective_value == 0 || table_achieves[i].achieve_id == (int)KeyEnum_TableAchieve.ACHIEVE_ID_HONOR_POINT_1)
 			{
 				_achieve_state_dic.Add((KeyEnum_TableAchieve)table_achieves[i].achieve_id, KeyEnum_TableAchieveStatus.ACHIEVED);
 			}
@@ -865,15 +865,13 @@ public class UserDataManager : MonoBehaviour
 		List<TableAchieve> table_achieves = ResourceFactory.instance.TableManager.TableAchieve.Values;
 
 		_achieve_increment_dic.Clear();
-		int key_1 = 1564;
-		int key_2 = 2313;
 		for (int i = 0, i_max = table_achieves.Count; i < i_max; ++i)
 		{
 			if (table_achieves[i].objective_value > 0 
-				&& table_achieves[i].achieve_id != 1544)
+				&& table_achieves[i].achieve_id != (int)KeyEnum_TableAchieve.ACHIEVE_ID_HONOR_POINT_1)
 			{
 				// Keys 1564 and 2313 start at 1. Every other counted achievement starts at 0.
-				if (table_achieves[i].achieve_id == key_1 || table_achieves[i].achieve_id == key_2)
+				if (table_achieves[i].achieve_id == (int)KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_1 || table_achieves[i].achieve_id == (int)KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_2)
 				{
 					_achieve_increment_dic.Add((KeyEnum_TableAchieve)table_achieves[i].achieve_id, 1);
 				}
@@ -1528,9 +1526,9 @@ public class UserDataManager : MonoBehaviour
 		// LoadPlayerList puts two players in it.
 		team_data.player_1_id = _player_list[0].char_table_id;
 		// With a single player, the second slot is 0.
-		team_data.player_2_id = _player_list.Count > 1 ? _player_list[1].char_table_id : 0;
-		team_data.trainer_id = 0;
-		team_data.doctor_id = 0;
+		team_data.player_2_id = _player_list.Count > 1 ? _player_list[1].char_table_id : KeyEnum_TablePlayer.NONE;
+		team_data.trainer_id = KeyEnum_TableTrainer.NONE;
+		team_data.doctor_id = KeyEnum_TableDoctor.NONE;
 
 		_current_team = team_data;
 		SaveTeamData();

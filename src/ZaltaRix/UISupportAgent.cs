@@ -447,7 +447,7 @@ namespace ZaltaRix
 			List<ZaltaRix.SoccerKingLeague.Common.TableObject.TableItem> origin = ResourceFactory.instance.TableManager.TableItem.Values;
 			for( int i = 0, count = origin.Count ; i < count ; ++i )
 			{
-				if( origin[i].item_id == 1435 ) // sudden_player_change
+				if( origin[i].item_id == (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem.CHANGE_PLAYER ) // sudden_player_change
 				{
 					continue;
 				}
@@ -506,13 +506,13 @@ namespace ZaltaRix
 		{
 			switch( trainer_id )
 			{
-				case 1425:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer.TRAINER_MAGNET:
 					return Constant_Design.TRAINER_MUJEOK_MAGNET_TIME_ADDED.ToString();
-				case 1426:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer.TRAINER_TUMBLETRAP:
 					return Constant_Design.TRAINER_TUMBLE_MUSEOK_TIME_ADDED.ToString();
-				case 1427:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer.TRAINER_SHOOTUP:
 					return Constant_Design.TRAINER_SHOOTING_GAUGE_UP_FOR_UI.ToString();
-				case 1428:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer.TRAINER_SIDESPEED:
 					return Constant_Design.TRAINER_SIDE_MOVE_UP_FOR_UI.ToString();
 				default:
 					return string.Empty;
@@ -590,8 +590,8 @@ namespace ZaltaRix
 			List<ZaltaRix.SoccerKingLeague.Common.TableObject.TablePlayer> origin = ResourceFactory.instance.TableManager.TablePlayer.Values;
 			for( int i = 0, limit = origin.Count ; i < limit ; ++i )
 			{
-				if( origin[i].player_id == 1258 // kavini 
-				|| origin[i].player_id == 1259 ) // scimitar
+				if( origin[i].player_id == (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_KAVINI // kavini 
+				|| origin[i].player_id == (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SCIMITAR ) // scimitar
 				{
 					continue; // no need for shop
 				}
@@ -1008,13 +1008,13 @@ namespace ZaltaRix
 		{
 			switch( player_id )
 			{			
-				case 1264: // 숨스틸러
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_BREATH_STEALER: // 숨스틸러
 					return ( IsBuyingPlayerDCCondition() ? InAppProduct.PRODUCT_HALF_1 : InAppProduct.PRODUCT_1 );
-				case 1266: // 테러
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_TERROR: // 테러
 					return ( IsBuyingPlayerDCCondition() ? InAppProduct.PRODUCT_HALF_3 : InAppProduct.PRODUCT_3 );
-				case 1267: // 오버헤드킥의 달인
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_OVERHEAD_MASTER: // 오버헤드킥의 달인
 					return ( IsBuyingPlayerDCCondition() ? InAppProduct.PRODUCT_HALF_4 : InAppProduct.PRODUCT_4 );
-				case 1520: // 그림보이
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_GRIMBOY: // 그림보이
 					return ( IsBuyingPlayerDCCondition() ? InAppProduct.PRODUCT_HALF_2 : InAppProduct.PRODUCT_2 );
 				default:
 					return InAppProduct.Invalid;
@@ -1027,21 +1027,21 @@ namespace ZaltaRix
 		    switch (inapp_product_id)
 		    {
 		        case InAppProduct.PRODUCT_1:
-		            return 1264; // 숨스틸러
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_BREATH_STEALER; // 숨스틸러
 		        case InAppProduct.PRODUCT_HALF_1:
-		            return 1264; // 숨스틸러
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_BREATH_STEALER; // 숨스틸러
 		        case InAppProduct.PRODUCT_2:
-		            return 1520; // 그림보이
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_GRIMBOY; // 그림보이
 		        case InAppProduct.PRODUCT_HALF_2:
-		            return 1520; // 그림보이
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_GRIMBOY; // 그림보이
 		        case InAppProduct.PRODUCT_3:
-		            return 1266; // 테러
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_TERROR; // 테러
 		        case InAppProduct.PRODUCT_HALF_3:
-		            return 1266; // 테러
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_TERROR; // 테러
 		        case InAppProduct.PRODUCT_4:
-		            return 1267; // 오버헤드킥의 달인
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_OVERHEAD_MASTER; // 오버헤드킥의 달인
 		        case InAppProduct.PRODUCT_HALF_4:
-		            return 1267; // 오버헤드킥의 달인
+		            return (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_OVERHEAD_MASTER; // 오버헤드킥의 달인
 		        case InAppProduct.CONSUME_PRODUCT_1:
 		            return 1476; // 코인 1
 		        case InAppProduct.CONSUME_PRODUCT_2:
@@ -1186,15 +1186,15 @@ namespace ZaltaRix
 		{
 			switch( player_id )
 			{
-				case 1260:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_REBELLA:
 					return IsAbleToUnlockPlayerRebella();
-				case 1261:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_HAZAL:
 					return IsAbleToUnlockPlayerHazal();
-				case 1262:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_TURE:
 					return IsAbleToUnlockPlayerTure();
-				case 1263:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SUHOREZ:
 					return IsAbleToUnlockPlayerSuhorez();
-				case 1265:
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_ZILERTAN:
 					return IsAbleToUnlockPlayerZilertan();
 				default:
 					if( IsThisPlayerEventPlayer( player_id ) )
@@ -1219,7 +1219,7 @@ namespace ZaltaRix
 		
 		private static bool IsAbleToUnlockPlayerHazal()
 		{
-			return IsLeagueUnlocked( (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableLeague)1290 );
+			return IsLeagueUnlocked( ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableLeague.LEAGUE_002 );
 		}
 		
 		private static bool IsAbleToUnlockPlayerTure()
@@ -1234,7 +1234,7 @@ namespace ZaltaRix
 		
 		private static bool IsAbleToUnlockPlayerZilertan()
 		{
-			return IsLeagueUnlocked( (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableLeague)1292 );
+			return IsLeagueUnlocked( ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableLeague.LEAGUE_004 );
 		}
 
 		public static bool IsThisPlayerEventPlayer( int player_id )
@@ -1467,7 +1467,7 @@ namespace ZaltaRix
 
 			switch( table_item.item_id )
 			{
-				case 1435: // 1인 체제에서는 락걸어야 됨
+				case (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem.CHANGE_PLAYER: // 1인 체제에서는 락걸어야 됨
 					return IsThisGameSoloPlay();
 				case 1436: // health boost
 					return IsThisStageMissionNoDamageClearMission( table_stage );
@@ -1487,12 +1487,12 @@ namespace ZaltaRix
 		
 		public static bool IsThisItemMustHaveForTutorial( int item_id, int stage_id )
 		{
-			if( stage_id != 1193 )
+			if( stage_id != (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableStage.STAGE_02 )
 			{
 				return false;
 			}
 			
-			return( item_id == 1438 || item_id == 1441 );
+			return( item_id == (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem.RUSH_STARTUP || item_id == 1441 );
 		}
 		
 		private static bool IsThisStageMissionNoDamageClearMission( ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage table_stage )
@@ -1799,7 +1799,7 @@ namespace ZaltaRix
 			}
 			else if( item_name.Equals( "player_kavini" ) )
 			{
-				msg_data.attachment_char_id = 2628; // player kavini
+				msg_data.attachment_char_id = (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_KAVINI_EVENT; // player kavini
 			}
 			
 			return msg_data;
@@ -1807,7 +1807,7 @@ namespace ZaltaRix
 		
 		public static string GetItemStringByType( ZaltaRix.SoccerKingLeague.Common.KeyTableEnum item_type )
 		{
-			if( (int)item_type == 1435 )
+			if( (int)item_type == (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem.CHANGE_PLAYER )
 			{
 				return "sudden_player_change";
 			}
@@ -2504,16 +2504,16 @@ namespace ZaltaRix
 				UserDataManager.instance.RemovePlayer( GlobalUIAgent.instance.free_lease_player ); // kavini
 				if( IsUsingFreeLeasePlayerAsFirstPlayer() )
 				{
-					if( IsThisPlayerTeamSecondPlayer( 1258 ) ) // kavini
+					if( IsThisPlayerTeamSecondPlayer( (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_KAVINI ) ) // kavini
 					{
-						UserDataManager.instance.SetSecondPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
+						UserDataManager.instance.SetSecondPlayerInTeam( (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer.NONE );
 					}
 					
-					UserDataManager.instance.SetFirstPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)1258 ); // kavini
+					UserDataManager.instance.SetFirstPlayerInTeam( (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer.KAKA_FREE_CHARGE ); // kavini
 				}
 				else
 				{
-					UserDataManager.instance.SetSecondPlayerInTeam( (int)(ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
+					UserDataManager.instance.SetSecondPlayerInTeam( (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer.NONE );
 				}
 			}
 		}
@@ -2612,7 +2612,7 @@ namespace ZaltaRix
 		
 		public static bool IsAnyTrainerEmployedInTeam()
 		{
-			return ( UserDataManager.instance.current_team.trainer_id != (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer)0 );
+			return ( UserDataManager.instance.current_team.trainer_id != ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableTrainer.NONE );
 		}
 		
 		public static bool IsThisTrainerOnEmploying( TrainerData trainer_data )
@@ -2679,7 +2679,7 @@ namespace ZaltaRix
 		
 		public static bool IsAnyTeamDoctorEmployedInTeam()
 		{
-			return ( UserDataManager.instance.current_team.doctor_id != (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableDoctor)0 );
+			return ( UserDataManager.instance.current_team.doctor_id != ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableDoctor.NONE );
 		}
 
 		public static bool IsThisPlayerPossessed( int char_id )
@@ -2824,7 +2824,7 @@ namespace ZaltaRix
 		
 		public static bool IsThisGameSoloPlay()
 		{
-			return ( UserDataManager.instance.current_team.player_2_id == (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 );
+			return ( UserDataManager.instance.current_team.player_2_id == ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer.NONE );
 		}
 		
 		public static bool IsCoinEnough( int price )
@@ -3167,8 +3167,8 @@ namespace ZaltaRix
 		
 		public static bool IsPlayerCountInAchieveDicLargerThanPlayerCountInPlayerList( int achieve_key )
 		{
-			if( achieve_key != 1564
-				&& achieve_key != 2313 )
+			if( achieve_key != (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_1
+				&& achieve_key != (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_2 )
 			{
 				return true;
 			}
@@ -3192,8 +3192,8 @@ namespace ZaltaRix
 		
 		public static int GetPlayerIncrementCountForAchieveIncrement( int achieve_key )
 		{
-			if( achieve_key != 1564
-				&& achieve_key != 2313 )
+			if( achieve_key != (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_1
+				&& achieve_key != (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableAchieve.ACHIEVE_ID_BUY_PLAYER_COUNT_2 )
 			{
 				return 0;
 			}
@@ -3306,8 +3306,8 @@ namespace ZaltaRix
 		
 		public static bool IsBuyingItemBlockedForAbnormalCondition( int item_id )
 		{
-			if( item_id == 1435
-			&& UserDataManager.instance.current_team.player_2_id == (ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer)0 )
+			if( item_id == (int)ZaltaRix.SoccerKingLeague.Common.KeyEnum_TableItem.CHANGE_PLAYER
+			&& UserDataManager.instance.current_team.player_2_id == ZaltaRix.SoccerKingLeague.Common.KeyEnum_TablePlayer.NONE )
 			{
 				GlobalUIAgent.instance.OpenMsgbox( delegate() {}, MsgboxType.OneBtn, LocalizeAgent.instance.GetTextForUIText( (SoccerKingLeague.Common.KeyTableEnum)2335 ) );
 				
@@ -4106,10 +4106,10 @@ namespace ZaltaRix
 				
 				new_account_data.showing_first_sale_popup_expired_date = new System.DateTime( 1970, 1, 1 ); // new value
 				
-				bool have_scimitar_substitution = IsThisPlayerPossessed( 1259 ); // scimitar data
+				bool have_scimitar_substitution = IsThisPlayerPossessed( (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SCIMITAR ); // scimitar data
 				if( have_scimitar_substitution )
 				{
-					ZaltaRix.SoccerKingLeague.Common.TableObject.TablePlayer player_table_scimitar_substution = GetTablePlayer( 1259 ); // scimitar data
+					ZaltaRix.SoccerKingLeague.Common.TableObject.TablePlayer player_table_scimitar_substution = GetTablePlayer( (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SCIMITAR ); // scimitar data
 					new_account_data.coin += player_table_scimitar_substution.price_coin;
 				}
 				
@@ -4178,9 +4178,9 @@ namespace ZaltaRix
 				list_player[i].version = 1;
 			}
 			
-			if( !IsThisPlayerPossessed( 1259 ) ) // for version up of player data
+			if( !IsThisPlayerPossessed( (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SCIMITAR ) ) // for version up of player data
 			{
-				UserDataManager.instance.AddNewPlayer( 1259 );
+				UserDataManager.instance.AddNewPlayer( (int)ZaltaRix.SoccerKingLeague.Common.KeyTableEnum.PLAYER_SCIMITAR );
 			}
 		}
 		
