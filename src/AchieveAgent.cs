@@ -490,7 +490,7 @@ public class AchieveAgent : MonoBehaviour{
       if ( itm.Value ) {
         rec.total_buy_item_count++;
         
-        if ( (int)itm.Key == (int)KeyEnum_TableItem.ITEM_ID_HP_3 ) {
+        if ( itm.Key == KeyEnum_TableItem.ITEM_ID_HP_3 ) {
           rec.hp_item_buying_count++;
         }
       }
@@ -808,10 +808,9 @@ public class AchieveAgent : MonoBehaviour{
       // Completed and reward-waiting tiers are skipped, so a lower tier that is already done does
       // not hide a higher one.
       if ( UISupportAgent.GetAchieveStateFromAchieveStateDic( achieve_list[i].achieve_id ) == (int)KeyEnum_TableAchieveStatus.ACHIEVE_STATUS_LOCK ) {
-        bool condition = current_user_value >= achieve_list[i].objective_value;
-        if ( condition ) {
+        if ( current_user_value >= achieve_list[i].objective_value ) {
           achieve_id = achieve_list[i].achieve_id;
-          return condition;
+          return true;
         }
       }
     }

@@ -96,8 +96,7 @@ public class CheckCloseEvade : CollideBase
 			return;
 		}
 
-		Vector3 pos = param.pos1;
-		EffectRoot.Inst.PlayParticleElement("fx_game_close_evade", pos, Vector3.zero, null);
+		EffectRoot.Inst.PlayParticleElement("fx_game_close_evade", param.pos1, Vector3.zero, null);
 		InGameUI.Inst.CloseEvadeUI.PlayIcon();
 		InGameCalc.AddPilsalGaugeByDodge();
 

@@ -182,8 +182,7 @@ public class ExcelAgent
     TableStage table_stage = GetTableStage(stage_id);
     // Builds the path from the stage's npc_texture_name under 05_npc/texture, e.g. a name "blue"
     // gives "05_npc/texture/blue"; Resources.Load returns null when nothing is found at that path.
-    Texture	table_texture = Resources.Load<Texture>(string.Format("05_npc/texture/{0}", table_stage.npc_texture_name));
-    return table_texture;
+    return Resources.Load<Texture>(string.Format("05_npc/texture/{0}", table_stage.npc_texture_name));
   }
 
   public static TableCustommission GetCustomMission(int stage_id)

@@ -47,7 +47,6 @@ public class GameStatePilsalShoot : GameStateBase
 
         InGameMain.Inst.CurPC.ChangeAniState("ultra", false);
 
-        string animClipName = InGameMain.Inst.CurPC.GetCurrentAniClipName();
         cur_camera_file_set = InGameMain.Inst.CurPC.list_camera_scpt;
         cur_frame_speed = InGameMain.Inst.CurPC.frame_scpt;
 

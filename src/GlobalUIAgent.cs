@@ -1383,10 +1383,7 @@ public class GlobalUIAgent : MonoBehaviour
         {
             if (_menu_map_stack[i].Key == menu_type)
             {
-                long uid = _menu_map_stack[i].Value;
-
-                GameObject menu_obj = FindMenuObj(uid);
-                return menu_obj;
+                return FindMenuObj(_menu_map_stack[i].Value);
             }
         }
 

@@ -936,10 +936,7 @@ public class NoDamageMsg : SerialUIBase
         ChangeAnimatedPanel(tm_right_msg);
         InGameHelper.PlayNGUITween(tween_right_msg);
 
-        string no_damage_msg = string.Empty;
-        no_damage_msg = LocalizeAgent.Inst.GetTextForStringUi(no_damage_string_id);
-
-        l_right_msg.text = no_damage_msg;
+        l_right_msg.text = LocalizeAgent.Inst.GetTextForStringUi(no_damage_string_id);
 
     }
 

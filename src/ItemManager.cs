@@ -194,8 +194,6 @@ public class ItemManager : MonoBehaviour
 		if( null == item )
 			return;
 
-		DataSpawnItem item_data = data as DataSpawnItem;
-
 		// Spawned items sit at a fixed height of 0.5 and take x and z from the spawn data.
 		GuUtil.XYZ(item.TransformRef, data.GetIngameSpawnPos().x, 0.5f, data.GetIngameSpawnPos().z);
 		

@@ -171,27 +171,23 @@ public class Menu_AskBuyPackage : MonoBehaviour
 
 	List<SuccessBuyingPackageInfo> GetListAboutPackageContents(TableShopPackage table_shop_package)
 	{
-		List<SuccessBuyingPackageInfo> list_data = new List<SuccessBuyingPackageInfo>()
+		return new List<SuccessBuyingPackageInfo>()
 		{
 			ConvertPackageInfoAsPackageContentsData(table_shop_package.character02_id, 0, false),
 			ConvertPackageInfoAsPackageContentsData(table_shop_package.character01_id, 0, false),
 			ConvertPackageInfoAsPackageContentsData(0, table_shop_package.bonus_coin_amount, false),
 			ConvertPackageInfoAsPackageContentsData(0, 0, (table_shop_package.free_teamdoctor != 0)),
 		};
-
-		return list_data;
 	}
 
 	SuccessBuyingPackageInfo ConvertPackageInfoAsPackageContentsData(int player_id, int coin_amount, bool free_use_team_doctor)
 	{
-		SuccessBuyingPackageInfo package_contents_data = new SuccessBuyingPackageInfo()
+		return new SuccessBuyingPackageInfo()
 		{
 			package_component_type = GetPackageComponentType(player_id, coin_amount, free_use_team_doctor),
 			component_id = player_id,
 			component_count = coin_amount
 		};
-
-		return package_contents_data;
 	}
 
 	/// <summary>

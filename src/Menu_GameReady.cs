@@ -604,9 +604,7 @@ public class Menu_GameReady : MonoBehaviour {
 		int current_energy = UserDataManager.instance.account_data.energy + generation_time;
 		// Full charge is taken as 8. With stored energy 3 and 2 regenerated, the need is 8 - 5 =
 		// 3. The result is not clamped, so regeneration beyond the cap makes it zero or negative.
-		int need_energy = GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE - current_energy;
-
-		return need_energy;
+		return GameDefine.MAX_ENERGY_ABLE_TO_AUTO_RECHARGE - current_energy;
 	}
 
 	void OnBuyEnergy(int price)

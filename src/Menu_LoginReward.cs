@@ -86,9 +86,7 @@ public class Menu_LoginReward : MonoBehaviour {
 
             // Shuffling and then taking index 0 picks a uniformly random employed doctor.
             GuUtil.Shuffle<int>( list_employed_teamdoc_id );
-            TableDoctor random_teamdoc = ExcelAgent.GetTableDoctor( list_employed_teamdoc_id[0] );
-
-            table_teamdoctor = random_teamdoc;
+            table_teamdoctor = ExcelAgent.GetTableDoctor( list_employed_teamdoc_id[0] );
 
         }
 

@@ -389,7 +389,7 @@ public class Menu_SelectStage : MonoBehaviour
 				int seconds = 0;
 				// Splits seconds into minutes and the remainder. For example, 150 gives 2 min 30
 				// sec.
-				minutes = ((int)Mathf.FloorToInt (limit_time / 60f));
+				minutes = Mathf.FloorToInt (limit_time / 60f);
 				seconds = limit_time - minutes * 60;
 
 				min = minutes;

@@ -257,9 +257,7 @@ public class ObjectFactory : MonoBehaviour
 
         // The path comes from the agent itself. Only menus and player models resolve a path this
         // way; effects always give null.
-        GameObject menu_gameObject = factory_agent.Alloc(object_type, res_layer, factory_agent.GetAssetPath(object_type));
-
-        return menu_gameObject;
+        return factory_agent.Alloc(object_type, res_layer, factory_agent.GetAssetPath(object_type));
     }
 
 
@@ -276,9 +274,7 @@ public class ObjectFactory : MonoBehaviour
         // 에이전트를 가져온다.
         IFactoryAgent<T> factory_agent = GetFactoryAgent<T>();
 
-        GameObject menu_gameObject = factory_agent.Alloc(object_type, res_layer, asset_path);
-
-        return menu_gameObject;
+        return factory_agent.Alloc(object_type, res_layer, asset_path);
     }
 
     /// <summary>

@@ -75,8 +75,7 @@ namespace ZaltaRix {
         // Response Perse
         protected long GetResponseError(Dictionary<string, object> dic) {
             if (dic.ContainsKey("error_code")) {
-                long error = (long)dic["error_code"];
-                return error;
+                return (long)dic["error_code"];
             } else {
                 return -1;
             }

@@ -436,8 +436,7 @@ namespace ZaltaRix
 		// item data
 		public static List<ZaltaRix.SoccerKingLeague.Common.TableObject.TableItem> GetListTableItemOfTypeConsumableForInitialization() // only for initializeation
 		{
-			List<ZaltaRix.SoccerKingLeague.Common.TableObject.TableItem> origin = ResourceFactory.instance.TableManager.TableItem.Values;
-			return origin;
+			return ResourceFactory.instance.TableManager.TableItem.Values;
 		}
 		
 		public static List<ZaltaRix.SoccerKingLeague.Common.TableObject.TableItem> GetListTableItemOfTypeConsumable()
@@ -852,8 +851,7 @@ namespace ZaltaRix
 		
 		public static MenuType FindMenuType( Transform t )
 		{
-			Menu_RootComponent temp = t.GetComponent<Menu_RootComponent>();
-			return temp.menu_type;
+			return t.GetComponent<Menu_RootComponent>().menu_type;
 		}
 		
 		public static void ReturnPreviousMenu( MenuType current_menu )
@@ -875,7 +873,7 @@ namespace ZaltaRix
 		
 		public static Texture2D LoadLeagueEmblem( int league_id )
 		{
-			SoccerKingLeague.Common.TableObject.TableLeague		table_league = GetTableLeague( (int)league_id );
+			SoccerKingLeague.Common.TableObject.TableLeague		table_league = GetTableLeague( league_id );
 			return LoadLeagueTexture( table_league );
 		}
 		
@@ -1502,7 +1500,7 @@ namespace ZaltaRix
 				return false; // not mission stage
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableCustommission	custom_mission_table = GetTableCustomMission( (int)table_stage.custom_mission_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableCustommission	custom_mission_table = GetTableCustomMission( table_stage.custom_mission_id );
 			if( custom_mission_table == null )
 			{
 				return false;
@@ -1528,7 +1526,7 @@ namespace ZaltaRix
 				return false; // not mission stage
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableCustommission ccustom_mission_table = GetTableCustomMission( (int)table_stage.custom_mission_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableCustommission ccustom_mission_table = GetTableCustomMission( table_stage.custom_mission_id );
 			if( ccustom_mission_table == null )
 			{
 				return false;
@@ -1844,7 +1842,7 @@ namespace ZaltaRix
 		{
 			if( IsThisStageNormalStage( table_stage ) )
 			{
-				ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague table_league = GetTableLeague( (int)table_stage.league_id ); // league info table
+				ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague table_league = GetTableLeague( table_stage.league_id ); // league info table
 				league_index = table_league.sort_index;
 				stage_index = table_stage.sort_index % 100;
 			}
@@ -2060,7 +2058,7 @@ namespace ZaltaRix
 				return total_point;
 			}
 			
-			int time_point = GetTimeRemainedFromClearTime( table_stage, (int)game_record.clear_time ) * Constant_Design.BONUS_SCORE_TIME;
+			int time_point = GetTimeRemainedFromClearTime( table_stage, game_record.clear_time ) * Constant_Design.BONUS_SCORE_TIME;
 			int no_miss_point = ( IsNoMissClear( game_record ) ) ? Constant_Design.BONUS_SCORE_NOMISS : 0;
 			int shoot_perfect_point = ( IsShootPerfect( game_record ) ) ? Constant_Design.BONUS_SCORE_PERFECTSHOOT : 0;
 			
@@ -2085,7 +2083,7 @@ namespace ZaltaRix
 		
 		public static string GetGameResultTimeBonusText( ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage table_stage, GameRecord game_record )
 		{
-			int time_remained = GetTimeRemainedFromClearTime( table_stage, (int)game_record.clear_time );
+			int time_remained = GetTimeRemainedFromClearTime( table_stage, game_record.clear_time );
 			int time_remained_min = time_remained / 60;
 			int time_remained_sec = time_remained - time_remained_min * 60;
 			int time_bonus_point = time_remained * Constant_Design.BONUS_SCORE_TIME;
@@ -2192,13 +2190,13 @@ namespace ZaltaRix
 			stage_data.win_count = 0;
 			UserDataManager.instance.ChangeStageDataContext( stage_data ); // record next stage unlocked
 
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage new_playable_stage = GetTableStage( (int)table_stage.next_stage_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage new_playable_stage = GetTableStage( table_stage.next_stage_id );
 			if( table_stage.league_id == new_playable_stage.league_id )
 			{				
 				return;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague new_playable_league = GetTableLeague( (int)new_playable_stage.league_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague new_playable_league = GetTableLeague( new_playable_stage.league_id );
 			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague current_playable_league = GetTableLeague( GlobalUIAgent.instance.playable_max_league_id );
 			if( current_playable_league.sort_index >= new_playable_league.sort_index )
 			{
@@ -2303,7 +2301,7 @@ namespace ZaltaRix
 		{
 			int total_coin_amount = 0;
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( (int)table_stage.reward_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( table_stage.reward_id );
 			total_coin_amount += GetCoinFromGamePlay( table_reward, game_record );
 			total_coin_amount += GetNoDamageDribbleTimeReward( game_record, win_game );
 			
@@ -2347,14 +2345,14 @@ namespace ZaltaRix
 				return false;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague current_league = GetTableLeague( (int)table_stage.league_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague current_league = GetTableLeague( table_stage.league_id );
 			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague play_max_league = GetTableLeague( GlobalUIAgent.instance.playable_max_league_id );
 			return ( play_max_league.sort_index > current_league.sort_index );
 		}
 		
 		public static float GetDebuffWeightFromPlayingLowerLeague( ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage table_stage )
 		{
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague current_league = GetTableLeague( (int)table_stage.league_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague current_league = GetTableLeague( table_stage.league_id );
 			ZaltaRix.SoccerKingLeague.Common.TableObject.TableLeague play_max_league = GetTableLeague( GlobalUIAgent.instance.playable_max_league_id );
 			int sort_index_gap = play_max_league.sort_index - current_league.sort_index;
 			switch( sort_index_gap )
@@ -2385,7 +2383,7 @@ namespace ZaltaRix
 				return 0;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( (int)table_stage.reward_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( table_stage.reward_id );
 			return table_reward.success_honor_point;
 		}
 		
@@ -2396,7 +2394,7 @@ namespace ZaltaRix
 				return 0;
 			}
 			
-			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( (int)table_stage.reward_id );
+			ZaltaRix.SoccerKingLeague.Common.TableObject.TableReward table_reward = GetTableReward( table_stage.reward_id );
 			return table_reward.success_ticket;
 		}
 		
@@ -2447,7 +2445,7 @@ namespace ZaltaRix
 				return false;
 			}
 			
-			StageData stage_data = GetStageData(  (int)table_stage.next_stage_id );
+			StageData stage_data = GetStageData(  table_stage.next_stage_id );
 			return ( stage_data == null );
 		}
 
@@ -2596,7 +2594,7 @@ namespace ZaltaRix
 		
 		public static bool IsAbleToLevelUpTrainer( ZaltaRix.SoccerKingLeague.Common.TableObject.TableTrainer table_trainer )
 		{
-			TrainerData trainer_data = GetTrainerData( (int)table_trainer.trainer_id );
+			TrainerData trainer_data = GetTrainerData( table_trainer.trainer_id );
 			if( trainer_data == null )
 			{
 				return false; // not possessed
@@ -2948,7 +2946,7 @@ namespace ZaltaRix
 				return false;
 			}
 			
-			StageData stage_data = GetStageData( (int)table_stage.unlock_condition_id );
+			StageData stage_data = GetStageData( table_stage.unlock_condition_id );
 			bool locked = ( ( stage_data == null || stage_data.win_count <= 0 ) );
 			
 			return locked;

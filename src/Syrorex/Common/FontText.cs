@@ -88,7 +88,7 @@ namespace Syrorex.Common
 				return;
 			}
 			int startIndex = 0;
-			string tmpStr = string.Empty;
+			string lineSoFar = string.Empty;
 			List<int> lineList = new List<int>();
 			
 			for (int i=0; i<text.Length; ++i)
@@ -96,9 +96,9 @@ namespace Syrorex.Common
 				int length = 0;
 				length = (i+1) - startIndex;
 
-				tmpStr = text.Substring(startIndex,length);
+				lineSoFar = text.Substring(startIndex,length);
 
-				textMesh.text = tmpStr;
+				textMesh.text = lineSoFar;
 
 
 				// Renderer bounds are world-space; the 0.01 scale set in Awake means
