@@ -31,15 +31,15 @@ public class AttackButton : SerialUIBase
 		PlayerInfo pInfo = InGameMain.Inst.CurPC.GetData();
 		label_count.text = (pInfo.attack_count - pInfo.CUR_USED_ATTACK_COUNT).ToString();
 
-		if(InGameMain.Inst != null && InGameMain.Inst.CustomMission.IsRestricted(CUSTOM_MISSION_RESTRICT_TYPE.NO_ATTACK))
+		bool no_attack = InGameMain.Inst != null && InGameMain.Inst.CustomMission.IsRestricted(CUSTOM_MISSION_RESTRICT_TYPE.NO_ATTACK);
+		if(no_attack)
 		{
 			label_count.text = string.Empty;
 		}
 
 		// Refresh re-enables the button whenever attacks remain, unless the mission applies
 		// the NO_ATTACK restriction set in DoTurnStart.
-		if(pInfo.attack_count - pInfo.CUR_USED_ATTACK_COUNT == 0
-			|| (InGameMain.Inst != null && InGameMain.Inst.CustomMission.IsRestricted(CUSTOM_MISSION_RESTRICT_TYPE.NO_ATTACK)))
+		if(pInfo.attack_count - pInfo.CUR_USED_ATTACK_COUNT == 0 || no_attack)
 		{
 			attackBtn.isEnabled = false;
 		}

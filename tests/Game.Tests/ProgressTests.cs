@@ -24,15 +24,23 @@ namespace Game.Tests
 			}
 		}
 
-		// The match's end: the call GameStateShoot, TimerUI (time up) and GameStateDead make.
-		private static T EndMatch<T>(MenuType result_menu) where T : MonoBehaviour
+		// The match's end: the call GameStateShoot, TimerUI (time up) and GameStateDead make. The result menu opens
+		// and starts saving the play.
+		private static T OpenResult<T>(MenuType result_menu) where T : MonoBehaviour
 		{
 			Run("click InGameRoot ChangeState RESULT");
 			StepUntil(() => ActiveMenu(result_menu) != null, 30 * 5);
 			GameObject menu = ActiveMenu(result_menu);
 			Assert.NotNull(menu);
-			Run("run 5");
 			return menu.GetComponent<T>();
+		}
+
+		// The match's end, once the result menu has saved the play.
+		private static T EndMatch<T>(MenuType result_menu) where T : MonoBehaviour
+		{
+			T result = OpenResult<T>(result_menu);
+			Run("run 5");
+			return result;
 		}
 
 		private static StageData Stage(int stage_id)
@@ -116,9 +124,7 @@ namespace Game.Tests
 			int coin_before = UserDataManager.instance.account_data.coin;
 			int ticket_before = UserDataManager.instance.account_data.energy_custom_mission;
 			InGameCalc.CoinCount = 4;
-			Run("click InGameRoot ChangeState RESULT");
-			StepUntil(() => ActiveMenu(MenuType.Menu_GameResult) != null, 30 * 5);
-			Menu_GameResult result = Menu<Menu_GameResult>(MenuType.Menu_GameResult);
+			Menu_GameResult result = OpenResult<Menu_GameResult>(MenuType.Menu_GameResult);
 			StepUntil(() => result._transform_lose_panel.gameObject.activeSelf, 30);
 			// No button leaves the screen before the play is saved.
 			Assert.False(result._transform_btn_set_in_lose.gameObject.activeSelf);
