@@ -71,8 +71,8 @@ public class AniStateBase
 		if( enterCall != null )
 			enterCall();
 		
-		// Time is counted from Enter with deltaTime, not read from the clip, so clip speed changes
-		// do not affect it.
+		// Time is counted from Enter with deltaTime scaled by the clip speed, so it follows the
+		// clip's own time.
 		timeAniEndAccum = 0;
 		isEverAnyEndCalled = false;
 
@@ -99,11 +99,11 @@ public class AniStateBase
 	/// </summary>
 	void Process_AniEnd()
 	{
-		timeAniEndAccum += UnityEngine.Time.deltaTime;
+		timeAniEndAccum += UnityEngine.Time.deltaTime * animationState.speed;
 
 		if( isEverAnyEndCalled == false )
 		{
-			// E.g. a 1.2 s clip ends once the accumulated time reaches 1.2 s.
+			// E.g. a 1.2 s clip at speed 2 ends after 0.6 s.
 			if( timeAniEndAccum >= animationState.length )
 			{
 				isEverAnyEndCalled = true;
@@ -133,7 +133,7 @@ public class AniStateBase
 	}
 	
 	/// <summary>
-	/// Frames assume 30 per second: 0.5 s elapsed gives frame 15.
+	/// Frames assume 30 per second: 0.5 s of clip time gives frame 15.
 	/// </summary>
 	void ProcessAni( int i )
 	{

@@ -155,8 +155,8 @@ public class Menu_GameResult : MonoBehaviour
 
         yield return new WaitForEndOfFrame();
 
-        // new_league_opened is only set here. It later hides the lower-league debuff label on the
-        // win panel, so this step must run before UpdateWinPanel.
+        // new_league_opened is only set here. It later keeps the lower-league debuff off the reward
+        // and hides its label on the win panel, so this step must run before both.
         UISupportAgent.UpdateMaxPlayableLeagueAndStage(table_stage, game_record, win_game, out new_league_opened);
 
         yield return new WaitForEndOfFrame();
@@ -166,7 +166,7 @@ public class Menu_GameResult : MonoBehaviour
             game_record,
             win_game,
             GlobalUIAgent.instance.on_mission_mode,
-            false);
+            new_league_opened);
 
         yield return new WaitForEndOfFrame();
 
@@ -509,7 +509,7 @@ public class Menu_GameResult : MonoBehaviour
             _label_cleared_league_debuff.transform.gameObject.SetActive(false);
         }
 
-        _label_reward_value.text = UISupportAgent.GetTotalCoinFromGame(table_stage, game_record, true, false).ToString("n0");
+        _label_reward_value.text = UISupportAgent.GetTotalCoinFromGame(table_stage, game_record, true, new_league_opened).ToString("n0");
 
         // Normal stages show the sprite with a ticket count. Other stages show the label with
         // honor points. The two flags are always opposites.

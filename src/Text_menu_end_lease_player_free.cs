@@ -18,7 +18,7 @@ public class Text_menu_end_lease_player_free : MonoBehaviour {
 	void Start () {
 			
 
-		_label_btn_cancel_in_default_panel.text			= LocalizeAgent.Inst.GetTextForUIText(KeyTableEnum.S_Comon_Btn_Confirm);
+		_label_btn_cancel_in_default_panel.text			= LocalizeAgent.Inst.GetTextForUIText(KeyTableEnum.S_Comon_Btn_Cancel);
 		_label_btn_confirm_in_default_panel.text		= LocalizeAgent.Inst.GetTextForUIText(KeyTableEnum.S_LeaseEnd_Continue);
 
 		// The purchase prompt and success panel use the same common cancel, first-sale and confirm

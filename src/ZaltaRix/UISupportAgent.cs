@@ -2400,7 +2400,7 @@ namespace ZaltaRix
 		
 		public static void UpdateStageReward( ZaltaRix.SoccerKingLeague.Common.TableObject.TableStage table_stage, GameRecord game_record, bool win_game, bool on_mission_mode, bool new_league_opened = false )
 		{
-			int total_coin = GetTotalCoinFromGame( table_stage, game_record, win_game, false );
+			int total_coin = GetTotalCoinFromGame( table_stage, game_record, win_game, new_league_opened );
 			UserDataManager.instance.AddCoin( total_coin );
 			
 			if( !on_mission_mode )
@@ -3918,6 +3918,10 @@ namespace ZaltaRix
 		{
 			List<int> list_stage_in_difficulty = new List<int>();
 			list_stage_in_difficulty = GetDailyMissionStageListContainingThisStageDifficulty( mission_stage_id, out index_difficulty );
+			if( list_stage_in_difficulty == null )
+			{
+				return false;
+			}
 			
 			int clear_count_in_current_difficulty = GetClearCountForDailyMissionInDifficulty( list_stage_in_difficulty );
 			

@@ -102,9 +102,13 @@ namespace Game.Tests
 			LeaveMatch("click Menu_GameResult OnClick_BtnContinue", MenuType.Menu_SelectStage);
 			Assert.Equal(1194, GlobalUIAgent.instance.selected_stage_id);
 			PlayFromStageMap();
-			WinStage();
+			coin_before = UserDataManager.instance.account_data.coin;
+			result = WinStage();
 
-			// The league's last stage opens the first stage of the next league.
+			// The league's last stage opens the first stage of the next league, and its reward
+			// takes no lower-league cut.
+			Assert.Equal("100", result._label_reward_value.text);
+			Assert.Equal(coin_before + 100, UserDataManager.instance.account_data.coin);
 			Assert.Equal(1290, GlobalUIAgent.instance.playable_max_league_id);
 			Assert.Equal(1195, GlobalUIAgent.instance.playable_max_stage_id);
 			Assert.Contains(UserDataManager.instance.league_data_list, l => (int)l.league_id == 1290);

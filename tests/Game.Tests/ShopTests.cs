@@ -256,6 +256,7 @@ namespace Game.Tests
 			// Back in the lobby the purchase offer opens; unpaid, the player is not given back.
 			LeaveMatch("click Menu_GameResult OnClick_BtnReturnToMain", MenuType.Menu_Lobby);
 			StepUntil(() => ActiveMenu(MenuType.Menu_EndLeasePlayerFree) != null, 30 * 5);
+			Assert.Equal(Text(2710), ActiveMenu(MenuType.Menu_EndLeasePlayerFree).GetComponent<Text_menu_end_lease_player_free>()._label_btn_cancel_in_default_panel.text);
 			Run("click Menu_EndLeasePlayerFree OnClick_GoToBuyThisPlayer", "click Menu_EndLeasePlayerFree OnClick_ConfirmBuyThisPlayer", "run 2");
 			Assert.Contains("buygoogleinapp", GameServer.Requests);
 			Assert.Equal(0, OwnedCount(Grimboy));
